@@ -1,5 +1,4 @@
 using DesktopiCalendar.Core;
-using DesktopiCalendar.DataModel;
 using DesktopiCalendar.Kernel;
 using System;
 using System.Threading.Tasks;

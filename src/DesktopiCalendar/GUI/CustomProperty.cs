@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using DesktopiCalendar.Kernel;
-using DesktopiCalendar.Kernel.CalendarForm;
+using static DesktopiCalendar.Kernel.CalendarForm;
 
 namespace DesktopiCalendar.GUI
 {

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.IO;
-using Skin;
 
 using DesktopiCalendar.Kernel;
 using DesktopiCalendar.Core;

@@ -168,7 +168,7 @@ namespace DesktopiCalendar.Kernel
         private string GetAppPath()
         {
             string AppPath = System.Windows.Forms.Application.ExecutablePath;
-            AppPath = AppPath.Substring(0, AppPath.LastIndexOf('\\'));
+            AppPath = Path.GetDirectoryName(AppPath);
             return AppPath;
         }
         public static Setting LoadSetting()

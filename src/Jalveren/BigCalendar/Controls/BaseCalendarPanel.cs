@@ -11,9 +11,7 @@ using System.IO;
 
 using DesktopiCalendar.Properties;
 using DesktopiCalendar.Kernel;
-using DesktopiCalendar.Kernel.CalDav;
 using DesktopiCalendar.Kernel.Calendars;
-using DesktopiCalendar.Kernel.Plugin;
 using DDay.iCal;
 using DDay.iCal.Components;
 using DDay.iCal.DataTypes;

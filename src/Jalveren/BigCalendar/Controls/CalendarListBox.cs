@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using DesktopiCalendar.Base.IO;
 using DesktopiCalendar.Kernel.Calendars;
-using DesktopiCalendar.Kernel.iCal.WinForm;
 
 namespace Jalveren.BigCalendar.Controls
 {

@@ -163,7 +163,7 @@ namespace Jalveren.BigCalendar.Controls
 
             Rectangle rt = new Rectangle(0, 0, OffBmp.Width, OffBmp.Height);
 
-            ThemeRender render = ThemeRender.GetRender("Background");
+            BaseElementRender render = ThemeRender.GetRender("Background");
             render.Render(rt, gdi);
 
             gdi.Dispose();

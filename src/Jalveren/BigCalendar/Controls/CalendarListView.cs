@@ -11,7 +11,6 @@ using DDay.iCal;
 using System.Diagnostics;
 using DesktopiCalendar.Kernel;
 using DesktopiCalendar.Properties;
-using DesktopiCalendar.Kernel.Logging;
 
 
 

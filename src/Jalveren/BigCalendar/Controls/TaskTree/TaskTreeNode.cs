@@ -751,7 +751,7 @@ namespace Jalveren.BigCalendar.Controls.TaskTree
                     rect = this.Bounds;
                     rect.Width -= 1;
                     rect.Height -= 1;
-                    ThemeRender tr = ThemeRender.GetRender("SelectedBorder");
+                    BaseElementRender tr = ThemeRender.GetRender("SelectedBorder");
                     tr.Render(rect, gUtil);
                 }
             }

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace DesktopiCalendar
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace DesktopiCalendar
+{
+    public class CalendarComponent : System.Windows.Controls.Control
+    {
+    }
+
+    public class PNodeItem : System.Windows.Controls.Control
+    {
+    }
+}
