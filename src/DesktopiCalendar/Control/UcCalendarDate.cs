@@ -77,7 +77,7 @@ namespace DesktopiCalendar.Control
                     Grid.SetRowSpan(lblDate, 6);
                     Grid.SetRow(mark,4);
                 }
-                lblunarDate.Content = LunarCalendar.GetChineseDate(date);
+                lblunarDate.Content = ChineseCalendar.GetChineseDate(date);
                 SetGray();
             }
         }
