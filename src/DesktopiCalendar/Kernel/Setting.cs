@@ -222,6 +222,21 @@ namespace DesktopiCalendar.Kernel
             }
             return ObjSetting;
         }
+        //把程序目录 Data 下的默认数据复制到数据目录，已有的文件不覆盖
+        public static void CopyDefaultData()
+        {
+            string source = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Setting).Assembly.CodeBase).LocalPath), "Data");
+            string target = new Setting().AppDataPath;
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                string dest = Path.Combine(target, file.Substring(source.Length + 1));
+                if (!File.Exists(dest))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(dest));
+                    File.Copy(file, dest);
+                }
+            }
+        }
         public static string GetOrderParams()
         {
             string params1 = "style=";
