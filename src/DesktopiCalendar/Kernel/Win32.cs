@@ -35,8 +35,36 @@ namespace DesktopiCalendar.Kernel
             public int daylightBias;
         }
 
-        [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
-        public static extern int GetTimeZoneInformation(out TimeZoneInformation lpTimeZoneInformation);
+        //本地时区，取自TimeZoneInfo.Local，返回值同Win32：1标准时间，2夏令时
+        public static int GetTimeZoneInformation(out TimeZoneInformation tzi)
+        {
+            TimeZoneInfo local = TimeZoneInfo.Local;
+            tzi = new TimeZoneInformation();
+            tzi.bias = -(int)local.BaseUtcOffset.TotalMinutes;
+            tzi.standardName = local.StandardName;
+            tzi.daylightName = local.DaylightName;
+            foreach (TimeZoneInfo.AdjustmentRule rule in local.GetAdjustmentRules())
+            {
+                if (rule.DateStart <= DateTime.Today && rule.DateEnd >= DateTime.Today)
+                {
+                    tzi.daylightBias = -(int)rule.DaylightDelta.TotalMinutes;
+                    tzi.daylightDate = ToSystemTime(rule.DaylightTransitionStart);
+                    tzi.standardDate = ToSystemTime(rule.DaylightTransitionEnd);
+                }
+            }
+            return local.IsDaylightSavingTime(DateTime.Now) ? 2 : 1;
+        }
+
+        private static SystemTime ToSystemTime(TimeZoneInfo.TransitionTime time)
+        {
+            SystemTime st = new SystemTime();
+            st.month = (short)time.Month;
+            st.day = (short)(time.IsFixedDateRule ? time.Day : time.Week);
+            st.dayOfWeek = (short)time.DayOfWeek;
+            st.hour = (short)time.TimeOfDay.Hour;
+            st.minute = (short)time.TimeOfDay.Minute;
+            return st;
+        }
 
         [DllImport("user32.dll")]
         public static extern IntPtr FindWindow(string lpClassName, string lpWindowName);

@@ -176,7 +176,7 @@ namespace DesktopiCalendar.Kernel.Calendars
                 }
                 if (cal == null)
                 {
-                    cal = new CalendarCategory();
+                    cal = new CalendarCategory { Name = categoryName.Trim() != "" ? categoryName : "Default", CategoryId = Guid.NewGuid().ToString() };
                     ListCategory.Add(cal);
                 }
                 cal.ListItem.Add(calendarInfo);
@@ -1051,7 +1051,7 @@ namespace DesktopiCalendar.Kernel.Calendars
                 index %= 10;
             }
             objSetting.ColorIndex++;
-            return colors[index];
+            return Color.FromArgb(255, colors[index]);
         }
 
         private static void InitColors()

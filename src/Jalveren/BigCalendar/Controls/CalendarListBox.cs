@@ -82,7 +82,7 @@ namespace Jalveren.BigCalendar.Controls
         public List<CalendarInfo> GetSelectedCalendar()
         {
             List<CalendarInfo> list = new List<CalendarInfo>();
-            foreach (var item1 in objCalendarList.ListCategory)
+            foreach (var item1 in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
                 foreach (var item2 in item1.ListItem)
                 {

@@ -245,10 +245,10 @@ namespace Jalveren.BigCalendar.Controls
         {
             treeView.Clear();
 
-            if (objCalendarList == null || objCalendarList.ListCategory.Count == 0)
+            if (objCalendarList == null || objCalendarList.ListCategory == null || objCalendarList.ListCategory.Count == 0)
                 return;
 
-            foreach (CalendarCategory objCategory in objCalendarList.ListCategory)
+            foreach (CalendarCategory objCategory in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
                 foreach (CalendarInfo objInfo in objCategory.ListItem)
                 {
@@ -393,7 +393,7 @@ namespace Jalveren.BigCalendar.Controls
 
         private void CleanSelectedStatus()
         {
-            foreach (CalendarCategory category in objCalendarList.ListCategory)
+            foreach (CalendarCategory category in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
                 foreach (CalendarInfo info in category.ListItem)
                 {
@@ -434,7 +434,7 @@ namespace Jalveren.BigCalendar.Controls
                 CalendarCategory objNewCategory = new CalendarCategory();
                 objNewCategory.Name = frmName.CategoryName;
 
-                objCalendarList.ListCategory.Add(objNewCategory);
+                objCalendarList.ListCategory?.Add(objNewCategory);
                 RefreshData();
                 objCalendarList.SaveToFile();
             }

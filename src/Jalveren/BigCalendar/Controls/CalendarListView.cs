@@ -111,7 +111,7 @@ namespace Jalveren.BigCalendar.Controls
             Stopwatch s = new Stopwatch();
 
             s.Start();
-            foreach (CalendarCategory category in objCalendarList.ListCategory)
+            foreach (CalendarCategory category in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
                 TreeNode node = tvCalendarList.Nodes.Add(category.Name);
                 node.Tag = category;
@@ -354,7 +354,7 @@ namespace Jalveren.BigCalendar.Controls
         public List<CalendarInfo> GetSelectedCalendar()
         {
             List<CalendarInfo> list = new List<CalendarInfo>();
-            foreach (CalendarCategory category in objCalendarList.ListCategory)
+            foreach (CalendarCategory category in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
                 foreach (CalendarInfo info in category.ListItem)
                 {
@@ -419,7 +419,7 @@ namespace Jalveren.BigCalendar.Controls
                 return;
             }
             CalendarInfo cal = (CalendarInfo)SelectedNodeItem.Tag;
-            foreach (CalendarCategory category in objCalendarList.ListCategory)
+            foreach (CalendarCategory category in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
                 foreach (CalendarInfo entry in category.ListItem)
                 {
@@ -443,7 +443,7 @@ namespace Jalveren.BigCalendar.Controls
 
         private void showAllToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            foreach (CalendarCategory category in objCalendarList.ListCategory)
+            foreach (CalendarCategory category in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
                 foreach (CalendarInfo entry in category.ListItem)
                 {
@@ -474,7 +474,7 @@ namespace Jalveren.BigCalendar.Controls
             {
                 CalendarCategory category = new CalendarCategory();
                 category.Name = form.CategoryName;
-                objCalendarList.ListCategory.Add(category);
+                objCalendarList.ListCategory?.Add(category);
                 ShowCalendarConfig();
                 this.objCalendarList.SaveToFile();
             }
@@ -499,7 +499,7 @@ namespace Jalveren.BigCalendar.Controls
 
         private void CleanSelectedStatus()
         {
-            foreach (CalendarCategory category in objCalendarList.ListCategory)
+            foreach (CalendarCategory category in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
                 foreach (CalendarInfo info in category.ListItem)
                 {

@@ -895,7 +895,7 @@ namespace Jalveren.BigCalendar.Print
 
             DateTime selectMonthLastDay = new DateTime(year, month, GetDaysOfMonth(month, year), 23, 59, 59);
 
-            foreach (CalendarCategory cc in objCalendarsForGetEvents.ListCategory)
+            foreach (CalendarCategory cc in objCalendarsForGetEvents.ListCategory ?? new List<CalendarCategory>())
             {
                 foreach (CalendarInfo ci in cc.ListItem)
                 {
@@ -976,7 +976,7 @@ namespace Jalveren.BigCalendar.Print
             Rectangle rectCalendar;
             rectCalendar = new Rectangle();
 
-            foreach (CalendarCategory cc in objCalendarsForGetEvents.ListCategory)
+            foreach (CalendarCategory cc in objCalendarsForGetEvents.ListCategory ?? new List<CalendarCategory>())
             {
                 foreach (CalendarInfo ci in cc.ListItem)
                 {
