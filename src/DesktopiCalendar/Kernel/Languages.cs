@@ -57,6 +57,7 @@ namespace DesktopiCalendar.Kernel
             { "ErrorEmptyEmail", "Please enter your e-mail address." },
             { "ErrorInvalidEmail", "The e-mail address is not valid." },
             { "EventEditRecurrence", "Recurrence" },
+            { "formAddCalendarText", "New calendar" },
             { "formBugReportbtnCancelText", "Cancel" },
             { "formBugReportbtnSendText", "Send" },
             { "formBugReportCommentText", "comment" },
