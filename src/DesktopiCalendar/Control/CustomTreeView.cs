@@ -64,6 +64,23 @@ namespace DesktopiCalendar.Control
         }
     }
 
+    /// <summary>
+    /// 树的视区：结点布局和绘制用到的属性
+    /// </summary>
+    public class CustomTreeView : CustomTree
+    {
+        //结点高度
+        public int ItemHeight { get; set; } = 30;
+        //结点是否显示图片
+        public bool ShowImage { get; set; }
+        //树线的颜色
+        public Drawing.Color LineColor { get; set; } = Drawing.Color.Black;
+        //视区的内容视图区域
+        public System.Drawing.Rectangle ContentBounds { get; set; }
+        //滚动条的位置
+        public int ScrollPosition { get; set; }
+    }
+
     public class CustomTreeNode : CustomTree
     {
         int deep = 0;
