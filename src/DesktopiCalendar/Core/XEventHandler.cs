@@ -39,5 +39,11 @@ namespace DesktopiCalendar.Core
             if ((type & ~(RefreshType.General | RefreshType.Motto)) != 0)
                 VisibleChanged?.Invoke();
         }
+
+        //托盘和菜单的“自动排列”
+        public static void ShouldAutoAlign()
+        {
+            AutoAlign?.Invoke();
+        }
     }
 }
