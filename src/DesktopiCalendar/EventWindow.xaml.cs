@@ -150,7 +150,7 @@ namespace DesktopiCalendar
 
             if (!string.IsNullOrEmpty(skin.ObjEventForm.ObjBackground!.Bitmap))
             {
-                this.eventUC.mainBorder.Image = new BitmapImage(new Uri(skinPath + background.Bitmap!, UriKind.Relative));
+                this.eventUC.mainBorder.Image = new BitmapImage(new Uri(skinPath + background.Bitmap!));
                 this.eventUC.mainBorder.ImageMargin = new Thickness((double)background.MarginLeft, (double)background.MarginTop, (double)background.MarginRight, (double)background.MarginBottom);
             }
             else
