@@ -269,7 +269,8 @@ namespace DesktopiCalendar
             if (isMainWindow == true)
             {
                 //停止调度线程
-                CalendarManager.Instance().StopSyncThread();
+                if (Application.Current.MainWindow == this)
+                    CalendarManager.Instance().StopSyncThread();
 
                 trayIcon.Dispose();
             }
