@@ -13,6 +13,7 @@ namespace DesktopiCalendar.Core
     public class RestClient
     {
         private static readonly string DefaultUserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2; SV1; .NET CLR 1.1.4322; .NET CLR 2.0.50727)";
+        public static string QRCodeUrl = "https://mp.weixin.qq.com/cgi-bin/showqrcode?ticket=";
 
         public static Code GetQRCodes()
         {
@@ -43,7 +44,7 @@ namespace DesktopiCalendar.Core
 
         public static Stream GetQRCodesImage(string ticket)
         {
-            string url = "https://mp.weixin.qq.com/cgi-bin/showqrcode?ticket=" + ticket;
+            string url = QRCodeUrl + ticket;
             return GetResponse(url, "image/web");
         }
 

@@ -23,6 +23,7 @@ namespace DesktopiCalendar.GUI
 		private System.Windows.Forms.Label label3;
         private TableLayoutPanel tableLayoutPanel1;
         private System.ComponentModel.IContainer components = null;
+        public static string FeedbackUrl = "http://www.feedback-site.example/feedback.php";
 
         public FormBugReport()
 		{
@@ -115,7 +116,7 @@ namespace DesktopiCalendar.GUI
             nvcData.Add(Languages.FmtResString("formBugReportCommentText"), 
                 this.textBoxProblem.Text 
                 + "\r\n" + this.textBoxLog.Text);
-            System.Uri uri = new System.Uri("http://www.feedback-site.example/feedback.php");
+            System.Uri uri = new System.Uri(FeedbackUrl);
             wc.UploadValuesAsync(uri, "POST", nvcData);
 		}
 

@@ -237,6 +237,14 @@ namespace DesktopiCalendar.Kernel
                 }
             }
         }
+        //服务器地址：启动时读一次 App.config 的 appSettings，有的键覆盖代码中的默认值
+        public static void LoadServerSetting(System.Collections.Specialized.NameValueCollection appSettings)
+        {
+            CalDavServer.Protocol = appSettings["CalDavServer.Protocol"] ?? CalDavServer.Protocol;
+            CalDavServer.Domain = appSettings["CalDavServer.Domain"] ?? CalDavServer.Domain;
+            Core.RestClient.QRCodeUrl = appSettings["RestClient.QRCodeUrl"] ?? Core.RestClient.QRCodeUrl;
+            GUI.FormBugReport.FeedbackUrl = appSettings["FormBugReport.FeedbackUrl"] ?? GUI.FormBugReport.FeedbackUrl;
+        }
         public static string GetOrderParams()
         {
             string params1 = "style=";
