@@ -293,6 +293,7 @@ namespace DesktopiCalendar.Kernel
 
             //リクエストXMLのバイト配列取得
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestXMLMKCOL);
+            request.ContentLength = bytes.Length; //Mono 发 MKCOL 的正文时不带 Content-Length
             //リクエストストリームに書き込み
             Stream stream = request.GetRequestStream();
             stream.Write(bytes, 0, bytes.Length);
