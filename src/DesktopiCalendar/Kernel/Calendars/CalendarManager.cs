@@ -785,7 +785,6 @@ namespace DesktopiCalendar.Kernel.Calendars
                 {
                     IsSyncing = false;
                     NeedSyncAllCalendars = false;
-                    continue;
                 }
                 
                 if (NeedSyncAllCalendars)
