@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Specialized;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DDay.iCal;
+using DDay.iCal.Components;
+using DesktopiCalendar.GUI;
+using DesktopiCalendar.Kernel;
+using DesktopiCalendar.Kernel.Calendars;
+using Xunit;
+
+namespace DesktopiCalendar.Tests
+{
+    /// <summary>
+    /// Sign-in, CalDAV sync, feedback and weather through the program's own code, against the
+    /// stand-in server (stubs/SyncServer) started on a free loopback port with a temporary data folder.
+    /// </summary>
+    public class SyncTests : IClassFixture<SyncTests.StandIn>, IDisposable
+    {
+        // The stand-in's fixed test account
+        private const string OpenId = "test-openid";
+        private const string UnionId = "test-unionid";
+
+        public class StandIn : IDisposable
+        {
+            public readonly string DataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            public readonly NameValueCollection AppSettings = new NameValueCollection();
+            public int Propfinds; // PROPFIND requests served, from the stand-in's log
+            private readonly Process process;
+
+            public StandIn()
+            {
+                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+                free.Start();
+                int port = ((IPEndPoint)free.LocalEndpoint).Port;
+                free.Stop();
+
+                string exe = new Uri(typeof(SyncServer.Program).Assembly.CodeBase).LocalPath;
+                string args = port + " \"" + DataPath + "\"";
+                bool mono = Type.GetType("Mono.Runtime") != null;
+                process = new Process();
+                process.StartInfo = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + args)
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                };
+                ManualResetEventSlim listening = new ManualResetEventSlim();
+                process.OutputDataReceived += (s, e) =>
+                {
+                    listening.Set();
+                    if (e.Data != null && e.Data.StartsWith("PROPFIND "))
+                        Interlocked.Increment(ref Propfinds);
+                };
+                process.Start();
+                process.BeginOutputReadLine();
+                Assert.True(listening.Wait(30000), "the stand-in server did not start");
+
+                string url = "http://127.0.0.1:" + port;
+                AppSettings["CalDavServer.Protocol"] = "http://";
+                AppSettings["CalDavServer.Domain"] = "127.0.0.1:" + port;
+                AppSettings["RestClient.QRCodeUrl"] = url + "/cgi-bin/showqrcode?ticket=";
+                AppSettings["FormBugReport.FeedbackUrl"] = url + "/feedback.php";
+            }
+
+            public void Dispose()
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
+        }
+
+        private readonly StandIn server;
+
+        public SyncTests(StandIn server)
+        {
+            this.server = server;
+            TestData.Init();
+            Setting.LoadServerSetting(server.AppSettings);
+        }
+
+        // The other tests work on TestData's account
+        public void Dispose()
+        {
+            CalendarManager.Instance().UnionId = TestData.UnionId;
+        }
+
+        private static CalendarManager SignIn()
+        {
+            using (LoginWindow login = new LoginWindow())
+            using (System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer { Interval = 30000 })
+            {
+                watchdog.Tick += (s, e) => login.Close();
+                watchdog.Start();
+                Assert.Equal(DialogResult.OK, login.ShowDialog());
+            }
+            return CalendarManager.Instance();
+        }
+
+        private static CalendarInfo NewCalendar(CalendarManager manager, string name)
+        {
+            Collection collection = new Collection { ID = Guid.NewGuid().ToString(), Name = name, Color = "#3366FF" };
+            Assert.True(manager.CreateNewCalendar(collection));
+            return manager.GetAllCalendars().Single(c => c.CalendarID == collection.ID);
+        }
+
+        private static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 300 && !condition(); i++)
+                Thread.Sleep(100);
+            return condition();
+        }
+
+        [Fact]
+        public void SignInSetsTheAccountWithADefaultCategoryAndSavesIt()
+        {
+            CalendarManager manager = SignIn();
+
+            Assert.Equal(UnionId, manager.UnionId);
+            Assert.Equal(OpenId, manager.OpenId);
+            Assert.Equal(UnionId, LoginWindow.AccessToken.UnionID);
+            Assert.Equal("Test user", LoginWindow.MeInfo.Binding.WeChat.BasicInfo.Nickname);
+            Assert.Contains(manager.ListCategory, c => c.Name == "Default" && !string.IsNullOrEmpty(c.CategoryId));
+            Assert.Contains("<UnionID>" + UnionId + "</UnionID>", File.ReadAllText(TestData.Init().AppCalendarFile));
+        }
+
+        [Fact]
+        public void NewCalendarIsMadeOnTheServerAndTheNextSyncListsItUnderTheSameId()
+        {
+            CalendarManager manager = SignIn();
+
+            CalendarInfo info = NewCalendar(manager, "Holidays");
+
+            Assert.Equal(ColorTranslator.FromHtml("#3366FF"), info.Color);
+            Assert.True(File.Exists(info.LocalPath));
+            Collection listed = new CalDavServer(manager.UnionId).GetCalendars().Single(c => c.ID == info.CalendarID);
+            Assert.Equal("Holidays", listed.Name);
+            Assert.Equal("#3366FF", listed.Color);
+        }
+
+        [Fact]
+        public void EventSavedLocallyReachesTheServerAndEventPutOnTheServerArrives()
+        {
+            CalendarManager manager = SignIn();
+            CalendarInfo info = NewCalendar(manager, "Trips");
+            CalDavServer dav = new CalDavServer(manager.UnionId);
+            Event local = info.CalObject.CreateEvent();
+            local.Summary = "Flight";
+            local.Start = new DateTime(2026, 5, 4, 8, 0, 0);
+            local.End = new DateTime(2026, 5, 4, 10, 0, 0);
+            info.CalObject.SaveEvent(local, false);
+            // another client puts an event on the server
+            iCalendar other = BaseCalendar.LoadFromString("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//other//EN\r\nBEGIN:VEVENT\r\nUID:remote-1\r\n" +
+                "DTSTAMP:20260101T000000Z\r\nDTSTART:20260506T090000\r\nDTEND:20260506T093000\r\nSUMMARY:Taxi\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            Assert.True(dav.AddUniqueComponent(info.CalendarID, other.Events["remote-1"]));
+
+            Assert.True(info.CalObject.SyncWithRemote(), info.ErrorMsg);
+
+            Assert.Equal("Flight", (string)dav.GetCalendarICS(info.CalendarID).Events[local.UID].Summary);
+            info.CalObject.LoadFromIcs();
+            Assert.Equal("Taxi", (string)info.CalObject.Events["remote-1"].Summary);
+            Assert.True(info.CalObject.SyncWithRemote(), info.ErrorMsg);
+            Assert.Equal(new[] { "Flight", "Taxi" }, dav.GetCalendarICS(info.CalendarID).Events.Select(e => (string)e.Summary).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void DeletingACalendarDeletesItsCollectionOrItsSubscription()
+        {
+            CalendarManager manager = SignIn();
+            CalDavServer dav = new CalDavServer(manager.UnionId);
+            CalendarInfo info = NewCalendar(manager, "Old");
+            string subscription = Guid.NewGuid() + "-subscribe";
+            Assert.True(dav.CreateCollection(subscription, "Public holidays", "#999999"));
+            Assert.True(manager.AddCalDAVCalendar(new Collection { ID = subscription, Name = "Public holidays", Color = "#999999" }));
+            CalendarInfo subscribed = manager.GetAllCalendars().Single(c => c.CalendarID == subscription);
+
+            Assert.True(manager.RemoveCalendarInfo(info));
+            Assert.True(subscribed.IsReadOnly);
+            Assert.True(manager.RemoveCalendarInfo(subscribed));
+
+            Assert.DoesNotContain(dav.GetCalendars(), c => c.ID == info.CalendarID || c.ID == subscription);
+            Assert.False(File.Exists(info.LocalPath));
+            Assert.DoesNotContain(manager.GetAllCalendars(), c => c == info || c == subscribed);
+        }
+
+        [Fact]
+        public void AfterSignInTheSyncThreadWaitsWhileThereAreNoCalendarsAndBringsInOneMadeOnTheServer()
+        {
+            CalendarManager manager = SignIn();
+            CalDavServer dav = new CalDavServer(manager.UnionId);
+            foreach (CalendarInfo info in manager.GetAllCalendars())
+                manager.RemoveCalendarInfo(info);
+            Assert.Empty(dav.GetCalendars());
+            int propfinds = server.Propfinds;
+            string id = Guid.NewGuid().ToString();
+
+            manager.StartSyncThread();
+            try
+            {
+                Thread.Sleep(7000); // the thread waits 5 s before its first pass
+                Assert.InRange(server.Propfinds - propfinds, 1, 2);
+                Assert.True(dav.CreateCollection(id, "Shared", "#00AA00"));
+                manager.SyncCalendars();
+                Assert.True(WaitFor(() => manager.GetAllCalendars().Any(c => c.CalendarID == id) && !manager.IsSyncing));
+            }
+            finally
+            {
+                manager.StopSyncThread();
+            }
+            Assert.Equal("Shared", manager.GetAllCalendars().Single(c => c.CalendarID == id).Name);
+        }
+
+        [Fact]
+        public void BugReportSendReachesTheFeedbackServer()
+        {
+            string problem = "Sync stopped " + Guid.NewGuid();
+            using (FormBugReport form = new FormBugReport())
+            {
+                FieldInfo text = typeof(FormBugReport).GetField("textBoxProblem", BindingFlags.NonPublic | BindingFlags.Instance);
+                ((TextBox)text.GetValue(form)).Text = problem;
+                typeof(FormBugReport).GetMethod("PostData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            }
+
+            string folder = Path.Combine(server.DataPath, "feedback");
+            Assert.True(WaitFor(() => Directory.Exists(folder) && Directory.GetFiles(folder).Any(f => File.ReadAllText(f).Contains(problem))));
+        }
+
+        [Fact]
+        public void WeatherAnalyzerHoldsAForecastForToday()
+        {
+            WeatherAnalyzer analyzer = WeatherAnalyzer.GetWeatherAnalyzer();
+
+            WeatherAnalyzer.WeatherIndication today = analyzer.ObjWeathers[DateTime.Today];
+            WeatherForecast.WeatherItem item = today;
+            Assert.True(item.LowTemperature <= item.HighTemperature);
+            Assert.True(File.Exists(today.ImgFilename));
+            Assert.Equal(today.ImgFilename, item.Image);
+        }
+    }
+}
