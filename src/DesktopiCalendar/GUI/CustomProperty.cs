@@ -424,9 +424,9 @@ namespace DesktopiCalendar.GUI
         private void Changed()
         {
             if (style == "calendar")
-                objForm.CalendarAttrChanged(FormSkinEdit.CalendarPropertyType.Month);
-            else if (style == "singleRow")
                 objForm.CalendarAttrChanged(FormSkinEdit.CalendarPropertyType.Year);
+            else if (style == "singleRow")
+                objForm.SingleRowCalendarAttrChanged(FormSkinEdit.SingleRowPropertyType.Year);
         }
     }
     internal class CustomerBackgrd : CustomerParent
@@ -866,5 +866,42 @@ namespace DesktopiCalendar.GUI
         public override bool ShouldSerializeValue(object component) { return false; }
 
 
+    }
+    /// <summary>
+    /// 属性表，PropertyGrid 通过 MyPropDescriptor 显示其中每一项
+    /// </summary>
+    public class MyProperties : System.Collections.Generic.List<MyProperty>, ICustomTypeDescriptor
+    {
+        public AttributeCollection GetAttributes() { return TypeDescriptor.GetAttributes(this, true); }
+
+        public string GetClassName() { return TypeDescriptor.GetClassName(this, true); }
+
+        public string GetComponentName() { return TypeDescriptor.GetComponentName(this, true); }
+
+        public TypeConverter GetConverter() { return TypeDescriptor.GetConverter(this, true); }
+
+        public EventDescriptor GetDefaultEvent() { return TypeDescriptor.GetDefaultEvent(this, true); }
+
+        public PropertyDescriptor GetDefaultProperty() { return TypeDescriptor.GetDefaultProperty(this, true); }
+
+        public object GetEditor(Type editorBaseType) { return TypeDescriptor.GetEditor(this, editorBaseType, true); }
+
+        public EventDescriptorCollection GetEvents() { return TypeDescriptor.GetEvents(this, true); }
+
+        public EventDescriptorCollection GetEvents(Attribute[] attributes) { return TypeDescriptor.GetEvents(this, attributes, true); }
+
+        public PropertyDescriptorCollection GetProperties() { return GetProperties(new Attribute[0]); }
+
+        public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
+        {
+            PropertyDescriptorCollection properties = new PropertyDescriptorCollection(null);
+            foreach (MyProperty property in this)
+            {
+                properties.Add(new MyPropDescriptor(property, attributes));
+            }
+            return properties;
+        }
+
+        public object GetPropertyOwner(PropertyDescriptor pd) { return this; }
     }
 }

@@ -1709,8 +1709,8 @@ namespace DesktopiCalendar.GUI
 
 		private void cboBoxEvent_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			this.propertyGridEvent.SelectedObject = this.customerTextDate.GetProperties();
-			DrawFontSamples(pictureBoxEvent, customerTxtHeader.Font, customerTxtHeader.Color, false);
+			this.propertyGridEvent.SelectedObject = this.cboBoxEvent.SelectedIndex == 1 ? this.customerTxtHeader.GetProperties() : this.customerPicHeader.GetProperties();
+			DisplayEventSamples(EventPropertyType.Header);
 		}
 
 		private void DisplayEventSamples(EventPropertyType type)
@@ -1963,8 +1963,8 @@ namespace DesktopiCalendar.GUI
 
 		private void listBoxMotto_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			DisplayMottoProperty((MottoPropertyType)listBoxWeather.SelectedIndex);
-			DisplayMottoSamples((MottoPropertyType)listBoxWeather.SelectedIndex);
+			DisplayMottoProperty((MottoPropertyType)listBoxMotto.SelectedIndex);
+			DisplayMottoSamples((MottoPropertyType)listBoxMotto.SelectedIndex);
 		}
 
 		private void DisplayMottoProperty(MottoPropertyType type)
@@ -2078,8 +2078,8 @@ namespace DesktopiCalendar.GUI
 
 		private void cboBoxTodo_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			this.propertyGridTodo.SelectedObject = this.customerTextDate.GetProperties();
-			DrawFontSamples(pictureBoxTodo, customerTxtHeaderTodo.Font, customerTxtHeaderTodo.Color, false);
+			this.propertyGridTodo.SelectedObject = this.cboBoxTodo.SelectedIndex == 1 ? this.customerTxtHeaderTodo.GetProperties() : this.customerPicHeaderTodo.GetProperties();
+			DisplayTodoSamples(TodoPropertyType.Header);
 		}
 
 		private void DisplayTodoSamples(TodoPropertyType type)
@@ -2216,7 +2216,7 @@ namespace DesktopiCalendar.GUI
 			todoForm = new TodoForm();
 			todoForm.ObjHeader.Bitmap = this.customerPicHeaderTodo.Picture;
             
-			if (this.cboBoxEvent.SelectedIndex == 0)
+			if (this.cboBoxTodo.SelectedIndex == 0)
 				todoForm.ObjHeader.Offset = (XmlPoint)this.customerPicHeaderTodo.Location;
 			else
 				todoForm.ObjHeader.Offset = (XmlPoint)this.customerTxtHeaderTodo.Location;
