@@ -1019,7 +1019,7 @@ namespace DesktopiCalendar.GUI
             this.tableLayoutPanel6.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanel6.Controls.Add(this.lstBoxSingleRow, 0, 0);
             this.tableLayoutPanel6.Controls.Add(this.propertyGridSingleRow, 1, 0);
-            this.tableLayoutPanel6.Controls.Add(this.picBoxSingleRow, 1, 1);
+            this.tableLayoutPanel6.Controls.Add(this.picBoxSingleRow, 0, 1);
             this.tableLayoutPanel6.Location = new System.Drawing.Point(2, 2);
             this.tableLayoutPanel6.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
             this.tableLayoutPanel6.Name = "tableLayoutPanel6";
@@ -1091,7 +1091,7 @@ namespace DesktopiCalendar.GUI
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanel1.Controls.Add(this.lstBoxCalendar, 0, 0);
             this.tableLayoutPanel1.Controls.Add(this.propertyGridCalender, 1, 0);
-            this.tableLayoutPanel1.Controls.Add(this.picBoxCalender, 1, 1);
+            this.tableLayoutPanel1.Controls.Add(this.picBoxCalender, 0, 1);
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel1.Location = new System.Drawing.Point(2, 2);
             this.tableLayoutPanel1.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);

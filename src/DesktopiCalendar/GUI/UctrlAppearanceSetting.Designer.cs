@@ -225,7 +225,7 @@ namespace DesktopiCalendar.GUI
             this.tableLayoutPanel1.Controls.Add(this.lblePercent, 1, 0);
             this.tableLayoutPanel1.Controls.Add(this.lblTransparent, 0, 0);
             this.tableLayoutPanel1.Controls.Add(this.lblOpaque, 2, 0);
-            this.tableLayoutPanel1.Controls.Add(this.trackBar1, 1, 1);
+            this.tableLayoutPanel1.Controls.Add(this.trackBar1, 0, 1);
             this.tableLayoutPanel1.Location = new System.Drawing.Point(19, 32);
             this.tableLayoutPanel1.Margin = new System.Windows.Forms.Padding(5);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
