@@ -178,6 +178,11 @@ namespace DesktopiCalendar.GUI
 
                     genSetting.GoogleSyncInterval = this.objSetting.ObjGeneralSetting.GoogleSyncInterval;
                     genSetting.SyncGoogleInterval = this.objSetting.ObjGeneralSetting.SyncGoogleInterval;
+                    genSetting.DisplayMotto = this.objSetting.ObjGeneralSetting.DisplayMotto;
+                    genSetting.StartBigCalendar = this.objSetting.ObjGeneralSetting.StartBigCalendar;
+                    genSetting.ShowThreeMonths = this.objSetting.ObjGeneralSetting.ShowThreeMonths;
+                    genSetting.SingleRow = this.objSetting.ObjGeneralSetting.SingleRow;
+                    genSetting.DisplayNote = this.objSetting.ObjGeneralSetting.DisplayNote;
 
                     Dictionary<string, AccountInfo> oldCalendarsGoogle = new Dictionary<string, AccountInfo>();
                     Dictionary<string, AccountInfo> delCalendarsGoogle = new Dictionary<string, AccountInfo>();
@@ -308,6 +313,11 @@ namespace DesktopiCalendar.GUI
 
                     genSetting.GoogleSyncInterval = this.objSetting.ObjGeneralSetting.GoogleSyncInterval;
                     genSetting.SyncGoogleInterval = this.objSetting.ObjGeneralSetting.SyncGoogleInterval;
+                    genSetting.DisplayMotto = this.objSetting.ObjGeneralSetting.DisplayMotto;
+                    genSetting.StartBigCalendar = this.objSetting.ObjGeneralSetting.StartBigCalendar;
+                    genSetting.ShowThreeMonths = this.objSetting.ObjGeneralSetting.ShowThreeMonths;
+                    genSetting.SingleRow = this.objSetting.ObjGeneralSetting.SingleRow;
+                    genSetting.DisplayNote = this.objSetting.ObjGeneralSetting.DisplayNote;
 
                     Dictionary<string, AccountInfo> oldCalendarsGoogle = new Dictionary<string, AccountInfo>();
                     Dictionary<string, AccountInfo> delCalendarsGoogle = new Dictionary<string, AccountInfo>();
