@@ -1019,7 +1019,7 @@ namespace DesktopiCalendar.GUI
             this.tableLayoutPanel6.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanel6.Controls.Add(this.lstBoxSingleRow, 0, 0);
             this.tableLayoutPanel6.Controls.Add(this.propertyGridSingleRow, 1, 0);
-            this.tableLayoutPanel6.Controls.Add(this.picBoxSingleRow, 1, 1);
+            this.tableLayoutPanel6.Controls.Add(this.picBoxSingleRow, 0, 1);
             this.tableLayoutPanel6.Location = new System.Drawing.Point(2, 2);
             this.tableLayoutPanel6.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
             this.tableLayoutPanel6.Name = "tableLayoutPanel6";
@@ -1091,7 +1091,7 @@ namespace DesktopiCalendar.GUI
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanel1.Controls.Add(this.lstBoxCalendar, 0, 0);
             this.tableLayoutPanel1.Controls.Add(this.propertyGridCalender, 1, 0);
-            this.tableLayoutPanel1.Controls.Add(this.picBoxCalender, 1, 1);
+            this.tableLayoutPanel1.Controls.Add(this.picBoxCalender, 0, 1);
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel1.Location = new System.Drawing.Point(2, 2);
             this.tableLayoutPanel1.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
@@ -1709,8 +1709,8 @@ namespace DesktopiCalendar.GUI
 
 		private void cboBoxEvent_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			this.propertyGridEvent.SelectedObject = this.customerTextDate.GetProperties();
-			DrawFontSamples(pictureBoxEvent, customerTxtHeader.Font, customerTxtHeader.Color, false);
+			this.propertyGridEvent.SelectedObject = this.cboBoxEvent.SelectedIndex == 1 ? this.customerTxtHeader.GetProperties() : this.customerPicHeader.GetProperties();
+			DisplayEventSamples(EventPropertyType.Header);
 		}
 
 		private void DisplayEventSamples(EventPropertyType type)
@@ -1963,8 +1963,8 @@ namespace DesktopiCalendar.GUI
 
 		private void listBoxMotto_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			DisplayMottoProperty((MottoPropertyType)listBoxWeather.SelectedIndex);
-			DisplayMottoSamples((MottoPropertyType)listBoxWeather.SelectedIndex);
+			DisplayMottoProperty((MottoPropertyType)listBoxMotto.SelectedIndex);
+			DisplayMottoSamples((MottoPropertyType)listBoxMotto.SelectedIndex);
 		}
 
 		private void DisplayMottoProperty(MottoPropertyType type)
@@ -2078,8 +2078,8 @@ namespace DesktopiCalendar.GUI
 
 		private void cboBoxTodo_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			this.propertyGridTodo.SelectedObject = this.customerTextDate.GetProperties();
-			DrawFontSamples(pictureBoxTodo, customerTxtHeaderTodo.Font, customerTxtHeaderTodo.Color, false);
+			this.propertyGridTodo.SelectedObject = this.cboBoxTodo.SelectedIndex == 1 ? this.customerTxtHeaderTodo.GetProperties() : this.customerPicHeaderTodo.GetProperties();
+			DisplayTodoSamples(TodoPropertyType.Header);
 		}
 
 		private void DisplayTodoSamples(TodoPropertyType type)
@@ -2216,7 +2216,7 @@ namespace DesktopiCalendar.GUI
 			todoForm = new TodoForm();
 			todoForm.ObjHeader.Bitmap = this.customerPicHeaderTodo.Picture;
             
-			if (this.cboBoxEvent.SelectedIndex == 0)
+			if (this.cboBoxTodo.SelectedIndex == 0)
 				todoForm.ObjHeader.Offset = (XmlPoint)this.customerPicHeaderTodo.Location;
 			else
 				todoForm.ObjHeader.Offset = (XmlPoint)this.customerTxtHeaderTodo.Location;
