@@ -168,7 +168,7 @@ namespace Jalveren.BigCalendar.Print
             }
 
             //设置页面显示区域
-            rect.X = margins.Right;
+            rect.X = margins.Left;
             rect.Y = margins.Top;
             rect.Width = pageableWidth - margins.Left - margins.Right;
             rect.Height = pageableHeight - margins.Top - margins.Bottom;
@@ -215,7 +215,7 @@ namespace Jalveren.BigCalendar.Print
             rectCalendar.X = rect.X;
             rectCalendar.Y = rect.Y + rectCalendarTitle.Height + rectWeek.Height;
             rectCalendar.Width = rect.Width;
-            rectCalendar.Height = rect.Height - rectCalendar.Y - Y_Distance;
+            rectCalendar.Height = rect.Height - (rectCalendar.Y - rect.Y) - Y_Distance;
 
             X_addWidth = rect.Width / 7;
             Y_addHeight = 0;
@@ -315,7 +315,7 @@ namespace Jalveren.BigCalendar.Print
             int pageableHeight = paperHeight;
 
             //设置页面显示区域
-            rect.X = margins.Right;
+            rect.X = margins.Left;
             rect.Y = margins.Top;
             rect.Width = pageableWidth - margins.Left - margins.Right;
             rect.Height = pageableHeight - margins.Top - margins.Bottom;
@@ -358,7 +358,7 @@ namespace Jalveren.BigCalendar.Print
             rectCalendar.X = rect.X;
             rectCalendar.Y = rect.Y + rectCalendarTitle.Height + rectWeek.Height;
             rectCalendar.Width = rect.Width;
-            rectCalendar.Height = rect.Height - rectCalendar.Y - Y_Distance;
+            rectCalendar.Height = rect.Height - (rectCalendar.Y - rect.Y) - Y_Distance;
 
             //Change the size for landscape layout
             float X_addWidth = rect.Width / 7;
