@@ -436,7 +436,7 @@ namespace Jalveren.BigCalendar.Controls {
                         this.mouseoperate.Date = dt;
                         DragEvent.EventData.Start = dt;
                         DragEvent.EventData.End = dt1;
-                        DragEvent.EventData.Duration = (Duration)(dt - dt1);
+                        DragEvent.EventData.Duration = (Duration)(dt1 - dt);
                         DragEvent.ObjOccurrence.Period.StartTime = dt;
                         DragEvent.ObjOccurrence.Period.EndTime = dt1;
 
@@ -462,6 +462,7 @@ namespace Jalveren.BigCalendar.Controls {
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Advanced)]
         protected override void OnDragLeave(EventArgs e) {
+            base.OnDragLeave(e);
         }
 
         protected override void OnDragOver(DragEventArgs drgevent) {

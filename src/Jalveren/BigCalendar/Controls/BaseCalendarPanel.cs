@@ -242,8 +242,8 @@ namespace Jalveren.BigCalendar.Controls
             foreach (Occurrence oc in dataList)
             {
                 if (oc.Component is Todo) continue;//todo事件暂时不显示
-                if (InternalCalendarView.GetCellbyDate(oc.Period.StartTime.UTC.ToLocalTime().Date) != null
-                    || InternalCalendarView.GetCellbyDate(oc.Period.EndTime.Value.Date) != null)
+                if (oc.Period.StartTime.UTC.ToLocalTime().Date <= InternalCalendarView.LastDate
+                    && oc.Period.EndTime.UTC.ToLocalTime() >= InternalCalendarView.FirstDate)
                 {
                     CalendarEvent eventView = new CalendarEvent();
 

@@ -24,11 +24,9 @@ namespace Jalveren.BigCalendar.Controls
         private BaseCalendarPanel MainCalendarPanel;
         private AlldayWeekCalendarPanel HeaderCalendarPanel;
         private ListPannel listPannel = null;
-        private SearchListView searchView;
 
         private iCalendarCollection calList;
         private List<BaseCalendarPanel> calPanelList;
-        private List<SearchListView> searchList;
 
         private DateTime selectedDate;
         private ViewType calendarViewType;
@@ -72,7 +70,6 @@ namespace Jalveren.BigCalendar.Controls
             this.selectedDate = DateTime.Now.Date;
             this.calendarViewType = ViewType.Week;
             calPanelList = new List<BaseCalendarPanel>();
-            searchList = new List<SearchListView>();
 
             CreatePanel();
             this.customScrollbar1.ThemeName = "CalendarScrollbar";
@@ -305,17 +302,12 @@ namespace Jalveren.BigCalendar.Controls
             {
                 panel.Dispose();
             }
-            foreach (SearchListView view in searchList)
-            {
-                view.Dispose();
-            }
             if (this.listPannel != null)
             {
                 this.listPannel.Dispose();
                 this.listPannel = null;
             }
             calPanelList.Clear();
-            searchList.Clear();
 
             switch (calendarViewType)
             {
@@ -734,12 +726,7 @@ namespace Jalveren.BigCalendar.Controls
                 {
                     return;
                 }
-                if (calendarViewType != ViewType.List)
-                {
-                    splitContainer1.Panel1Collapsed = false;
-                    splitContainer1.SplitterDistance = HeaderCalendarPanel.Height;
-                }
-                else if (calendarViewType != ViewType.Search)
+                if (calendarViewType != ViewType.List && calendarViewType != ViewType.Search)
                 {
                     splitContainer1.Panel1Collapsed = false;
                     splitContainer1.SplitterDistance = HeaderCalendarPanel.Height;
@@ -814,12 +801,7 @@ namespace Jalveren.BigCalendar.Controls
             }
             else if (HeaderCalendarPanel.EventViewCount != 0)
             {
-                if (calendarViewType != ViewType.List)
-                {
-                    splitContainer1.Panel1Collapsed = false;
-                    splitContainer1.SplitterDistance = HeaderCalendarPanel.Height;
-                }
-                else if (calendarViewType != ViewType.Search)
+                if (calendarViewType != ViewType.List && calendarViewType != ViewType.Search)
                 {
                     splitContainer1.Panel1Collapsed = false;
                     splitContainer1.SplitterDistance = HeaderCalendarPanel.Height;

@@ -29,6 +29,7 @@ namespace Jalveren.BigCalendar.Controls
 
 		DateTime startTime;
 		DateTime endTime;
+		string searchStr = null;
 		protected CalendarView InternalCalendarView;
 
 		List<CalendarEvent> ListOccurrence
@@ -95,6 +96,7 @@ namespace Jalveren.BigCalendar.Controls
 		{
 			this.startTime=startTime;
 			this.endTime=endTime;
+			this.searchStr = null;
 
             calendars.GetEvents(ListOccurrence, startTime, endTime);
             ListOccurrence.Sort(CalendarEvent.CompareEvent);
@@ -103,6 +105,7 @@ namespace Jalveren.BigCalendar.Controls
 
 		public void GetSearchResult(string searchStr)
 		{
+			this.searchStr = searchStr;
 			calendars.GetSearchResult(ListOccurrence, searchStr);
             ListOccurrence.Sort(CalendarEvent.CompareEvent);
 			PrepareContentViews();
@@ -170,7 +173,10 @@ namespace Jalveren.BigCalendar.Controls
 
 		private void RefreshData()
 		{
-			GetEvent(startTime , endTime);
+			if (searchStr != null)
+				GetSearchResult(searchStr);
+			else
+				GetEvent(startTime , endTime);
 			PrepareBmp();
 			Invalidate();
 

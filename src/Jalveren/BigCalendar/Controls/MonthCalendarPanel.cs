@@ -464,6 +464,7 @@ namespace Jalveren.BigCalendar.Controls
             newVEvent.UID = (Text)System.Guid.NewGuid().ToString();
             newVEvent.Start.Value = usingDate.Date+eventData.DTStart.TimeOfDay ;
             newVEvent.End.Value = newVEvent.Start.Value + (TimeSpan)eventData.Duration;
+            destCalendar.CalObject.AddChild(newVEvent);
             Debug.Print("added event count is {0} ", destCalendar.CalObject.Events.Count);
             destCalendar.CalObject.SaveToIcs();
             CalendarManager.Instance().BuildCalendarCollection();

@@ -41,7 +41,7 @@ namespace Jalveren.BigCalendar.Controls
                 }
                 else
                 {
-                    int i = value.Month - this.selectedDate.Month;
+                    int i = (value.Year - this.selectedDate.Year) * 12 + value.Month - this.selectedDate.Month;
                     if (i < 0 && i > -5)
                     {
                         foreach (CalendarView cv in CalendarList)
@@ -211,7 +211,7 @@ namespace Jalveren.BigCalendar.Controls
                 {
                     if (cell.r.Contains(e.Location) && cell.IsCurrentMonth)
                     {
-                        this.selectedDate = cell.Date;
+                        this.SelectedDate = cell.Date;
                         this.PrepareBmp();
                         this.DrawBmptoWindow();
                         break;
