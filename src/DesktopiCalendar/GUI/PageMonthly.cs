@@ -9,6 +9,9 @@ using DDay.iCal.DataTypes;
 
 namespace DesktopiCalendar.GUI
 {
+    //循环规则页面的内容改变
+    public delegate void RecurrenceChanged(object sender, EventArgs e);
+
     public class PageMonthly : System.Windows.Forms.UserControl
     {
         public PageMonthly()
