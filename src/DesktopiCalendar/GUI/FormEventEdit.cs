@@ -821,6 +821,7 @@ namespace DesktopiCalendar.GUI
             XEventHandler.ShouldRefresh(RefreshType.CLDRefresh);
             if (!fromMooCalendar&&MainForm.MooCalendar != null) MainForm.MooCalendar.RefreshData();
             SysLog.AddLog("Save an event down");
+            DialogResult = DialogResult.OK;
             this.Close();
         }
 
@@ -1133,8 +1134,8 @@ namespace DesktopiCalendar.GUI
         private System.Windows.Forms.Label lblRule;
         private System.Windows.Forms.DateTimePicker dtPickerEnd;
         private System.Windows.Forms.GroupBox groupBox1;
-        private DesktopiCalendar.Control.NullableDateTimePicker dtPickerFromTime;
-        private DesktopiCalendar.Control.NullableDateTimePicker dtPickerToTime;
+        private Jalveren.BigCalendar.Controls.NullableDateTimePicker dtPickerFromTime;
+        private Jalveren.BigCalendar.Controls.NullableDateTimePicker dtPickerToTime;
         private PageNone objPageNone;
         private PageYearly objPageYearly;
         private PageMonthly objPageMonthly;
@@ -1168,10 +1169,10 @@ namespace DesktopiCalendar.GUI
             this.tabPageEvent = new System.Windows.Forms.TabPage();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             this.linkLabel1 = new System.Windows.Forms.LinkLabel();
-            this.dtPickerToTime = new DesktopiCalendar.Control.NullableDateTimePicker();
+            this.dtPickerToTime = new Jalveren.BigCalendar.Controls.NullableDateTimePicker();
             this.lblCalendar = new System.Windows.Forms.Label();
             this.cboBoxAlarm = new System.Windows.Forms.ComboBox();
-            this.dtPickerFromTime = new DesktopiCalendar.Control.NullableDateTimePicker();
+            this.dtPickerFromTime = new Jalveren.BigCalendar.Controls.NullableDateTimePicker();
             this.lblAlarm = new System.Windows.Forms.Label();
             this.cboBoxCategory = new System.Windows.Forms.ComboBox();
             this.cboBoxCalendar = new System.Windows.Forms.ComboBox();
@@ -1826,7 +1827,6 @@ namespace DesktopiCalendar.GUI
             // 
             // btnOk
             // 
-            this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOk.Location = new System.Drawing.Point(308, 455);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);

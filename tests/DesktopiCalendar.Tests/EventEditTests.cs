@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DesktopiCalendar.GUI;
+using DesktopiCalendar.Kernel;
+using DesktopiCalendar.Kernel.Calendars;
+using Xunit;
+
+namespace DesktopiCalendar.Tests
+{
+    public class EventEditTests
+    {
+        private static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        private static CalendarInfo Work()
+        {
+            TestData.Init();
+            return CalendarManager.Instance().GetAllCalendars().Single(c => c.Name == "Work");
+        }
+
+        // Clicks the button; the message boxes it opens are answered with `answer`, the first one's text returned.
+        private static string Click(Button button, DialogResult answer = DialogResult.OK)
+        {
+            string shown = null;
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != button.FindForm() && f.Modal);
+                    if (box == null)
+                        return;
+                    shown = shown ?? Get<string>(box, "msgbox_text"); // Mono's MessageBoxForm
+                    box.DialogResult = answer;
+                };
+                timer.Start();
+                button.PerformClick();
+            }
+            return shown;
+        }
+
+        private static FormEventEdit NewEvent(DateTime date, string summary)
+        {
+            FormEventEdit form = new FormEventEdit(date);
+            form.Show();
+            Get<TextBox>(form, "txtBoxSummary").Text = summary;
+            return form;
+        }
+
+        private static CalendarEvent Occurrence(DateTime date, string summary)
+        {
+            List<CalendarEvent> list = new List<CalendarEvent>();
+            CalendarManager.Instance().GetEvents(list, date, date.AddDays(1).AddSeconds(-1));
+            return list.Single(e => e.Summary == summary);
+        }
+
+        [Fact]
+        public void NewWeeklyEventIsSavedAndShowsItsFieldsWhenOpenedAgain()
+        {
+            CalendarInfo work = Work();
+            FormEventEdit form = NewEvent(new DateTime(2026, 4, 6), "Yoga"); // a Monday
+            Get<TextBox>(form, "txtBoxLocation").Text = "Gym";
+            Get<ComboBox>(form, "cboBoxAlarm").SelectedIndex = 1;
+            Get<ComboBox>(form, "cboTimeToAlarm").SelectedIndex = 2;
+            Get<ComboBox>(form, "cboBoxCategory").SelectedIndex = 3;
+            Get<TabControl>(form, "tabControl1").SelectedIndex = 1;
+            Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex = 2;
+            Get<CheckBox[]>(Get<PageWeekly>(form, "objPageWeekly"), "ckBoxDays")[(int)DayOfWeek.Wednesday].Checked = true;
+            Click(Get<Button>(form, "btnOk"));
+
+            string ics = File.ReadAllText(work.LocalPath);
+            Assert.Contains("SUMMARY:Yoga", ics);
+            Assert.Contains("LOCATION:Gym", ics);
+            Assert.Contains("RRULE:FREQ=WEEKLY;BYDAY=MO,WE", ics);
+            Assert.Contains("TRIGGER:-PT15M", ics);
+            Assert.Contains("CATEGORIES:Business", ics);
+            List<CalendarEvent> week = new List<CalendarEvent>();
+            CalendarManager.Instance().GetEvents(week, new DateTime(2026, 4, 13), new DateTime(2026, 4, 19, 23, 59, 59));
+            Assert.Equal(new[] { 13, 15 }, week.Where(e => e.Summary == "Yoga").Select(e => e.StartDate.Day));
+
+            CalendarEvent yoga = Occurrence(new DateTime(2026, 4, 15), "Yoga");
+            form = new FormEventEdit(yoga);
+            form.Show();
+            Assert.Equal("Yoga", Get<TextBox>(form, "txtBoxSummary").Text);
+            Assert.Equal("Gym", Get<TextBox>(form, "txtBoxLocation").Text);
+            Assert.Equal(2, Get<ComboBox>(form, "cboTimeToAlarm").SelectedIndex);
+            Assert.Equal(3, Get<ComboBox>(form, "cboBoxCategory").SelectedIndex);
+            Assert.Equal(2, Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex);
+            Assert.Equal(new[] { false, true, false, true, false, false, false },
+                Get<CheckBox[]>(Get<PageWeekly>(form, "objPageWeekly"), "ckBoxDays").Select(c => c.Checked));
+            form.Close();
+            work.CalObject.DeleteEvent(yoga.EventData);
+        }
+
+        [Fact]
+        public void EveryWeekdayOnTheDailyPageComesBackOnTheDailyPage()
+        {
+            CalendarInfo work = Work();
+            FormEventEdit form = NewEvent(new DateTime(2026, 5, 4), "Stand-up");
+            Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex = 1;
+            Get<RadioButton>(Get<PageDaily>(form, "objPageDaily"), "rdoBtnWeekday").Checked = true;
+            Click(Get<Button>(form, "btnOk"));
+
+            Assert.Contains("RRULE:FREQ=WEEKLY;BYDAY=MO,TU,WE,TH,FR", File.ReadAllText(work.LocalPath));
+            CalendarEvent standUp = Occurrence(new DateTime(2026, 5, 8), "Stand-up");
+            form = new FormEventEdit(standUp);
+            form.Show();
+            Assert.Equal(1, Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex);
+            Assert.True(Get<RadioButton>(Get<PageDaily>(form, "objPageDaily"), "rdoBtnWeekday").Checked);
+            form.Close();
+            work.CalObject.DeleteEvent(standUp.EventData);
+        }
+
+        [Fact]
+        public void OkWithAnEmptySummaryWarnsAndKeepsTheDialogOpenWithItsInput()
+        {
+            CalendarInfo work = Work();
+            FormEventEdit form = new FormEventEdit(new DateTime(2026, 6, 1));
+            string warning = null, location = null;
+            using (Timer later = new Timer { Interval = 300 })
+            {
+                later.Tick += delegate { later.Stop(); location = Get<TextBox>(form, "txtBoxLocation").Text; form.Close(); };
+                form.Shown += delegate
+                {
+                    Get<TextBox>(form, "txtBoxLocation").Text = "Library";
+                    warning = Click(Get<Button>(form, "btnOk"));
+                    later.Start();
+                };
+                form.ShowDialog();
+            }
+
+            Assert.Equal(Languages.FmtResString("formEventEdittxtBoxSummaryText"), warning);
+            Assert.Equal("Library", location); // null: the dialog closed itself
+            Assert.DoesNotContain("Library", File.ReadAllText(work.LocalPath));
+        }
+    }
+}
