@@ -114,10 +114,10 @@ namespace DesktopiCalendar {
 				
 				foreach(CustomerCalendar customerCalendar in lst) {
 					if(customerCalendar.Changed) {
-						CalendarInfo calendarInfo = new CalendarInfo();
+						CalendarInfo calendarInfo = calendars[lst.IndexOf(customerCalendar)];
 						calendarInfo.Name = customerCalendar.CldName;
 						calendarInfo.LocalPath = customerCalendar.Path;
-						calendarInfo.Color = ColorTranslator.FromHtml("#"+ImageProcessing.WriteHexString(customerCalendar.Color.A, customerCalendar.Color.R, customerCalendar.Color.G, customerCalendar.Color.B));
+						calendarInfo.CalObject.SetColorProperty(ColorTranslator.FromHtml("#"+ImageProcessing.WriteHexString(customerCalendar.Color.A, customerCalendar.Color.R, customerCalendar.Color.G, customerCalendar.Color.B)));
 						calendarInfo.Icon = customerCalendar.Icon;
 						lst1.Add(calendarInfo);
 					}
@@ -159,8 +159,7 @@ namespace DesktopiCalendar {
 					int row = dataGridViewCM.SelectedRows[0].Index;
 					if(row >= 0) {
 						if(objCalManager.RemoveCalendarInfo(calendars[row], true)){
-							lst.RemoveAt(row);
-							dataGridViewCM.Rows.Remove(dataGridViewCM.SelectedRows[0]);
+							DisplayCalendarList();
 							if(MainForm.MooCalendar != null) MainForm.MooCalendar.RefreshData();
 							XEventHandler.ShouldRefresh(RefreshType.Refresh_calendarEditor | RefreshType.Refresh_EventEditForm | RefreshType.Refresh_EventViewForm | RefreshType.Refresh_pageCalendar | RefreshType.Refresh_monthAgendaNoteForm);
 							objCalManager.SaveToFile();

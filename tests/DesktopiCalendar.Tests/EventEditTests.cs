@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
+using DesktopiCalendar.Core;
 using DesktopiCalendar.GUI;
 using DesktopiCalendar.Kernel;
 using DesktopiCalendar.Kernel.Calendars;
@@ -137,6 +141,67 @@ namespace DesktopiCalendar.Tests
             Assert.Equal(Languages.FmtResString("formEventEdittxtBoxSummaryText"), warning);
             Assert.Equal("Library", location); // null: the dialog closed itself
             Assert.DoesNotContain("Library", File.ReadAllText(work.LocalPath));
+        }
+
+        private static FormCalendarManagement Management(Setting setting, string select)
+        {
+            FormCalendarManagement form = new FormCalendarManagement(setting.AppCalendarFile);
+            form.Show();
+            Select(form, select);
+            return form;
+        }
+
+        private static void Select(FormCalendarManagement form, string calendar)
+        {
+            DataGridView grid = Get<DataGridView>(form, "dataGridViewCM");
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == calendar).Cells[0];
+        }
+
+        [Fact]
+        public void ColourChangedInCalendarManagementIsSavedOnOk()
+        {
+            Setting setting = TestData.Init();
+            CalendarInfo work = Work();
+            FormCalendarManagement form = Management(setting, "Work");
+            object properties = Get<PropertyGrid>(form, "propertyGridCM").SelectedObject;
+            TypeDescriptor.GetProperties(properties)["Color"].SetValue(properties, Color.Purple);
+            Click(Get<Button>(form, "btnOk"));
+
+            Assert.Contains("<Color>" + Color.Purple.ToArgb() + "</Color>", File.ReadAllText(setting.AppCalendarFile));
+            work.CalObject.SetColorProperty(Color.FromArgb(TestData.WorkColor));
+            CalendarManager.Instance().SaveToFile();
+        }
+
+        [Fact]
+        public void DeletingCalendarsOneAfterTheOtherRemovesTheSelectedOnes()
+        {
+            Setting setting = TestData.Init();
+            // a CalDAV server that accepts every request
+            HttpListener server = new HttpListener();
+            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            server.Prefixes.Add("http://localhost:" + port + "/");
+            server.Start();
+            new System.Threading.Thread(() => { try { while (true) server.GetContext().Response.Close(); } catch (HttpListenerException) { } }) { IsBackground = true }.Start();
+            CalDavServer.Protocol = "http://";
+            CalDavServer.Domain = "localhost:" + port;
+            LoginWindow.AccessToken = new RestClient.AccessToken { Token = "token" };
+            CalendarManager.Instance().AddCalDAVCalendar(new Collection { ID = "spare-1", Name = "Spare 1" });
+            CalendarManager.Instance().AddCalDAVCalendar(new Collection { ID = "spare-2", Name = "Spare 2" });
+
+            FormCalendarManagement form = Management(setting, "Spare 1");
+            Click(Get<Button>(form, "btnDelete"));
+            Select(form, "Spare 2");
+            Click(Get<Button>(form, "btnDelete"));
+
+            Assert.Equal(new[] { "Work" }, CalendarManager.Instance().GetAllCalendars().Select(c => c.Name));
+            Assert.DoesNotContain("Spare", File.ReadAllText(setting.AppCalendarFile));
+            form.Close();
+            CalDavServer.Protocol = "https://";
+            CalDavServer.Domain = "calendar-sync.example";
+            server.Close();
         }
     }
 }
