@@ -185,6 +185,7 @@ namespace DesktopiCalendar.Tests
             server.Prefixes.Add("http://localhost:" + port + "/");
             server.Start();
             new System.Threading.Thread(() => { try { while (true) server.GetContext().Response.Close(); } catch (HttpListenerException) { } }) { IsBackground = true }.Start();
+            string protocol = CalDavServer.Protocol, domain = CalDavServer.Domain;
             CalDavServer.Protocol = "http://";
             CalDavServer.Domain = "localhost:" + port;
             LoginWindow.AccessToken = new RestClient.AccessToken { Token = "token" };
@@ -199,8 +200,8 @@ namespace DesktopiCalendar.Tests
             Assert.Equal(new[] { "Work" }, CalendarManager.Instance().GetAllCalendars().Select(c => c.Name));
             Assert.DoesNotContain("Spare", File.ReadAllText(setting.AppCalendarFile));
             form.Close();
-            CalDavServer.Protocol = "https://";
-            CalDavServer.Domain = "calendar-sync.example";
+            CalDavServer.Protocol = protocol;
+            CalDavServer.Domain = domain;
             server.Close();
         }
     }
