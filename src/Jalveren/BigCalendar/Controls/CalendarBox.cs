@@ -1013,7 +1013,7 @@ namespace Jalveren.BigCalendar.Controls
                 this.customScrollbar1.DisplayLength = this.splitContainer2.Height;
                 this.MainCalendarPanel.Visible = false;
                 this.MainCalendarPanel.Size = this.splitContainer2.Panel1.Size;
-                this.MainCalendarPanel.Width = this.splitContainer2.Panel1.Width + SystemInformation.VerticalScrollBarWidth;
+                this.MainCalendarPanel.Width += SystemInformation.VerticalScrollBarWidth;
                 this.MainCalendarPanel.Visible = true;
             }
             if (this.listPannel != null)
