@@ -299,7 +299,7 @@ namespace Jalveren.BigCalendar.Core
                 g.Canvas.DrawString(s, this.Font, brush, r, this.Format);
                 r.Offset(sw, 0);
                 r.Width = r.Height;
-                Bitmap b = new Bitmap(sfile);
+                Bitmap b = new Bitmap(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(sfile)));
                 g.Canvas.DrawImage(b, r);
                 b.Dispose();
                 brush.Dispose();
