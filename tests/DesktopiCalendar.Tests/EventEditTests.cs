@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Windows.Forms;
+using DesktopiCalendar.Core;
+using DesktopiCalendar.GUI;
+using DesktopiCalendar.Kernel;
+using DesktopiCalendar.Kernel.Calendars;
+using Xunit;
+
+namespace DesktopiCalendar.Tests
+{
+    public class EventEditTests
+    {
+        private static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        private static CalendarInfo Work()
+        {
+            TestData.Init();
+            return CalendarManager.Instance().GetAllCalendars().Single(c => c.Name == "Work");
+        }
+
+        // Clicks the button; the message boxes it opens are answered with `answer`, the first one's text returned.
+        private static string Click(Button button, DialogResult answer = DialogResult.OK)
+        {
+            string shown = null;
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != button.FindForm() && f.Modal);
+                    if (box == null)
+                        return;
+                    shown = shown ?? Get<string>(box, "msgbox_text"); // Mono's MessageBoxForm
+                    box.DialogResult = answer;
+                };
+                timer.Start();
+                button.PerformClick();
+            }
+            return shown;
+        }
+
+        private static FormEventEdit NewEvent(DateTime date, string summary)
+        {
+            FormEventEdit form = new FormEventEdit(date);
+            form.Show();
+            Get<TextBox>(form, "txtBoxSummary").Text = summary;
+            return form;
+        }
+
+        private static CalendarEvent Occurrence(DateTime date, string summary)
+        {
+            List<CalendarEvent> list = new List<CalendarEvent>();
+            CalendarManager.Instance().GetEvents(list, date, date.AddDays(1).AddSeconds(-1));
+            return list.Single(e => e.Summary == summary);
+        }
+
+        [Fact]
+        public void NewWeeklyEventIsSavedAndShowsItsFieldsWhenOpenedAgain()
+        {
+            CalendarInfo work = Work();
+            FormEventEdit form = NewEvent(new DateTime(2026, 4, 6), "Yoga"); // a Monday
+            Get<TextBox>(form, "txtBoxLocation").Text = "Gym";
+            Get<ComboBox>(form, "cboBoxAlarm").SelectedIndex = 1;
+            Get<ComboBox>(form, "cboTimeToAlarm").SelectedIndex = 2;
+            Get<ComboBox>(form, "cboBoxCategory").SelectedIndex = 3;
+            Get<TabControl>(form, "tabControl1").SelectedIndex = 1;
+            Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex = 2;
+            Get<CheckBox[]>(Get<PageWeekly>(form, "objPageWeekly"), "ckBoxDays")[(int)DayOfWeek.Wednesday].Checked = true;
+            Click(Get<Button>(form, "btnOk"));
+
+            string ics = File.ReadAllText(work.LocalPath);
+            Assert.Contains("SUMMARY:Yoga", ics);
+            Assert.Contains("LOCATION:Gym", ics);
+            Assert.Contains("RRULE:FREQ=WEEKLY;BYDAY=MO,WE", ics);
+            Assert.Contains("TRIGGER:-PT15M", ics);
+            Assert.Contains("CATEGORIES:Business", ics);
+            List<CalendarEvent> week = new List<CalendarEvent>();
+            CalendarManager.Instance().GetEvents(week, new DateTime(2026, 4, 13), new DateTime(2026, 4, 19, 23, 59, 59));
+            Assert.Equal(new[] { 13, 15 }, week.Where(e => e.Summary == "Yoga").Select(e => e.StartDate.Day));
+
+            CalendarEvent yoga = Occurrence(new DateTime(2026, 4, 15), "Yoga");
+            form = new FormEventEdit(yoga);
+            form.Show();
+            Assert.Equal("Yoga", Get<TextBox>(form, "txtBoxSummary").Text);
+            Assert.Equal("Gym", Get<TextBox>(form, "txtBoxLocation").Text);
+            Assert.Equal(2, Get<ComboBox>(form, "cboTimeToAlarm").SelectedIndex);
+            Assert.Equal(3, Get<ComboBox>(form, "cboBoxCategory").SelectedIndex);
+            Assert.Equal(2, Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex);
+            Assert.Equal(new[] { false, true, false, true, false, false, false },
+                Get<CheckBox[]>(Get<PageWeekly>(form, "objPageWeekly"), "ckBoxDays").Select(c => c.Checked));
+            form.Close();
+            work.CalObject.DeleteEvent(yoga.EventData);
+        }
+
+        [Fact]
+        public void EveryWeekdayOnTheDailyPageComesBackOnTheDailyPage()
+        {
+            CalendarInfo work = Work();
+            FormEventEdit form = NewEvent(new DateTime(2026, 5, 4), "Stand-up");
+            Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex = 1;
+            Get<RadioButton>(Get<PageDaily>(form, "objPageDaily"), "rdoBtnWeekday").Checked = true;
+            Click(Get<Button>(form, "btnOk"));
+
+            Assert.Contains("RRULE:FREQ=WEEKLY;BYDAY=MO,TU,WE,TH,FR", File.ReadAllText(work.LocalPath));
+            CalendarEvent standUp = Occurrence(new DateTime(2026, 5, 8), "Stand-up");
+            form = new FormEventEdit(standUp);
+            form.Show();
+            Assert.Equal(1, Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex);
+            Assert.True(Get<RadioButton>(Get<PageDaily>(form, "objPageDaily"), "rdoBtnWeekday").Checked);
+            form.Close();
+            work.CalObject.DeleteEvent(standUp.EventData);
+        }
+
+        [Fact]
+        public void OkWithAnEmptySummaryWarnsAndKeepsTheDialogOpenWithItsInput()
+        {
+            CalendarInfo work = Work();
+            FormEventEdit form = new FormEventEdit(new DateTime(2026, 6, 1));
+            string warning = null, location = null;
+            using (Timer later = new Timer { Interval = 300 })
+            {
+                later.Tick += delegate { later.Stop(); location = Get<TextBox>(form, "txtBoxLocation").Text; form.Close(); };
+                form.Shown += delegate
+                {
+                    Get<TextBox>(form, "txtBoxLocation").Text = "Library";
+                    warning = Click(Get<Button>(form, "btnOk"));
+                    later.Start();
+                };
+                form.ShowDialog();
+            }
+
+            Assert.Equal(Languages.FmtResString("formEventEdittxtBoxSummaryText"), warning);
+            Assert.Equal("Library", location); // null: the dialog closed itself
+            Assert.DoesNotContain("Library", File.ReadAllText(work.LocalPath));
+        }
+
+        private static FormCalendarManagement Management(Setting setting, string select)
+        {
+            FormCalendarManagement form = new FormCalendarManagement(setting.AppCalendarFile);
+            form.Show();
+            Select(form, select);
+            return form;
+        }
+
+        private static void Select(FormCalendarManagement form, string calendar)
+        {
+            DataGridView grid = Get<DataGridView>(form, "dataGridViewCM");
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == calendar).Cells[0];
+        }
+
+        [Fact]
+        public void ColourChangedInCalendarManagementIsSavedOnOk()
+        {
+            Setting setting = TestData.Init();
+            CalendarInfo work = Work();
+            FormCalendarManagement form = Management(setting, "Work");
+            object properties = Get<PropertyGrid>(form, "propertyGridCM").SelectedObject;
+            TypeDescriptor.GetProperties(properties)["Color"].SetValue(properties, Color.Purple);
+            Click(Get<Button>(form, "btnOk"));
+
+            Assert.Contains("<Color>" + Color.Purple.ToArgb() + "</Color>", File.ReadAllText(setting.AppCalendarFile));
+            work.CalObject.SetColorProperty(Color.FromArgb(TestData.WorkColor));
+            CalendarManager.Instance().SaveToFile();
+        }
+
+        [Fact]
+        public void DeletingCalendarsOneAfterTheOtherRemovesTheSelectedOnes()
+        {
+            Setting setting = TestData.Init();
+            // a CalDAV server that accepts every request
+            HttpListener server = new HttpListener();
+            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            server.Prefixes.Add("http://localhost:" + port + "/");
+            server.Start();
+            new System.Threading.Thread(() => { try { while (true) server.GetContext().Response.Close(); } catch (HttpListenerException) { } }) { IsBackground = true }.Start();
+            string protocol = CalDavServer.Protocol, domain = CalDavServer.Domain;
+            CalDavServer.Protocol = "http://";
+            CalDavServer.Domain = "localhost:" + port;
+            LoginWindow.AccessToken = new RestClient.AccessToken { Token = "token" };
+            CalendarManager.Instance().AddCalDAVCalendar(new Collection { ID = "spare-1", Name = "Spare 1" });
+            CalendarManager.Instance().AddCalDAVCalendar(new Collection { ID = "spare-2", Name = "Spare 2" });
+
+            FormCalendarManagement form = Management(setting, "Spare 1");
+            Click(Get<Button>(form, "btnDelete"));
+            Select(form, "Spare 2");
+            Click(Get<Button>(form, "btnDelete"));
+
+            Assert.Equal(new[] { "Work" }, CalendarManager.Instance().GetAllCalendars().Select(c => c.Name));
+            Assert.DoesNotContain("Spare", File.ReadAllText(setting.AppCalendarFile));
+            form.Close();
+            CalDavServer.Protocol = protocol;
+            CalDavServer.Domain = domain;
+            server.Close();
+        }
+    }
+}
