@@ -178,7 +178,7 @@ namespace Jalveren.BigCalendar.Controls
         private void calendarListPanel1_RenameCalenar(object sender, EventArgs e)
         {
             if (calendarListPanel1.treeView.SelectedNode != null &&
-                calendarListPanel1.treeView.SelectedNode.Type == CalendarTree.CalendarTreeNode.NodeType.NodeCalendar)
+                calendarListPanel1.treeView.SelectedNode.Type == TaskTree.TaskTreeNode.NodeType.NodeCalendar)
             {
                 Rectangle rc = calendarListPanel1.treeView.SelectedNode.TextRect;
                 Point pt = new Point(calendarListPanel1.treeView.Location.X, calendarListPanel1.treeView.Location.Y + 4);

@@ -3,11 +3,12 @@ using DesktopiCalendar.GUI;
 using DesktopiCalendar.Kernel;
 using DesktopiCalendar.Kernel.Calendars;
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Jalveren.BigCalendar.Controls.CalendarTree;
+using Jalveren.BigCalendar.Controls.TaskTree;
 using Jalveren.BigCalendar.Core;
 using Jalveren.BigCalendar.Forms;
 
@@ -18,7 +19,7 @@ namespace Jalveren.BigCalendar.Controls
         /// <summary>
         /// calendar tree
         /// </summary>
-        public CalendarTreeView treeView = null;
+        public TaskTreeView treeView = null;
         /// <summary>
         /// calendars changed event
         /// </summary>
@@ -45,15 +46,15 @@ namespace Jalveren.BigCalendar.Controls
 
             objCalendarList = CalendarManager.Instance();
 
-            treeView = new CalendarTreeView(this);
-            treeView.ReDrawEventHandler = new CalendarTreeView.ReDrawEvent(DisplayUpdate);
-            treeView.ClickEventHandler = new CalendarTreeView.ClickEvent(TreeView_Click);
-            treeView.DoubleClickEventHandler = new CalendarTreeView.DoubleClickEvent(TreeView_DoubleClick);
-            treeView.SelectEventHandler = new CalendarTreeView.SelectEvent(DisplayUpdate);
-            treeView.DragMoveEventHandler = new CalendarTreeView.DragMoveEvent(TreeView_DragMove);
-            treeView.CheckBoxEventHandler = new CalendarTreeView.CheckBoxEvent(TreeView_CheckBoxEvent);
-            treeView.ButtonEventHandler = new CalendarTreeView.ButtonEvent(TreeView_ButtonEvent);
-            treeView.MouseEnterEventHandler = new CalendarTreeView.MouseEnterEvent(TreeView_MouseEnter);
+            treeView = new TaskTreeView(this);
+            treeView.ReDrawEventHandler = new TaskTreeView.ReDrawEvent(DisplayUpdate);
+            treeView.ClickEventHandler = new TaskTreeView.ClickEvent(TreeView_Click);
+            treeView.DoubleClickEventHandler = new TaskTreeView.DoubleClickEvent(TreeView_DoubleClick);
+            treeView.SelectEventHandler = new TaskTreeView.SelectEvent(DisplayUpdate);
+            treeView.DragMoveEventHandler = new TaskTreeView.DragMoveEvent(TreeView_DragMove);
+            treeView.CheckBoxEventHandler = new TaskTreeView.CheckBoxEvent(TreeView_CheckBoxEvent);
+            treeView.AddButtonEventHandler = new TaskTreeView.AddButtonEvent(TreeView_ButtonEvent);
+            treeView.MouseEnterEventHandler = new TaskTreeView.MouseEnterEvent(TreeView_MouseEnter);
 
             addToolStripMenuItem.Text = DesktopiCalendar.Kernel.Languages.GetResString("CCalendarCalendarListAddMenuItem");
             calendarToolStripMenuItem.Text = DesktopiCalendar.Kernel.Languages.GetResString("CCalendarCalendarListCalendarMenuItem");
@@ -82,10 +83,10 @@ namespace Jalveren.BigCalendar.Controls
         {
             for (int i = 0; i < treeView.Count; i++)
             {
-                CalendarTreeNode rootnode = treeView[i];
+                TaskTreeNode rootnode = treeView[i];
                 for (int k = 0; k < rootnode.Count; k++)
                 {
-                    CalendarTreeNode childnode = rootnode[k];
+                    TaskTreeNode childnode = rootnode[k];
                     CalendarInfo childinfo = (CalendarInfo)childnode.Attached;
                     childinfo.CalObject.AttachPropertiestoCalendar();
                     if (obj.Properties["WISGUID"].Value == childinfo.CalendarID)
@@ -142,7 +143,7 @@ namespace Jalveren.BigCalendar.Controls
         /// <param name="name"></param>
         public void RenameCalendar(String name)
         {
-            if (treeView.SelectedNode != null && treeView.SelectedNode.Type == CalendarTreeNode.NodeType.NodeCalendar)
+            if (treeView.SelectedNode != null && treeView.SelectedNode.Type == TaskTreeNode.NodeType.NodeCalendar)
             {
                 CalendarInfo childinfo = (CalendarInfo)treeView.SelectedNode.Attached;
                 childinfo.Name = name;
@@ -252,7 +253,7 @@ namespace Jalveren.BigCalendar.Controls
             {
                 foreach (CalendarInfo objInfo in objCategory.ListItem)
                 {
-                    CalendarTreeNodeCalendar childnode = new CalendarTreeNodeCalendar(treeView, null, objInfo);
+                    TaskTreeNodeCalendar childnode = new TaskTreeNodeCalendar(treeView, null, objInfo);
 
                     if (File.Exists(Setting.Instance().AppSkinRootPath + "\\dropdown.png"))
                     {
@@ -284,15 +285,15 @@ namespace Jalveren.BigCalendar.Controls
 
         }
 
-        private void TreeView_Click(MouseEventArgs e, CalendarTreeNode node)
+        private void TreeView_Click(MouseEventArgs e, TaskTreeNode node)
         {
-            CalendarTreeNode selectedNode = treeView.SelectedNode;
+            TaskTreeNode selectedNode = treeView.SelectedNode;
 
             if (selectedNode != null)
             {
                 CleanSelectedStatus();
 
-                if (selectedNode.Type == CalendarTreeNode.NodeType.NodeCalendar)
+                if (selectedNode.Type == TaskTreeNode.NodeType.NodeCalendar)
                 {
                     CalendarInfo selectedInfo = (CalendarInfo)selectedNode.Attached;
                     selectedInfo.IsSelected = true;
@@ -315,7 +316,7 @@ namespace Jalveren.BigCalendar.Controls
             }
         }
 
-        private void TreeView_DoubleClick(MouseEventArgs e, CalendarTreeNode node)
+        private void TreeView_DoubleClick(MouseEventArgs e, TaskTreeNode node)
         {
             if (e.Button == MouseButtons.Left)
             {
@@ -323,7 +324,7 @@ namespace Jalveren.BigCalendar.Controls
             }
         }
 
-        private void TreeView_DragMove(CalendarTreeNode node, CalendarTreeNode parent, CalendarTreeNode oldParent)
+        private void TreeView_DragMove(TaskTreeNode node, TaskTreeNode parent, TaskTreeNode oldParent)
         {
             CalendarInfo info = (CalendarInfo)node.Attached;
             CalendarCategory category = (CalendarCategory)parent.Attached;
@@ -331,10 +332,10 @@ namespace Jalveren.BigCalendar.Controls
             objCalendarList.SaveToFile();
         }
 
-        private void TreeView_CheckBoxEvent(MouseEventArgs e, CalendarTreeNode node)
+        private void TreeView_CheckBoxEvent(TaskTreeNode node, List<TaskTreeNode> childen)
         {
 
-            if (node.Type == CalendarTreeNode.NodeType.NodeCalendar)
+            if (node.Type == TaskTreeNode.NodeType.NodeCalendar)
             {
                 CalendarInfo info = (CalendarInfo)node.Attached;
                 if (info != null)
@@ -362,14 +363,14 @@ namespace Jalveren.BigCalendar.Controls
             }
         }
 
-        private void TreeView_ButtonEvent(MouseEventArgs e, CalendarTreeNode node)
+        private void TreeView_ButtonEvent(TaskTreeNode node)
         {
-            if (node.Type == CalendarTreeNode.NodeType.NodeCalendar)
+            if (node.Type == TaskTreeNode.NodeType.NodeCalendar)
             {
                 CalendarInfo info = (CalendarInfo)node.Attached;
                 if (info != null)
                 {
-                    CalendarTreeNodeCalendar rnode = (CalendarTreeNodeCalendar)node;
+                    TaskTreeNodeCalendar rnode = (TaskTreeNodeCalendar)node;
                     Rectangle r = rnode.BtnRect;
 
                     Point p = treeView.NodeToPanelPoint(r.Location);
@@ -380,7 +381,7 @@ namespace Jalveren.BigCalendar.Controls
             }
         }
 
-        private void TreeView_MouseEnter(MouseEventArgs e, CalendarTreeNode node)
+        private void TreeView_MouseEnter(MouseEventArgs e, TaskTreeNode node)
         {
             toolTip.RemoveAll();
             if (node != null)
@@ -404,7 +405,7 @@ namespace Jalveren.BigCalendar.Controls
 
         private void calendarToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CalendarTreeNode objSelectedItem = treeView.SelectedNode;
+            TaskTreeNode objSelectedItem = treeView.SelectedNode;
             if (objSelectedItem != null)
             {
                 CalendarManager objManager = CalendarManager.Instance();
@@ -442,11 +443,11 @@ namespace Jalveren.BigCalendar.Controls
 
         private void removeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CalendarTreeNode selectedCalendarList = treeView.SelectedNode;
+            TaskTreeNode selectedCalendarList = treeView.SelectedNode;
 
             if (selectedCalendarList != null)
             {
-                if (selectedCalendarList.Type == CalendarTreeNode.NodeType.NodeCategory)
+                if (selectedCalendarList.Type == TaskTreeNode.NodeType.NodeCategory)
                 {
                     if (MessageBox.Show(Languages.FmtResString("CCalendarPromptMsgRemveCategory", selectedCalendarList.Text), Languages.GetResString("CCalendarPromptTitleRemveCategory"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
@@ -489,9 +490,9 @@ namespace Jalveren.BigCalendar.Controls
         {
             int[] intCustomColors = { 0xFF5757, 0x33CCFF, 0x9ABC57, 0x9ABC57, 0x9A79BC, 0xFFCC00, 0x999999, 0xFF6600, 0xCC3399 };
 
-            CalendarTreeNode selectedCalendarList = treeView.SelectedNode;
+            TaskTreeNode selectedCalendarList = treeView.SelectedNode;
 
-            if (selectedCalendarList != null && selectedCalendarList.Type == CalendarTreeNode.NodeType.NodeCalendar)
+            if (selectedCalendarList != null && selectedCalendarList.Type == TaskTreeNode.NodeType.NodeCalendar)
             {
                 CalendarInfo info = (CalendarInfo)selectedCalendarList.Attached;
 

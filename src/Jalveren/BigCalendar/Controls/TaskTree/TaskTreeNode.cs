@@ -22,7 +22,11 @@ namespace Jalveren.BigCalendar.Controls.TaskTree
             /// <summary>
             /// 待办
             /// </summary>
-            NodeTodo
+            NodeTodo,
+            /// <summary>
+            /// 日历分类
+            /// </summary>
+            NodeCategory
         }
 
         #region 内部变量 
@@ -359,6 +363,10 @@ namespace Jalveren.BigCalendar.Controls.TaskTree
             get
             {
                 return this.isSelected;
+            }
+            set
+            {
+                this.isSelected = value;
             }
         }
 
@@ -714,6 +722,10 @@ namespace Jalveren.BigCalendar.Controls.TaskTree
                     gUtil.Canvas.DrawImage(this.image,rect,new Rectangle(0,0,image.Width,image.Height),GraphicsUnit.Pixel);
                 }
             }
+
+            // 分类名称
+            if (this.type == NodeType.NodeCategory)
+                ThemeRender.GetRender("CategoryFont").Render(this.text, this.TextRect, gUtil);
 
             // 激活状态
             if (this.isMouseEnter)

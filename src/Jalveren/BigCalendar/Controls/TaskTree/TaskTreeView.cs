@@ -1,12 +1,13 @@
 using System;
+using System.Collections.Generic;
 using Jalveren.BigCalendar.Core;
 
-namespace Jalveren.BigCalendar.Controls.CalendarTree
+namespace Jalveren.BigCalendar.Controls.TaskTree
 {
    /// <summary>
    /// 日历树的视区,封装了日历树的界面逻辑
    /// </summary>
-   public class CalendarTreeView : CalendarTree
+   public class TaskTreeView : TaskTree
    {
       private const int DefaultItemHeight = 30;
 
@@ -35,7 +36,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
       private System.Drawing.Color lineColor =
          System.Drawing.Color.Black;
       //结点的拖动结点
-      private CalendarTreeNode dragedNode = null;
+      private TaskTreeNode dragedNode = null;
       //滚动条边框的矩形
       private System.Drawing.Rectangle scrollBorderRect =
          new System.Drawing.Rectangle();
@@ -55,25 +56,29 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
       private bool autoScroll = false;
       // 定时器滚动方向
       private bool upStair = false;
+      // 复选框选中时的图片
+      private System.Drawing.Image imgCkBoxChecked = null;
+      // 复选框未选中时的图片
+      private System.Drawing.Image imgCkBoxUnchecked = null;
 
-      // 结点的复选框事件委托
-      public delegate void CheckBoxEvent(System.Windows.Forms.MouseEventArgs e, CalendarTreeNode node);
+      // 结点的复选框事件委托,childen为结点的所有子孙结点
+      public delegate void CheckBoxEvent(TaskTreeNode node, List<TaskTreeNode> childen);
       public CheckBoxEvent CheckBoxEventHandler = null;
 
       // 结点的加号按钮事件委托
-      public delegate void ButtonEvent(System.Windows.Forms.MouseEventArgs e, CalendarTreeNode node);
-      public ButtonEvent ButtonEventHandler = null;
+      public delegate void AddButtonEvent(TaskTreeNode node);
+      public AddButtonEvent AddButtonEventHandler = null;
 
       // 结点的单击事件委托
-      public delegate void ClickEvent(System.Windows.Forms.MouseEventArgs e, CalendarTreeNode node);
+      public delegate void ClickEvent(System.Windows.Forms.MouseEventArgs e, TaskTreeNode node);
       public ClickEvent ClickEventHandler = null;
 
       // 结点的双击事件委托
-      public delegate void DoubleClickEvent(System.Windows.Forms.MouseEventArgs e, CalendarTreeNode node);
+      public delegate void DoubleClickEvent(System.Windows.Forms.MouseEventArgs e, TaskTreeNode node);
       public DoubleClickEvent DoubleClickEventHandler = null;
 
       // 结点的鼠标进入事件委托
-      public delegate void MouseEnterEvent(System.Windows.Forms.MouseEventArgs e, CalendarTreeNode node);
+      public delegate void MouseEnterEvent(System.Windows.Forms.MouseEventArgs e, TaskTreeNode node);
       public MouseEnterEvent MouseEnterEventHandler = null;
 
       // 视区滚动条区域改变事件委托
@@ -84,7 +89,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
       public delegate void SelectEvent();
       public SelectEvent SelectEventHandler = null;
       //视区拖动结点事件委托
-      public delegate void DragMoveEvent(CalendarTreeNode node, CalendarTreeNode parent, CalendarTreeNode oldParent);
+      public delegate void DragMoveEvent(TaskTreeNode node, TaskTreeNode parent, TaskTreeNode oldParent);
       public DragMoveEvent DragMoveEventHandler = null;
       //视区重绘事件
       public delegate void ReDrawEvent();
@@ -93,9 +98,9 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
       #region 构造函数
 
       /// <summary>
-      /// 初始化CalendarTreeView类的新实例,继承构造函数
+      /// 初始化TaskTreeView类的新实例,继承构造函数
       /// </summary>
-      public CalendarTreeView(System.Windows.Forms.Panel panel)
+      public TaskTreeView(System.Windows.Forms.Panel panel)
       {
          this.panel = panel;
          dragedNode = null;
@@ -206,18 +211,32 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
          set { lineColor = value; }
       }
 
+      // 复选框选中时的图片
+      public System.Drawing.Image ImgCkBoxChecked
+      {
+         get { return imgCkBoxChecked; }
+         set { imgCkBoxChecked = value; }
+      }
+
+      // 复选框未选中时的图片
+      public System.Drawing.Image ImgCkBoxUnchecked
+      {
+         get { return imgCkBoxUnchecked; }
+         set { imgCkBoxUnchecked = value; }
+      }
+
       // 视区的滚动条的位置
       public int ScrollPosition
       {
          get { return scrollPosition; }
       }
       // 当前的活动结点
-      public CalendarTreeNode SelectedNode
+      public TaskTreeNode SelectedNode
       {
          get { return GetSelectedNode(); }
       }
       // 当前鼠标停留的结点
-      public virtual CalendarTreeNode MouseEnterNode
+      public virtual TaskTreeNode MouseEnterNode
       {
          get { return GetMouseEnterNode(); }
       }
@@ -227,7 +246,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
          get { return dragging; }
       }
       //视区中拖动的结点
-      protected CalendarTreeNode DragedNode
+      protected TaskTreeNode DragedNode
       {
          get { return dragedNode; }
       }
@@ -259,7 +278,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
             Height = itemHeight * itemCount + 2 * borderThin;
          else
             Height = itemHeight * itemCount;
-         foreach (CalendarTreeNode node in nodes)
+         foreach (TaskTreeNode node in nodes)
          {
             node.SetBounds();
          }
@@ -281,7 +300,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
          contentUtil.Canvas.SmoothingMode = settings.ObjAppearenceSetting.AntiAlias? System.Drawing.Drawing2D.SmoothingMode.AntiAlias : System.Drawing.Drawing2D.SmoothingMode.Default;
          contentUtil.Canvas.TextRenderingHint = settings.ObjAppearenceSetting.AntiAlias ? System.Drawing.Text.TextRenderingHint.AntiAlias : System.Drawing.Text.TextRenderingHint.SystemDefault;
 
-         foreach (CalendarTreeNode node in nodes)
+         foreach (TaskTreeNode node in nodes)
          {
             node.Display(contentUtil);
          }
@@ -316,7 +335,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
 
             if (dragging && dragedNode != null)
             {
-               CalendarTreeNode mouseEnterNode = NodeContainsThPoint(point);
+               TaskTreeNode mouseEnterNode = NodeContainsThPoint(point);
                point.Offset(0, Math.Abs(panel.AutoScrollPosition.Y));
                // 画拖放的结点
                if (mouseEnterNode != null)
@@ -362,28 +381,27 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
          {
             if (ContentBounds.Contains(panelPoint) && ContentBounds.Contains(mouseDownPos))
             {
-               CalendarTreeNode node1 = NodeContainsThPoint(mouseDownPos);
-               CalendarTreeNode node2 = NodeContainsThPoint(panelPoint);
+               TaskTreeNode node1 = NodeContainsThPoint(mouseDownPos);
+               TaskTreeNode node2 = NodeContainsThPoint(panelPoint);
                if (node1 != null && node1 == node2)
                {
-                  if (node2.Type == CalendarTreeNode.NodeType.NodeCalendar)
+                  if (node1.IsPointInCheckBox(mouseDownPos)
+                     && node2.IsPointInCheckBox(panelPoint))
                   {
-                     if (node1.IsPointInCheckBox(mouseDownPos)
-                        && node2.IsPointInCheckBox(panelPoint))
-                     {
-                        if (CheckBoxEventHandler != null)
-                           CheckBoxEventHandler(e, node2);
-                        if (ReDrawEventHandler != null)
-                           ReDrawEventHandler();
-                     }
-                     else if (node1.IsPointInButtonAdd(mouseDownPos)
-                        && node2.IsPointInButtonAdd(panelPoint))
-                     {
-                        if (ButtonEventHandler != null)
-                           ButtonEventHandler(e, node2);
-                        if (ReDrawEventHandler != null)
-                           ReDrawEventHandler();
-                     }
+                     List<TaskTreeNode> childen = new List<TaskTreeNode>();
+                     node2.GetChilden(childen, true);
+                     if (CheckBoxEventHandler != null)
+                        CheckBoxEventHandler(node2, childen);
+                     if (ReDrawEventHandler != null)
+                        ReDrawEventHandler();
+                  }
+                  else if (node1.IsPointInButtonAdd(mouseDownPos)
+                     && node2.IsPointInButtonAdd(panelPoint))
+                  {
+                     if (AddButtonEventHandler != null)
+                        AddButtonEventHandler(node2);
+                     if (ReDrawEventHandler != null)
+                        ReDrawEventHandler();
                   }
                }
             }
@@ -393,7 +411,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
          {
             if (ContentBounds.Contains(panelPoint))
             {
-               CalendarTreeNode node = NodeContainsThPoint(panelPoint);
+               TaskTreeNode node = NodeContainsThPoint(panelPoint);
                if (node != null && ClickEventHandler != null)
                   ClickEventHandler(e, node);
             }
@@ -417,7 +435,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
          {
             if (ContentBounds.Contains(panelPoint))
             {
-               CalendarTreeNode node = NodeContainsThPoint(panelPoint);
+               TaskTreeNode node = NodeContainsThPoint(panelPoint);
                if (node != null && node == SelectedNode &&
                   DoubleClickEventHandler != null)
                   DoubleClickEventHandler(e, node);
@@ -451,7 +469,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
             else if (ContentBounds.Contains(panelPoint))
             {
                // 响应选择结点事件
-               CalendarTreeNode node = NodeContainsThPoint(panelPoint);
+               TaskTreeNode node = NodeContainsThPoint(panelPoint);
                if (node != null && node.EnableSelect)
                {
                   SetSelectedNode(node);
@@ -539,14 +557,14 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
          else if (ContentBounds.Contains(panelPoint))
          {
             // 在视区内移动
-            CalendarTreeNode mouseEnterNode =
+            TaskTreeNode mouseEnterNode =
                NodeContainsThPoint(panelPoint);
             if (mouseEnterNode != null)
             {
                if (dragging && dragedNode != null)
                {
                   // 拖动结点的行为
-                  CalendarTreeNode oldParent = dragedNode.Parent;
+                  TaskTreeNode oldParent = dragedNode.Parent;
                   if (dragedNode != mouseEnterNode)
                   {
                      dragedNode.Parent.Remove(dragedNode);
@@ -571,7 +589,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
                   {
                      if (panelPoint.X > mouseDownPos.X + itemHeight * 2 / 3 && panelPoint.X - mouseDownPos.X > panelPoint.Y - mouseDownPos.Y)
                      {   //拖动到下一层结点里
-                        CalendarTreeNode prevNode = dragedNode.PrevNode;
+                        TaskTreeNode prevNode = dragedNode.PrevNode;
                         if (prevNode != null && prevNode.CanHaveChildren)
                         {//允许成为下一结点的子结点
                            dragedNode.Parent.Remove(dragedNode);
@@ -586,7 +604,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
                      {   //拖动到上一层结点里
                         if (dragedNode.Parent != dragedNode.Root)
                         {
-                           CalendarTreeNode nextNode = dragedNode.NextNode;
+                           TaskTreeNode nextNode = dragedNode.NextNode;
                            int mdnPos = dragedNode.Parent.Parent.IndexOf(dragedNode.Parent);
                            dragedNode.Parent.Remove(dragedNode);
                            dragedNode.Parent.Parent.Insert(mdnPos + 1, dragedNode);
@@ -595,7 +613,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
 
                            while (nextNode != null)
                            {
-                              CalendarTreeNode temNextNode = nextNode.NextNode;
+                              TaskTreeNode temNextNode = nextNode.NextNode;
                               oldParent = nextNode.Parent;
                               nextNode.Parent.Remove(nextNode);
                               dragedNode.Add(nextNode);
@@ -718,9 +736,9 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
       /// <summary>
       /// 设置视区中的活动结点
       /// </summary>
-      public void SetSelectedNode(CalendarTreeNode node)
+      public void SetSelectedNode(TaskTreeNode node)
       {
-         foreach (CalendarTreeNode n in nodes)
+         foreach (TaskTreeNode n in nodes)
          {
             n.SetSelectedNode(node);
          }
@@ -737,12 +755,12 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
          return panelPoint;
       }
 
-      protected CalendarTreeNode NodeContainsThPoint(
+      protected TaskTreeNode NodeContainsThPoint(
          System.Drawing.Point point)
       {
-         foreach (CalendarTreeNode node in nodes)
+         foreach (TaskTreeNode node in nodes)
          {
-            CalendarTreeNode temp = node.NodeContainsThPoint(point);
+            TaskTreeNode temp = node.NodeContainsThPoint(point);
             if (temp != null)
                return temp;
          }
@@ -752,9 +770,9 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
       /// <summary>
       /// 设置结点树中拖动的结点
       /// </summary>
-      private void SetDragedNode(CalendarTreeNode node)
+      private void SetDragedNode(TaskTreeNode node)
       {
-         foreach (CalendarTreeNode n in nodes)
+         foreach (TaskTreeNode n in nodes)
          {
             n.SetDragedNode(node);
          }
@@ -763,9 +781,9 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
       /// <summary>
       /// 设置结点树中鼠标停留的结点
       /// </summary>
-      private void SetMouseEnterNode(CalendarTreeNode node)
+      private void SetMouseEnterNode(TaskTreeNode node)
       {
-         foreach (CalendarTreeNode n in nodes)
+         foreach (TaskTreeNode n in nodes)
          {
             n.SetMouseEnterNode(node);
          }
@@ -774,11 +792,11 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
       /// <summary>
       /// 获得结点树中鼠标停留的结点
       /// </summary>
-      private CalendarTreeNode GetMouseEnterNode()
+      private TaskTreeNode GetMouseEnterNode()
       {
-         foreach (CalendarTreeNode n in nodes)
+         foreach (TaskTreeNode n in nodes)
          {
-            CalendarTreeNode treeNode = n.GetMouseEnterNode();
+            TaskTreeNode treeNode = n.GetMouseEnterNode();
             if (treeNode != null)
                return treeNode;
          }
@@ -788,11 +806,11 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
       /// <summary>
       /// 获得结点树中当前的活动结点
       /// </summary>
-      private CalendarTreeNode GetSelectedNode()
+      private TaskTreeNode GetSelectedNode()
       {
-         foreach (CalendarTreeNode n in nodes)
+         foreach (TaskTreeNode n in nodes)
          {
-            CalendarTreeNode selectedNode = n.GetSelectedNode();
+            TaskTreeNode selectedNode = n.GetSelectedNode();
             if (selectedNode != null)
                return selectedNode;
          }
@@ -814,7 +832,7 @@ namespace Jalveren.BigCalendar.Controls.CalendarTree
             }
             else
             {
-               CalendarTreeNode nextNode = dragedNode.Root.NextNode;
+               TaskTreeNode nextNode = dragedNode.Root.NextNode;
                int treeHeight = GetNodeCount(true) * itemHeight;
                scrollPosition += itemHeight;
                if (scrollPosition >= treeHeight - scrollBorderRect.Height)
