@@ -95,14 +95,15 @@ namespace Jalveren.BigCalendar.Controls
 
         public void btn_Add_Click(object sender, EventArgs e)
         {
-            if (DesktopiCalendar.GUI.FormAddCalendar.staticForm == null)
+            DesktopiCalendar.GUI.FormAddCalendar.staticForm = new DesktopiCalendar.GUI.FormAddCalendar();
+            DesktopiCalendar.GUI.FormAddCalendar.staticForm.ShowDialog();
+            if (DesktopiCalendar.GUI.FormAddCalendar.staticForm.DialogResult == DialogResult.OK)
             {
-                DesktopiCalendar.GUI.FormAddCalendar.staticForm = new DesktopiCalendar.GUI.FormAddCalendar();
-                DesktopiCalendar.GUI.FormAddCalendar.staticForm.ShowDialog();
-            }
-            else
-            {
-                DesktopiCalendar.GUI.FormAddCalendar.staticForm.Activate();
+                Collection c = new Collection();
+                c.ID = System.Guid.NewGuid().ToString();
+                c.Name = DesktopiCalendar.GUI.FormAddCalendar.staticForm.CalendarName;
+                c.Color = DesktopiCalendar.GUI.FormAddCalendar.staticForm.CColor;
+                CalendarManager.Instance().CreateNewCalendar(c);
             }
             calendarListPanel1.RefreshData();//刷新数据源
             CalendarsChanged?.Invoke(null, null);

@@ -251,9 +251,12 @@ namespace Jalveren.BigCalendar.Controls
 
             foreach (CalendarCategory objCategory in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
+                TaskTreeNode categoryNode = new TaskTreeNode(treeView, null, TaskTreeNode.NodeType.NodeCategory);
+                categoryNode.Attached = objCategory;
+                categoryNode.Text = objCategory.Name;
                 foreach (CalendarInfo objInfo in objCategory.ListItem)
                 {
-                    TaskTreeNodeCalendar childnode = new TaskTreeNodeCalendar(treeView, null, objInfo);
+                    TaskTreeNodeCalendar childnode = new TaskTreeNodeCalendar(treeView, categoryNode, objInfo);
 
                     if (File.Exists(Setting.Instance().AppSkinRootPath + "\\dropdown.png"))
                     {
@@ -274,6 +277,7 @@ namespace Jalveren.BigCalendar.Controls
                     childnode.EnableDrag = true;
                     childnode.EnableSelect = true;
                     childnode.IsSelected = objInfo.IsSelected;
+                    childnode.CanHaveChildren = false;
                 }
             }
         }
@@ -386,7 +390,7 @@ namespace Jalveren.BigCalendar.Controls
             toolTip.RemoveAll();
             if (node != null)
             {
-                CalendarInfo info = (CalendarInfo)node.Attached;
+                CalendarInfo info = node.Attached as CalendarInfo;
                 this.SetTooltip(info);
             }
         }

@@ -321,7 +321,7 @@ namespace Jalveren.BigCalendar.Controls
         {
             if (e.Button == MouseButtons.Left)
             {
-                Todo objTodo = (Todo)node.Attached;
+                Todo objTodo = node.Attached as Todo;
                 CalendarInfo objCalendarInfo = (CalendarInfo)node.Root.Attached;
                 if (objTodo != null && objCalendarInfo != null)
                 {
