@@ -1,3 +1,4 @@
+using DesktopiCalendar.Control;
 using DesktopiCalendar.Core;
 using DesktopiCalendar.GUI;
 using DesktopiCalendar.Kernel;
@@ -79,7 +80,7 @@ namespace DesktopiCalendar
         #region 菜单命令
         private void menuNewEvent_Click(object sender, RoutedEventArgs e)
         {
-            // FormEventEdit 尚未进入构建
+            new FormEventEdit(UcCalendarDate.SelectedDate).ShowDialog();
         }
 
         private void menuBigCalendar_Click(object sender, RoutedEventArgs e)
@@ -107,7 +108,15 @@ namespace DesktopiCalendar
 
         private void menuCalendars_Click(object sender, RoutedEventArgs e)
         {
-            // FormCalendarManagement 尚未进入构建
+            if (FormCalendarManagement.staticForm == null)
+            {
+                FormCalendarManagement.staticForm = new FormCalendarManagement(Setting.Instance().AppCalendarFile);
+                FormCalendarManagement.staticForm.Show();
+            }
+            else
+            {
+                FormCalendarManagement.staticForm.Activate();
+            }
         }
 
         private void menuEditSkin_Click(object sender, RoutedEventArgs e)
