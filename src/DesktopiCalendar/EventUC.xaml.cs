@@ -1,5 +1,7 @@
 using DDay.iCal.Components;
+using DesktopiCalendar.Control;
 using DesktopiCalendar.Core;
+using DesktopiCalendar.GUI;
 using DesktopiCalendar.Kernel;
 using DesktopiCalendar.Kernel.Calendars;
 using System;
@@ -98,7 +100,7 @@ namespace DesktopiCalendar
                 item.MouseLeftButtonDown += (sender, e) =>
                 {
                     e.Handled = true;
-                    // FormEventEdit 尚未进入构建
+                    new FormEventEdit(calendarEvent).ShowDialog();
                 };
                 eventList.Children.Add(item);
             }
@@ -129,7 +131,7 @@ namespace DesktopiCalendar
         #region 按钮
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
-            // FormEventEdit 尚未进入构建
+            new FormEventEdit(UcCalendarDate.SelectedDate).ShowDialog();
         }
 
         private void btnMenu_Click(object sender, RoutedEventArgs e)
