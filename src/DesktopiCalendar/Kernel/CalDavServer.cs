@@ -46,6 +46,7 @@ namespace DesktopiCalendar.Kernel
             string requestXml = "\r\n                <A:propfind xmlns:A='DAV:'>\r\n                <A:prop>\r\n                <A:current-user-principal/>\r\n                </A:prop>\r\n                </A:propfind>";
 
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestXml);
+            request.ContentLength = bytes.Length;
             Stream stream = request.GetRequestStream();
             stream.Write(bytes, 0, bytes.Length);
             stream.Close();
@@ -86,6 +87,7 @@ namespace DesktopiCalendar.Kernel
             string requestXml = "\r\n                    <A:propfind xmlns:A='DAV:' xmlns:I='http://apple.com/ns/ical/'>\r\n                    <A:prop>\r\n                    <A:displayname/>\r\n                    <A:posterImage/>\r\n                    <I:calendar-color/>\r\n                    </A:prop>\r\n                    </A:propfind>";
 
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestXml);
+            request.ContentLength = bytes.Length;
             Stream stream = request.GetRequestStream();
             stream.Write(bytes, 0, bytes.Length);
             stream.Close();
@@ -167,6 +169,7 @@ namespace DesktopiCalendar.Kernel
             //リクエストXMLのバイト配列取得
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestXMLVEVENT);
             //リクエストストリームに書き込み
+            request1.ContentLength = bytes.Length;
             Stream stream = request1.GetRequestStream();
             stream.Write(bytes, 0, bytes.Length);
             stream.Close();
@@ -181,6 +184,7 @@ namespace DesktopiCalendar.Kernel
 
                 //リクエスト2設定
                 bytes = System.Text.Encoding.UTF8.GetBytes(requestXMLVTODO);
+                request2.ContentLength = bytes.Length;
                 stream = request2.GetRequestStream();
                 stream.Write(bytes, 0, bytes.Length);
                 stream.Close();
@@ -230,6 +234,7 @@ namespace DesktopiCalendar.Kernel
 
             //Send Complete Request
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestXMLVEVENT);
+            request.ContentLength = bytes.Length;
             Stream stream = request.GetRequestStream();
             stream.Write(bytes, 0, bytes.Length);
             stream.Close();
@@ -258,6 +263,7 @@ namespace DesktopiCalendar.Kernel
             string requestXMLCTAG = "<?xml version='1.0' encoding='utf-8' ?>\r\n                        <D:propfind xmlns:D='DAV:'\r\n                        xmlns:CS='http://calendarserver.org/ns/'>\r\n                            <D:prop>\r\n                                <CS:getctag />\r\n                            </D:prop>\r\n                        </D:propfind>";
             //Send Complete Request
             byte[] bytes = Encoding.UTF8.GetBytes(requestXMLCTAG);
+            request.ContentLength = bytes.Length;
             Stream stream = request.GetRequestStream();
             stream.Write(bytes, 0, bytes.Length);
             stream.Close();
@@ -338,6 +344,7 @@ namespace DesktopiCalendar.Kernel
 
             //Send Complete Request
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestXML);
+            request.ContentLength = bytes.Length;
             Stream stream = request.GetRequestStream();
             stream.Write(bytes, 0, bytes.Length);
             stream.Close();
