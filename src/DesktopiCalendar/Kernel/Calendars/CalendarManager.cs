@@ -849,7 +849,8 @@ namespace DesktopiCalendar.Kernel.Calendars
                         {
                             continue;
                         }
-                        if (info.CalObject.SyncWithRemote())
+                        SyncFailed = !info.CalObject.SyncWithRemote();
+                        if (!SyncFailed)
                         {
                             if (CalendarSyncEvent != null)
                                 CalendarSyncEvent.Invoke(this, new EventArgs());
