@@ -134,15 +134,15 @@ namespace Jalveren.BigCalendar.Controls
         {
             if (DesignMode)
                 return;
-            calendarListPanel1.Width = splitContainer1.Panel1.Width + SystemInformation.VerticalScrollBarWidth;
-            calendarListPanel1.Height = splitContainer1.Panel1.Height;
+            calendarListPanel1.Width = splitContainer1.Panel1.Size.Width + SystemInformation.VerticalScrollBarWidth;
+            calendarListPanel1.Height = splitContainer1.Panel1.Size.Height;
             customScrollbar1.ContentLenth = calendarListPanel1.AutoScrollMinSize.Height;
             customScrollbar1.DisplayLength = calendarListPanel1.Height;
             customScrollbar1.Value = Math.Abs(calendarListPanel1.AutoScrollPosition.Y);
             if (calendarListPanel1.AutoScrollMinSize.Height <= calendarListPanel1.Height)
             {
                 splitContainer1.Panel2Collapsed = true;
-                calendarListPanel1.Width = splitContainer1.Panel1.Width + SystemInformation.VerticalScrollBarWidth;
+                calendarListPanel1.Width = splitContainer1.Panel1.Size.Width + SystemInformation.VerticalScrollBarWidth;
             }
             else
             {
@@ -202,7 +202,7 @@ namespace Jalveren.BigCalendar.Controls
             if (calendarListPanel1.AutoScrollMinSize.Height <= calendarListPanel1.Height)
             {
                 splitContainer1.Panel2Collapsed = true;
-                calendarListPanel1.Width = splitContainer1.Panel1.Width + SystemInformation.VerticalScrollBarWidth;
+                calendarListPanel1.Width = splitContainer1.Panel1.Size.Width + SystemInformation.VerticalScrollBarWidth;
             }
             else
             {
