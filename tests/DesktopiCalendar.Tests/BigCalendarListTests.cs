@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DDay.iCal.DataTypes;
+using DesktopiCalendar.GUI;
 using DesktopiCalendar.Kernel.Calendars;
 using Jalveren.BigCalendar.Controls;
 using Jalveren.BigCalendar.Controls.TaskTree;
@@ -33,6 +34,36 @@ namespace DesktopiCalendar.Tests
         private static void ClickCheckBox(System.Windows.Forms.Control panel, TaskTreeView treeView, TaskTreeNode node)
         {
             Mouse(panel, treeView, node.CkbRect, "OnMouseDown", "OnMouseClick", "OnMouseUp");
+        }
+
+        [Fact]
+        public void NewCalendarDialogStaysOpenWithoutANameAndClosesWithOkOnceNamed()
+        {
+            Work();
+            FormAddCalendar form = new FormAddCalendar();
+            Button ok = (Button)typeof(FormAddCalendar).GetField("btnOk", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            bool openWithoutName = false;
+            int ticks = 0;
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += delegate
+                {
+                    if (++ticks == 1)
+                        ok.PerformClick();
+                    else if (ticks == 2)
+                    {
+                        openWithoutName = form.Visible;
+                        ((TextBox)typeof(FormAddCalendar).GetField("txtName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text = "Family";
+                        ok.PerformClick();
+                    }
+                    else
+                        form.Close();
+                };
+                timer.Start();
+                Assert.Equal(DialogResult.OK, form.ShowDialog());
+            }
+            Assert.True(openWithoutName);
+            Assert.Equal("Family", form.CalendarName);
         }
 
         [Fact]

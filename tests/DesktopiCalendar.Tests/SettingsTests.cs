@@ -89,6 +89,18 @@ namespace DesktopiCalendar.Tests
         }
 
         [Fact]
+        public void OkLiesAboveTheSettingPages()
+        {
+            TestData.Init();
+            using (FormSetting form = new FormSetting())
+            {
+                form.Show();
+                Button ok = Field<Button>(form, "btnOk");
+                Assert.Same(ok, form.GetChildAtPoint(new Point(ok.Left + ok.Width / 2, ok.Top + ok.Height / 2)));
+            }
+        }
+
+        [Fact]
         public void SkinEditorAppliesTheDayColourAndDefaultRestoresTheShippedSkin()
         {
             string skin = TestData.Init().AppSkinFilename;

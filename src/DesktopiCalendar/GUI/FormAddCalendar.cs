@@ -48,11 +48,11 @@ namespace DesktopiCalendar.GUI
 
         private void btnOk_Click(object sender, EventArgs e)
         {
+            //名称为空时不关闭
             if (CalendarName == "")
-            {
-                this.DialogResult = DialogResult.None;
                 txtName.Focus();
-            }
+            else
+                this.DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -70,7 +70,6 @@ namespace DesktopiCalendar.GUI
             this.btnColor.Click += new EventHandler(this.btnColor_Click);
             this.btnOk.Location = new Point(104, 45);
             this.btnOk.Size = new Size(75, 23);
-            this.btnOk.DialogResult = DialogResult.OK;
             this.btnOk.Click += new EventHandler(this.btnOk_Click);
             this.btnCancel.Location = new Point(185, 45);
             this.btnCancel.Size = new Size(75, 23);

@@ -39,6 +39,10 @@ namespace DesktopiCalendar.GUI
         public FormSetting()
         {
             this.InitializeComponent();
+            // Mono 按比例移动按钮而不缩放设置页，按钮会被页面盖住
+            this.btnOk.BringToFront();
+            this.btnCancel.BringToFront();
+            this.btnApply.BringToFront();
             this.listView = new ListView();
             this.listViewItem1 = new ListViewItem(Languages.FmtResString("listViewGeneral"), 0);
             this.listViewItem2 = new ListViewItem(Languages.FmtResString("listViewAppearance"), 1);

@@ -244,6 +244,8 @@ namespace Jalveren.BigCalendar.Forms
             this.btnList.Click += new EventHandler(this.btnView_Click);
             this.btnNewEvent.Click += new EventHandler(this.btnNewEvent_Click);
             this.btnPrint.Click += new EventHandler(this.btnPrint_Click);
+            this.txtSearch.Size = new Size(150, 25);
+            this.txtSearch.TextBox.MinimumSize = new Size(150, 0); //Mono的工具栏按首选宽度排列，文本框的首选宽度为0
             this.txtSearch.KeyDown += new KeyEventHandler(this.txtSearch_KeyDown);
             this.btnSearch.Click += new EventHandler(this.btnSearch_Click);
             // 
