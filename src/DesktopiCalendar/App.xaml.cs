@@ -44,8 +44,8 @@ namespace DesktopiCalendar
                 return;
             }
             CalendarManager.Instance().StartSyncThread();
-            // 同步到的变更刷新桌面窗体
-            CalendarManager.Instance().CalendarSyncEvent += (sender, args) => XEventHandler.ShouldRefresh(RefreshType.Events | RefreshType.Todos);
+            // 同步到的变更刷新桌面窗体：同步线程持有日历列表的锁，交给界面线程而不等待
+            CalendarManager.Instance().CalendarSyncEvent += (sender, args) => Dispatcher.BeginInvoke(new System.Action(() => XEventHandler.ShouldRefresh(RefreshType.Events | RefreshType.Todos)));
 
             // 第一个窗体：侧边栏皮肤用 MainWindow
             if (Skin.InitSkinObj(setting.AppSkinFilename).ObjGeneralForm.SideBar)

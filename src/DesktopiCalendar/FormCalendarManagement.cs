@@ -36,7 +36,7 @@ namespace DesktopiCalendar {
 
 		private void CalendarListSyncEvent(object sender, EventArgs e) {
 			if(!IsDisposed)
-				Invoke((MethodInvoker)delegate {
+				BeginInvoke((MethodInvoker)delegate {
 					DisplayCalendarList();
 				});
 		}

@@ -14,6 +14,9 @@ using DDay.iCal.Components;
 using DesktopiCalendar.GUI;
 using DesktopiCalendar.Kernel;
 using DesktopiCalendar.Kernel.Calendars;
+using Jalveren.BigCalendar.Controls;
+using Jalveren.BigCalendar.Controls.TaskTree;
+using Jalveren.BigCalendar.Forms;
 using Xunit;
 
 namespace DesktopiCalendar.Tests
@@ -190,7 +193,7 @@ namespace DesktopiCalendar.Tests
         }
 
         [Fact]
-        public void AfterSignInTheSyncThreadWaitsWhileThereAreNoCalendarsAndBringsInOneMadeOnTheServer()
+        public void AfterSignInTheSyncThreadWaitsWhileThereAreNoCalendarsAndBringsInOneMadeOnTheServerToTheOpenBigCalendar()
         {
             CalendarManager manager = SignIn();
             CalDavServer dav = new CalDavServer(manager.UnionId);
@@ -199,6 +202,10 @@ namespace DesktopiCalendar.Tests
             Assert.Empty(dav.GetCalendars());
             int propfinds = server.Propfinds;
             string id = Guid.NewGuid().ToString();
+            MainForm form = new MainForm();
+            form.Show();
+            TaskTreeView list = ((CalendarListPanel)typeof(CalendarListBox).GetField("calendarListPanel1", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(typeof(MainForm).GetField("calendarListBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form))).treeView;
 
             manager.StartSyncThread();
             try
@@ -208,10 +215,17 @@ namespace DesktopiCalendar.Tests
                 Assert.True(dav.CreateCollection(id, "Shared", "#00AA00"));
                 manager.SyncCalendars();
                 Assert.True(WaitFor(() => manager.GetAllCalendars().Any(c => c.CalendarID == id) && !manager.IsSyncing));
+                // the window refreshes on its own thread, from the sync thread's events
+                Assert.True(WaitFor(() =>
+                {
+                    Application.DoEvents();
+                    return Enumerable.Range(0, list.Count).Any(i => Enumerable.Range(0, list[i].Count).Any(j => ((CalendarInfo)list[i][j].Attached).CalendarID == id));
+                }));
             }
             finally
             {
                 manager.StopSyncThread();
+                form.Close();
             }
             Assert.Equal("Shared", manager.GetAllCalendars().Single(c => c.CalendarID == id).Name);
         }

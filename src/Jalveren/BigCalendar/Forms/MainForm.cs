@@ -188,6 +188,19 @@ namespace Jalveren.BigCalendar.Forms
         }
         #endregion
 
+        private void MainForm_Load(object sender, EventArgs e)
+        {
+            CalendarManager.Instance().CalendarListSyncEvent += CalendarManager_SyncEvent;
+            CalendarManager.Instance().CalendarSyncEvent += CalendarManager_SyncEvent;
+        }
+
+        //同步线程持有日历列表的锁时发出：在窗口的线程上刷新，不等待
+        private void CalendarManager_SyncEvent(object sender, EventArgs e)
+        {
+            if (!IsDisposed)
+                BeginInvoke((MethodInvoker)RefreshData);
+        }
+
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             calendarBox.DealEditSummary();
@@ -195,6 +208,8 @@ namespace Jalveren.BigCalendar.Forms
 
         private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
         {
+            CalendarManager.Instance().CalendarListSyncEvent -= CalendarManager_SyncEvent;
+            CalendarManager.Instance().CalendarSyncEvent -= CalendarManager_SyncEvent;
             MooCalendar = null;
         }
 
@@ -278,6 +293,7 @@ namespace Jalveren.BigCalendar.Forms
             this.Controls.AddRange(new Control[] { this.calendarBox, this.panelLeft, this.toolStrip });
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = Languages.GetResString("CCalendarMainFormText");
+            this.Load += new EventHandler(this.MainForm_Load);
             this.FormClosing += new FormClosingEventHandler(this.MainForm_FormClosing);
             this.FormClosed += new FormClosedEventHandler(this.MainForm_FormClosed);
             this.toolStrip.ResumeLayout(false);
