@@ -2,6 +2,7 @@ using DDay.iCal.Components;
 using DDay.iCal.DataTypes;
 using DesktopiCalendar.Control;
 using DesktopiCalendar.Core;
+using DesktopiCalendar.GUI;
 using DesktopiCalendar.Kernel;
 using DesktopiCalendar.Kernel.Calendars;
 using System;
@@ -120,6 +121,7 @@ namespace DesktopiCalendar
             // 标题和按钮
             this.tbkTodos.Text = form.ObjHeader.Text;
             Utils.SetFont(this.tbkTodos, form.ObjHeader.Font);
+            SetButton(btnAdd, form.ObjAddBtn.Img, form.ObjAddBtn, skinPath);
             SetButton(btnMenu, form.ObjMenuBtn.Img, form.ObjMenuBtn, skinPath);
             SetButton(btnClose, form.ObjCloseBtn.Img, form.ObjCloseBtn, skinPath);
 
@@ -193,6 +195,12 @@ namespace DesktopiCalendar
         }
 
         #region 按钮
+        private void btnAdd_Click(object sender, RoutedEventArgs e)
+        {
+            // 默认日历上的新待办；保存后经 XEventHandler 刷新
+            new FormTodoEdit(CalendarManager.GetSelectedCalendar(), false, 0).ShowDialog();
+        }
+
         private void btnPre_Click(object sender, RoutedEventArgs e)
         {
             page--;

@@ -101,6 +101,23 @@ namespace DesktopiCalendar.Tests
         }
 
         [Fact]
+        public void TheShippedSideBarSkinEnablesTheSideBarChoicesOnTheAppearancePage()
+        {
+            Setting setting = TestData.Init();
+            Assert.True(Skin.InitSkinObj(setting.AppSkinRootPath + @"BlackGlass\skin.xml").ObjGeneralForm.SideBar);
+            using (FormSetting form = new FormSetting())
+            {
+                form.Show();
+                UctrlAppearanceSetting page = Field<UctrlAppearanceSetting>(form, "uctrlAppearanceSetting1");
+                Assert.False(Field<RadioButton>(page, "rdoBtnSidebar").Enabled); // Transparent has no side bar
+
+                Field<ComboBox>(page, "cboBoxChooseskin").SelectedItem = "BlackGlass";
+                Assert.True(Field<RadioButton>(page, "rdoBtnSidebar").Enabled);
+                Assert.True(Field<RadioButton>(page, "rdoBtnSingleLine").Enabled);
+            }
+        }
+
+        [Fact]
         public void SkinEditorAppliesTheDayColourAndDefaultRestoresTheShippedSkin()
         {
             string skin = TestData.Init().AppSkinFilename;
