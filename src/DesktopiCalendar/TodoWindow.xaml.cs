@@ -197,8 +197,11 @@ namespace DesktopiCalendar
         #region 按钮
         private void btnAdd_Click(object sender, RoutedEventArgs e)
         {
-            // 默认日历上的新待办；保存后经 XEventHandler 刷新
-            new FormTodoEdit(CalendarManager.GetSelectedCalendar(), false, 0).ShowDialog();
+            // 默认日历上的新待办（同新建事件：默认日历，否则第一个可写日历）；保存后经 XEventHandler 刷新
+            List<CalendarInfo> calendars = CalendarManager.Instance().GetTodoCalendars();
+            CalendarInfo info = calendars.Find(cal => cal.AsDefault) ?? (calendars.Count > 0 ? calendars[0] : null);
+            if (info != null)
+                new FormTodoEdit(info, false, 0).ShowDialog();
         }
 
         private void btnPre_Click(object sender, RoutedEventArgs e)

@@ -143,6 +143,34 @@ namespace DesktopiCalendar.Tests
             Assert.DoesNotContain("Library", File.ReadAllText(work.LocalPath));
         }
 
+        [Fact]
+        public void NewTodoWithAnEmptySubjectWarnsAndStaysOpenThenIsSavedIntoItsCalendarOnOk()
+        {
+            CalendarInfo work = Work();
+            FormTodoEdit form = new FormTodoEdit(work, false, 0);
+            string warning = null;
+            bool stayedOpen = false;
+            DialogResult result;
+            using (Timer later = new Timer { Interval = 300 })
+            {
+                later.Tick += delegate
+                {
+                    later.Stop();
+                    stayedOpen = form.Visible;
+                    Get<TextBox>(form, "txtBoxSummary").Text = "Buy milk";
+                    Click(Get<Button>(form, "btnOk"));
+                };
+                form.Shown += delegate { warning = Click(Get<Button>(form, "btnOk")); later.Start(); };
+                result = form.ShowDialog();
+            }
+
+            Assert.Equal(Languages.FmtResString("formEventEdittxtBoxSummaryText"), warning);
+            Assert.True(stayedOpen);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Contains("SUMMARY:Buy milk", File.ReadAllText(work.LocalPath));
+            work.CalObject.DeleteTodo(Get<DDay.iCal.Components.Todo>(form, "todo"));
+        }
+
         private static FormCalendarManagement Management(Setting setting, string select)
         {
             FormCalendarManagement form = new FormCalendarManagement(setting.AppCalendarFile);

@@ -58,7 +58,6 @@ namespace DesktopiCalendar.GUI
             if (txtBoxSummary.Text.Trim().Length <= 0)
             {
                 MessageBox.Show(Languages.FmtResString("formEventEdittxtBoxSummaryText"), Languages.FmtResString("StringWarning"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                this.DialogResult = DialogResult.None;
                 return;
             }
 
@@ -84,6 +83,7 @@ namespace DesktopiCalendar.GUI
 
             XEventHandler.ShouldRefresh(RefreshType.CLDRefresh);
             if (!fromMooCalendar && MainForm.MooCalendar != null) MainForm.MooCalendar.RefreshData();
+            this.DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -120,7 +120,6 @@ namespace DesktopiCalendar.GUI
             this.btnOk.Location = new Point(189, 160);
             this.btnOk.Size = new Size(75, 23);
             this.btnOk.Text = Languages.GetResString("formEventEditbtnOkText");
-            this.btnOk.DialogResult = DialogResult.OK;
             this.btnOk.Click += new EventHandler(this.btnOk_Click);
             this.btnCancel.Location = new Point(270, 160);
             this.btnCancel.Size = new Size(75, 23);

@@ -26,7 +26,7 @@ namespace DesktopiCalendar.Kernel
             { "CCalendarCalendarBoxNewEventMenuItem", "New event" },
             { "CCalendarCalendarBoxPasteMenuItem", "Paste" },
             { "CCalendarCalendarBoxSetAllDayMenuItem", "All day" },
-            { "CCalendarCalendarListAddMenuItem", "Add category" },
+            { "CCalendarCalendarListAddMenuItem", "Add" },
             { "CCalendarCalendarListCalendarMenuItem", "New calendar" },
             { "CCalendarCalendarListPropertyMenuItem", "Properties" },
             { "CCalendarCalendarListRemoveMenuItem", "Remove" },

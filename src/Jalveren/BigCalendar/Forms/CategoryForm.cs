@@ -33,11 +33,11 @@ namespace Jalveren.BigCalendar.Forms
         {
             if (CategoryName == "")
             {
-                this.DialogResult = DialogResult.None;
                 txtName.Focus();
                 return;
             }
             result = DialogResult.OK;
+            this.DialogResult = DialogResult.OK;
         }
 
         private void InitializeComponent()
@@ -50,7 +50,6 @@ namespace Jalveren.BigCalendar.Forms
             this.txtName.Size = new Size(248, 20);
             this.btnOk.Location = new Point(104, 45);
             this.btnOk.Size = new Size(75, 23);
-            this.btnOk.DialogResult = DialogResult.OK;
             this.btnOk.Click += new EventHandler(this.btnOk_Click);
             this.btnCancel.Location = new Point(185, 45);
             this.btnCancel.Size = new Size(75, 23);
