@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DDay.iCal.DataTypes;
@@ -11,17 +10,12 @@ using DesktopiCalendar.Kernel.Calendars;
 using Jalveren.BigCalendar.Controls;
 using Jalveren.BigCalendar.Controls.TaskTree;
 using Xunit;
+using static DesktopiCalendar.Tests.TestData;
 
 namespace DesktopiCalendar.Tests
 {
     public class BigCalendarListTests
     {
-        private static CalendarInfo Work()
-        {
-            TestData.Init();
-            return CalendarManager.Instance().GetAllCalendars().Single(c => c.Name == "Work");
-        }
-
         // The mouse at the centre of a node's rectangle (a left click: the events in the order WinForms raises them).
         private static void Mouse(System.Windows.Forms.Control panel, TaskTreeView treeView, Rectangle rect, params string[] handlers)
         {
@@ -41,7 +35,7 @@ namespace DesktopiCalendar.Tests
         {
             Work();
             FormAddCalendar form = new FormAddCalendar();
-            Button ok = (Button)typeof(FormAddCalendar).GetField("btnOk", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            Button ok = Field<Button>(form, "btnOk");
             bool openWithoutName = false;
             int ticks = 0;
             using (Timer timer = new Timer { Interval = 200 })
@@ -53,7 +47,7 @@ namespace DesktopiCalendar.Tests
                     else if (ticks == 2)
                     {
                         openWithoutName = form.Visible;
-                        ((TextBox)typeof(FormAddCalendar).GetField("txtName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).Text = "Family";
+                        Field<TextBox>(form, "txtName").Text = "Family";
                         ok.PerformClick();
                     }
                     else
@@ -103,7 +97,7 @@ namespace DesktopiCalendar.Tests
             using (TodoPanel panel = new TodoPanel { Size = new Size(200, 300) })
             {
                 panel.SetCalendars(listBox.GetSelectedCalendar());
-                TaskTreeView treeView = (TaskTreeView)typeof(TodoPanel).GetField("treeView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
+                TaskTreeView treeView = Field<TaskTreeView>(panel, "treeView");
 
                 Assert.Equal("Work", treeView[0].Text);
                 Assert.Equal(new[] { "Book tickets", "Write report" }, new[] { treeView[0][0].Text, treeView[0][1].Text });

@@ -7,6 +7,7 @@ using DDay.iCal.Components;
 using DesktopiCalendar.Kernel.Calendars;
 using Jalveren.BigCalendar.Controls;
 using Xunit;
+using static DesktopiCalendar.Tests.TestData;
 
 namespace DesktopiCalendar.Tests
 {
@@ -15,12 +16,6 @@ namespace DesktopiCalendar.Tests
     /// </summary>
     public class BigCalendarViewTests
     {
-        private static CalendarInfo Work()
-        {
-            TestData.Init();
-            return CalendarManager.Instance().GetAllCalendars().Single(c => c.Name == "Work");
-        }
-
         private static MonthCalendarPanel MonthView(DateTime date)
         {
             CalendarManager manager = CalendarManager.Instance();

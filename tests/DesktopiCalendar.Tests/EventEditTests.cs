@@ -5,29 +5,18 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
 using System.Windows.Forms;
 using DesktopiCalendar.Core;
 using DesktopiCalendar.GUI;
 using DesktopiCalendar.Kernel;
 using DesktopiCalendar.Kernel.Calendars;
 using Xunit;
+using static DesktopiCalendar.Tests.TestData;
 
 namespace DesktopiCalendar.Tests
 {
     public class EventEditTests
     {
-        private static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        private static CalendarInfo Work()
-        {
-            TestData.Init();
-            return CalendarManager.Instance().GetAllCalendars().Single(c => c.Name == "Work");
-        }
-
         // Clicks the button; the message boxes it opens are answered with `answer`, the first one's text returned.
         private static string Click(Button button, DialogResult answer = DialogResult.OK)
         {
@@ -39,7 +28,7 @@ namespace DesktopiCalendar.Tests
                     Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != button.FindForm() && f.Modal);
                     if (box == null)
                         return;
-                    shown = shown ?? Get<string>(box, "msgbox_text"); // Mono's MessageBoxForm
+                    shown = shown ?? Field<string>(box, "msgbox_text"); // Mono's MessageBoxForm
                     box.DialogResult = answer;
                 };
                 timer.Start();
@@ -52,7 +41,7 @@ namespace DesktopiCalendar.Tests
         {
             FormEventEdit form = new FormEventEdit(date);
             form.Show();
-            Get<TextBox>(form, "txtBoxSummary").Text = summary;
+            Field<TextBox>(form, "txtBoxSummary").Text = summary;
             return form;
         }
 
@@ -68,14 +57,14 @@ namespace DesktopiCalendar.Tests
         {
             CalendarInfo work = Work();
             FormEventEdit form = NewEvent(new DateTime(2026, 4, 6), "Yoga"); // a Monday
-            Get<TextBox>(form, "txtBoxLocation").Text = "Gym";
-            Get<ComboBox>(form, "cboBoxAlarm").SelectedIndex = 1;
-            Get<ComboBox>(form, "cboTimeToAlarm").SelectedIndex = 2;
-            Get<ComboBox>(form, "cboBoxCategory").SelectedIndex = 3;
-            Get<TabControl>(form, "tabControl1").SelectedIndex = 1;
-            Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex = 2;
-            Get<CheckBox[]>(Get<PageWeekly>(form, "objPageWeekly"), "ckBoxDays")[(int)DayOfWeek.Wednesday].Checked = true;
-            Click(Get<Button>(form, "btnOk"));
+            Field<TextBox>(form, "txtBoxLocation").Text = "Gym";
+            Field<ComboBox>(form, "cboBoxAlarm").SelectedIndex = 1;
+            Field<ComboBox>(form, "cboTimeToAlarm").SelectedIndex = 2;
+            Field<ComboBox>(form, "cboBoxCategory").SelectedIndex = 3;
+            Field<TabControl>(form, "tabControl1").SelectedIndex = 1;
+            Field<ComboBox>(form, "cboBoxPeriod").SelectedIndex = 2;
+            Field<CheckBox[]>(Field<PageWeekly>(form, "objPageWeekly"), "ckBoxDays")[(int)DayOfWeek.Wednesday].Checked = true;
+            Click(Field<Button>(form, "btnOk"));
 
             string ics = File.ReadAllText(work.LocalPath);
             Assert.Contains("SUMMARY:Yoga", ics);
@@ -90,13 +79,13 @@ namespace DesktopiCalendar.Tests
             CalendarEvent yoga = Occurrence(new DateTime(2026, 4, 15), "Yoga");
             form = new FormEventEdit(yoga);
             form.Show();
-            Assert.Equal("Yoga", Get<TextBox>(form, "txtBoxSummary").Text);
-            Assert.Equal("Gym", Get<TextBox>(form, "txtBoxLocation").Text);
-            Assert.Equal(2, Get<ComboBox>(form, "cboTimeToAlarm").SelectedIndex);
-            Assert.Equal(3, Get<ComboBox>(form, "cboBoxCategory").SelectedIndex);
-            Assert.Equal(2, Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex);
+            Assert.Equal("Yoga", Field<TextBox>(form, "txtBoxSummary").Text);
+            Assert.Equal("Gym", Field<TextBox>(form, "txtBoxLocation").Text);
+            Assert.Equal(2, Field<ComboBox>(form, "cboTimeToAlarm").SelectedIndex);
+            Assert.Equal(3, Field<ComboBox>(form, "cboBoxCategory").SelectedIndex);
+            Assert.Equal(2, Field<ComboBox>(form, "cboBoxPeriod").SelectedIndex);
             Assert.Equal(new[] { false, true, false, true, false, false, false },
-                Get<CheckBox[]>(Get<PageWeekly>(form, "objPageWeekly"), "ckBoxDays").Select(c => c.Checked));
+                Field<CheckBox[]>(Field<PageWeekly>(form, "objPageWeekly"), "ckBoxDays").Select(c => c.Checked));
             form.Close();
             work.CalObject.DeleteEvent(yoga.EventData);
         }
@@ -106,16 +95,16 @@ namespace DesktopiCalendar.Tests
         {
             CalendarInfo work = Work();
             FormEventEdit form = NewEvent(new DateTime(2026, 5, 4), "Stand-up");
-            Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex = 1;
-            Get<RadioButton>(Get<PageDaily>(form, "objPageDaily"), "rdoBtnWeekday").Checked = true;
-            Click(Get<Button>(form, "btnOk"));
+            Field<ComboBox>(form, "cboBoxPeriod").SelectedIndex = 1;
+            Field<RadioButton>(Field<PageDaily>(form, "objPageDaily"), "rdoBtnWeekday").Checked = true;
+            Click(Field<Button>(form, "btnOk"));
 
             Assert.Contains("RRULE:FREQ=WEEKLY;BYDAY=MO,TU,WE,TH,FR", File.ReadAllText(work.LocalPath));
             CalendarEvent standUp = Occurrence(new DateTime(2026, 5, 8), "Stand-up");
             form = new FormEventEdit(standUp);
             form.Show();
-            Assert.Equal(1, Get<ComboBox>(form, "cboBoxPeriod").SelectedIndex);
-            Assert.True(Get<RadioButton>(Get<PageDaily>(form, "objPageDaily"), "rdoBtnWeekday").Checked);
+            Assert.Equal(1, Field<ComboBox>(form, "cboBoxPeriod").SelectedIndex);
+            Assert.True(Field<RadioButton>(Field<PageDaily>(form, "objPageDaily"), "rdoBtnWeekday").Checked);
             form.Close();
             work.CalObject.DeleteEvent(standUp.EventData);
         }
@@ -128,11 +117,11 @@ namespace DesktopiCalendar.Tests
             string warning = null, location = null;
             using (Timer later = new Timer { Interval = 300 })
             {
-                later.Tick += delegate { later.Stop(); location = Get<TextBox>(form, "txtBoxLocation").Text; form.Close(); };
+                later.Tick += delegate { later.Stop(); location = Field<TextBox>(form, "txtBoxLocation").Text; form.Close(); };
                 form.Shown += delegate
                 {
-                    Get<TextBox>(form, "txtBoxLocation").Text = "Library";
-                    warning = Click(Get<Button>(form, "btnOk"));
+                    Field<TextBox>(form, "txtBoxLocation").Text = "Library";
+                    warning = Click(Field<Button>(form, "btnOk"));
                     later.Start();
                 };
                 form.ShowDialog();
@@ -157,10 +146,10 @@ namespace DesktopiCalendar.Tests
                 {
                     later.Stop();
                     stayedOpen = form.Visible;
-                    Get<TextBox>(form, "txtBoxSummary").Text = "Buy milk";
-                    Click(Get<Button>(form, "btnOk"));
+                    Field<TextBox>(form, "txtBoxSummary").Text = "Buy milk";
+                    Click(Field<Button>(form, "btnOk"));
                 };
-                form.Shown += delegate { warning = Click(Get<Button>(form, "btnOk")); later.Start(); };
+                form.Shown += delegate { warning = Click(Field<Button>(form, "btnOk")); later.Start(); };
                 result = form.ShowDialog();
             }
 
@@ -168,7 +157,7 @@ namespace DesktopiCalendar.Tests
             Assert.True(stayedOpen);
             Assert.Equal(DialogResult.OK, result);
             Assert.Contains("SUMMARY:Buy milk", File.ReadAllText(work.LocalPath));
-            work.CalObject.DeleteTodo(Get<DDay.iCal.Components.Todo>(form, "todo"));
+            work.CalObject.DeleteTodo(Field<DDay.iCal.Components.Todo>(form, "todo"));
         }
 
         private static FormCalendarManagement Management(Setting setting, string select)
@@ -181,7 +170,7 @@ namespace DesktopiCalendar.Tests
 
         private static void Select(FormCalendarManagement form, string calendar)
         {
-            DataGridView grid = Get<DataGridView>(form, "dataGridViewCM");
+            DataGridView grid = Field<DataGridView>(form, "dataGridViewCM");
             grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == calendar).Cells[0];
         }
 
@@ -191,9 +180,9 @@ namespace DesktopiCalendar.Tests
             Setting setting = TestData.Init();
             CalendarInfo work = Work();
             FormCalendarManagement form = Management(setting, "Work");
-            object properties = Get<PropertyGrid>(form, "propertyGridCM").SelectedObject;
+            object properties = Field<PropertyGrid>(form, "propertyGridCM").SelectedObject;
             TypeDescriptor.GetProperties(properties)["Color"].SetValue(properties, Color.Purple);
-            Click(Get<Button>(form, "btnOk"));
+            Click(Field<Button>(form, "btnOk"));
 
             Assert.Contains("<Color>" + Color.Purple.ToArgb() + "</Color>", File.ReadAllText(setting.AppCalendarFile));
             work.CalObject.SetColorProperty(Color.FromArgb(TestData.WorkColor));
@@ -221,9 +210,9 @@ namespace DesktopiCalendar.Tests
             CalendarManager.Instance().AddCalDAVCalendar(new Collection { ID = "spare-2", Name = "Spare 2" });
 
             FormCalendarManagement form = Management(setting, "Spare 1");
-            Click(Get<Button>(form, "btnDelete"));
+            Click(Field<Button>(form, "btnDelete"));
             Select(form, "Spare 2");
-            Click(Get<Button>(form, "btnDelete"));
+            Click(Field<Button>(form, "btnDelete"));
 
             Assert.Equal(new[] { "Work" }, CalendarManager.Instance().GetAllCalendars().Select(c => c.Name));
             Assert.DoesNotContain("Spare", File.ReadAllText(setting.AppCalendarFile));

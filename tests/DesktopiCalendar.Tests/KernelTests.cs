@@ -8,17 +8,12 @@ using DDay.iCal.Components;
 using DesktopiCalendar.Kernel;
 using DesktopiCalendar.Kernel.Calendars;
 using Xunit;
+using static DesktopiCalendar.Tests.TestData;
 
 namespace DesktopiCalendar.Tests
 {
     public class KernelTests
     {
-        private static CalendarInfo Work()
-        {
-            TestData.Init();
-            return CalendarManager.Instance().GetAllCalendars().Single(c => c.Name == "Work");
-        }
-
         private static List<CalendarEvent> EventsOf(DateTime from, DateTime to)
         {
             List<CalendarEvent> list = new List<CalendarEvent>();

@@ -13,6 +13,7 @@ using Jalveren.BigCalendar.Controls;
 using Jalveren.BigCalendar.Controls.TaskTree;
 using Jalveren.BigCalendar.Forms;
 using Xunit;
+using static DesktopiCalendar.Tests.TestData;
 
 namespace DesktopiCalendar.Tests
 {
@@ -24,45 +25,34 @@ namespace DesktopiCalendar.Tests
         // A Monday of the weekly "Team meeting".
         private static readonly DateTime Monday = new DateTime(2026, 1, 12);
 
-        private static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        private static CalendarInfo Work()
-        {
-            TestData.Init();
-            return CalendarManager.Instance().GetAllCalendars().Single(c => c.Name == "Work");
-        }
-
         // The window open on the Monday, picked in the mini calendar.
         private static MainForm Open()
         {
             TestData.Init();
             MainForm form = new MainForm();
             form.Show();
-            Get<MonthCalendarWidget>(form, "monthCalendarWidget").SelectedDate = Monday;
+            Field<MonthCalendarWidget>(form, "monthCalendarWidget").SelectedDate = Monday;
             return form;
         }
 
         private static void Click(MainForm form, string button)
         {
-            Get<ToolStripButton>(form, button).PerformClick();
+            Field<ToolStripButton>(form, button).PerformClick();
         }
 
         // The summaries of the events the big calendar shows, in its grid or its list of the given type.
         private static IEnumerable<string> Shown(MainForm form, Type panel)
         {
-            CalendarBox box = Get<CalendarBox>(form, "calendarBox");
-            object shown = (object)Get<BaseCalendarPanel>(box, "MainCalendarPanel") ?? Get<ListPannel>(box, "listPannel");
+            CalendarBox box = Field<CalendarBox>(form, "calendarBox");
+            object shown = (object)Field<BaseCalendarPanel>(box, "MainCalendarPanel") ?? Field<ListPannel>(box, "listPannel");
             Assert.IsType(panel, shown);
-            return Get<List<CalendarEvent>>(shown, shown is ListPannel ? "ListOccurrence" : "eventViewList").Select(e => e.Summary);
+            return Field<List<CalendarEvent>>(shown, shown is ListPannel ? "ListOccurrence" : "eventViewList").Select(e => e.Summary);
         }
 
         // A left click on the tick box of the calendar list's first calendar.
         private static void Tick(MainForm form)
         {
-            CalendarListPanel list = Get<CalendarListPanel>(Get<CalendarListBox>(form, "calendarListBox"), "calendarListPanel1");
+            CalendarListPanel list = Field<CalendarListPanel>(Field<CalendarListBox>(form, "calendarListBox"), "calendarListPanel1");
             Rectangle r = list.treeView[0][0].CkbRect;
             r.Offset(list.treeView.ContentBounds.Location);
             MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
@@ -137,7 +127,7 @@ namespace DesktopiCalendar.Tests
         public void PreviousNextAndTodayMoveTheViewAndTheMiniCalendar()
         {
             MainForm form = Open();
-            MonthCalendarWidget mini = Get<MonthCalendarWidget>(form, "monthCalendarWidget");
+            MonthCalendarWidget mini = Field<MonthCalendarWidget>(form, "monthCalendarWidget");
             Click(form, "btnDay");
 
             Click(form, "btnNext");
@@ -146,14 +136,14 @@ namespace DesktopiCalendar.Tests
             Click(form, "btnPrevious");
             Assert.Equal(new[] { "Team meeting" }, Shown(form, typeof(DayCalendarPanel)));
             Click(form, "btnToday");
-            Assert.Equal(DateTime.Today, Get<CalendarBox>(form, "calendarBox").SelectedDate);
+            Assert.Equal(DateTime.Today, Field<CalendarBox>(form, "calendarBox").SelectedDate);
         }
 
         [Fact]
         public void UntickingTheCalendarHidesItsEventsAndTodos()
         {
             MainForm form = Open();
-            TaskTreeView todos = Get<TaskTreeView>(Get<TodoPanel>(form, "todoPanel"), "treeView");
+            TaskTreeView todos = Field<TaskTreeView>(Field<TodoPanel>(form, "todoPanel"), "treeView");
             Assert.Equal(new[] { "Work" }, new[] { todos[0].Text });
 
             Tick(form);
@@ -170,7 +160,7 @@ namespace DesktopiCalendar.Tests
         public void SearchListsTheMeeting()
         {
             MainForm form = Open();
-            Get<ToolStripTextBox>(form, "txtSearch").Text = "meeting";
+            Field<ToolStripTextBox>(form, "txtSearch").Text = "meeting";
             Click(form, "btnSearch");
 
             Assert.Equal(new[] { "Team meeting" }, Shown(form, typeof(ListPannel)));
@@ -185,8 +175,8 @@ namespace DesktopiCalendar.Tests
             {
                 FormEventEdit edit = new FormEventEdit(Monday.AddDays(2));
                 edit.Show();
-                Get<TextBox>(edit, "txtBoxSummary").Text = "Dentist";
-                Get<Button>(edit, "btnOk").PerformClick();
+                Field<TextBox>(edit, "txtBoxSummary").Text = "Dentist";
+                Field<Button>(edit, "btnOk").PerformClick();
 
                 Assert.Contains("Dentist", Shown(form, typeof(MonthCalendarPanel)));
             }

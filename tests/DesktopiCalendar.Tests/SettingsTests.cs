@@ -1,23 +1,18 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using DesktopiCalendar.Core;
 using DesktopiCalendar.GUI;
 using DesktopiCalendar.Kernel;
 using Xunit;
+using static DesktopiCalendar.Tests.TestData;
 
 namespace DesktopiCalendar.Tests
 {
     public class SettingsTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         private static string Xml(string file, string xpath)
         {
             XmlDocument doc = new XmlDocument();

@@ -204,8 +204,7 @@ namespace DesktopiCalendar.Tests
             string id = Guid.NewGuid().ToString();
             MainForm form = new MainForm();
             form.Show();
-            TaskTreeView list = ((CalendarListPanel)typeof(CalendarListBox).GetField("calendarListPanel1", BindingFlags.NonPublic | BindingFlags.Instance)
-                .GetValue(typeof(MainForm).GetField("calendarListBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form))).treeView;
+            TaskTreeView list = TestData.Field<CalendarListPanel>(TestData.Field<CalendarListBox>(form, "calendarListBox"), "calendarListPanel1").treeView;
 
             manager.StartSyncThread();
             try

@@ -1,5 +1,8 @@
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using DesktopiCalendar.Kernel;
+using DesktopiCalendar.Kernel.Calendars;
 using Microsoft.Win32;
 using Xunit;
 
@@ -48,6 +51,18 @@ namespace DesktopiCalendar.Tests
                     "</CalendarInfo></ListItem></CalendarCategory></ListCategory></Bridanex></Bridanexs></Root>");
             }
             return Setting.Instance();
+        }
+
+        public static CalendarInfo Work()
+        {
+            Init();
+            return CalendarManager.Instance().GetAllCalendars().Single(c => c.Name == "Work");
+        }
+
+        // A private field of the control or form, as the tests reach into what the user sees.
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
     }
 }

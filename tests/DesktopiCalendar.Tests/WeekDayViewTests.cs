@@ -10,6 +10,7 @@ using DesktopiCalendar.Kernel.Calendars;
 using Jalveren.BigCalendar.Controls;
 using Jalveren.BigCalendar.Core;
 using Xunit;
+using static DesktopiCalendar.Tests.TestData;
 
 namespace DesktopiCalendar.Tests
 {
@@ -36,7 +37,7 @@ namespace DesktopiCalendar.Tests
 
         private static BaseCalendarPanel Grid(CalendarBox box)
         {
-            return (BaseCalendarPanel)typeof(CalendarBox).GetField("MainCalendarPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            return Field<BaseCalendarPanel>(box, "MainCalendarPanel");
         }
 
         // Where the grid draws a time: the middle of its day's column, at its height in the 24 hours.
@@ -65,12 +66,6 @@ namespace DesktopiCalendar.Tests
         private static Event Saved(string uid)
         {
             return BaseCalendar.LoadCalendar(Work().LocalPath).Events[uid];
-        }
-
-        private static CalendarInfo Work()
-        {
-            TestData.Init();
-            return CalendarManager.Instance().GetAllCalendars().Single(c => c.Name == "Work");
         }
 
         private static void Restore()
