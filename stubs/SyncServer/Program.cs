@@ -8,8 +8,8 @@
 //   GET  /v1/wechat/login_qr_code, GET /v1/wechat/get_openid?scene_id=, POST /v1/auth/login,
 //   GET  /v1/members/me (Authorization: the token), GET /cgi-bin/showqrcode?ticket= (the picture
 //        LoginWindow shows where WeChat's QR code would be)
-//   PROPFIND (Depth 1: displayname, calendar-color), REPORT calendar-query (VEVENT or VTODO), MKCOL,
-//        PUT, DELETE under /v1/radicale/<unionid>/, and DELETE /v1/subscribe/<collection>;
+//   PROPFIND (Depth 1: displayname, calendar-color), REPORT calendar-query (VEVENT or VTODO), MKCOL (201),
+//        PUT (201 new, 204 replaced), GET, DELETE under /v1/radicale/<unionid>/, and DELETE /v1/subscribe/<collection>;
 //        stored as <data>/radicale/<unionid>/<collection>/<uid>.ics, name and colour in <collection>/.props
 //   POST /feedback.php (the bug report form), kept as <data>/feedback/<time>.txt
 //   GET  /v1/weather/forecast?city=&station=&country=&latitude=&longitude= : seven days from today
@@ -213,7 +213,7 @@ namespace SyncServer
                 new XElement("props",
                     new XElement("displayname", (string)mkcol.Descendants(D + "displayname").FirstOrDefault() ?? parts[3]),
                     new XElement("calendar-color", (string)mkcol.Descendants(I + "calendar-color").FirstOrDefault() ?? "")).Save(Path.Combine(collection, ".props"));
-                Reply(context, 200, null, "");
+                Reply(context, 201, null, "");
             }
             else if (method == "PUT" && parts.Length == 5)
             {
@@ -223,9 +223,20 @@ namespace SyncServer
                     Reply(context, 412, "text/plain", "item exists");
                 else
                 {
+                    bool created = !File.Exists(item);
                     File.WriteAllText(item, body, new UTF8Encoding(false));
                     context.Response.AddHeader("ETag", Etag(item));
-                    Reply(context, 200, null, "");
+                    Reply(context, created ? 201 : 204, null, "");
+                }
+            }
+            else if (method == "GET" && parts.Length == 5)
+            {
+                if (!File.Exists(item))
+                    Reply(context, 404, "text/plain", "no such item");
+                else
+                {
+                    context.Response.AddHeader("ETag", Etag(item));
+                    Reply(context, 200, "text/calendar; charset=utf-8", File.ReadAllText(item, Encoding.UTF8));
                 }
             }
             else if (method == "DELETE" && parts.Length == 5)

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using DDay.iCal;
 using DDay.iCal.Components;
 using DesktopiCalendar.Kernel;
@@ -81,6 +84,35 @@ namespace DesktopiCalendar.Tests
 
             Assert.Equal(SortType.DueDate, TodoSort.Instance().SortStyles[0].SotType);
             Assert.Equal(new[] { "Book tickets", "Write report" }, todos.Select(t => (string)t.ObjTodo.Summary));
+
+            // todos due on the same day keep the second level's order (priority, descending)
+            todos.Clear();
+            for (int i = 0; i < 40; i++)
+            {
+                Todo todo = new Todo();
+                todo.Summary = "t" + i;
+                todo.Due = new DateTime(2026, 1, 10 + i % 2, 9, 0, 0);
+                todo.Priority = i % 9 + 1;
+                todos.Add(new CalendarTodo(null, todo));
+            }
+            TodoSort.Instance().Sort(todos);
+            Assert.Equal(todos.OrderBy(t => t.ObjTodo.Due.Value).ThenByDescending(t => (int)t.ObjTodo.Priority).Select(t => (string)t.ObjTodo.Summary),
+                todos.Select(t => (string)t.ObjTodo.Summary));
+
+            // a todosort.ini without Ascending entries reads as descending
+            string ini = TestData.Init().TodoSortFilename, saved = File.ReadAllText(ini);
+            FieldInfo instance = typeof(TodoSort).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                File.WriteAllText(ini, "[SortLevel1]\r\nSortType=Priority\r\n");
+                instance.SetValue(null, null);
+                Assert.False(TodoSort.Instance().SortStyles[0].Ascending);
+            }
+            finally
+            {
+                File.WriteAllText(ini, saved);
+                instance.SetValue(null, null);
+            }
         }
 
         [Fact]
@@ -89,11 +121,61 @@ namespace DesktopiCalendar.Tests
             Work();
             List<CalendarEvent> found = new List<CalendarEvent>();
 
-            CalendarManager.Instance().GetSearchResult(found, "Harbour");
+            // a calendar whose file could not be opened (no calendar object) is skipped
+            CalendarInfo broken = new CalendarInfo { CalendarID = "broken", Name = "Broken" };
+            CalendarManager.Instance().ListCategory[0].ListItem.Add(broken);
+            try
+            {
+                CalendarManager.Instance().GetSearchResult(found, "Harbour");
+            }
+            finally
+            {
+                CalendarManager.Instance().ListCategory[0].ListItem.Remove(broken);
+            }
 
             Assert.Equal("Team meeting", found.Single().Summary);
             CalendarManager.Instance().GetSearchResult(found, "Nowhere");
             Assert.Empty(found);
+        }
+
+        [Fact]
+        public void LogCutDownToTodayKeepsTodaysEntriesUnderAnyCulture()
+        {
+            Setting setting = TestData.Init();
+            string file = setting.AppDataPath + "applog.txt";
+            string entry = "Sync Start " + Guid.NewGuid();
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
+            try
+            {
+                File.WriteAllText(file, string.Concat(Enumerable.Repeat("2001-01-01 08:00:00 an old entry\r\n", 8000)));
+                SysLog.AddLog(entry);
+
+                string logs = SysLog.GetLogs();
+
+                Assert.Contains(entry, logs);
+                Assert.DoesNotContain("an old entry", logs);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void SkinWithTheSharedWindowSettingTagLoadsItsEventTodoAndWeatherSections()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Skin>\n" +
+                "  <WindowSetting windowName=\"Calendar\">\n  </WindowSetting>\n" +
+                "  <WindowSetting windowName=\"Events\">\n  </WindowSetting>\n" +
+                "  <WindowSetting windowName=\"Todos\">\n  </WindowSetting>\n" +
+                "  <WindowSetting windowName=\"Weather\">\n  </WindowSetting>\n</Skin>\n");
+
+            Skin skin = Skin.LoadSkin(file);
+
+            Assert.Equal(new[] { "Events", "Todos", "Weather" }, new[] { skin.ObjEventForm.Name, skin.ObjTodoForm.Name, skin.ObjWetherForm.Name });
+            File.Delete(file);
         }
 
         [Fact]

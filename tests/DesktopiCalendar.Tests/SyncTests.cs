@@ -161,7 +161,7 @@ namespace DesktopiCalendar.Tests
             // another client puts an event on the server
             iCalendar other = BaseCalendar.LoadFromString("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//other//EN\r\nBEGIN:VEVENT\r\nUID:remote-1\r\n" +
                 "DTSTAMP:20260101T000000Z\r\nDTSTART:20260506T090000\r\nDTEND:20260506T093000\r\nSUMMARY:Taxi\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
-            Assert.True(dav.AddUniqueComponent(info.CalendarID, other.Events["remote-1"]));
+            Assert.True(dav.AddUniqueComponent(info.CalendarID, other.Events["remote-1"])); // 201 Created
 
             Assert.True(info.CalObject.SyncWithRemote(), info.ErrorMsg);
 
@@ -170,6 +170,51 @@ namespace DesktopiCalendar.Tests
             Assert.Equal("Taxi", (string)info.CalObject.Events["remote-1"].Summary);
             Assert.True(info.CalObject.SyncWithRemote(), info.ErrorMsg);
             Assert.Equal(new[] { "Flight", "Taxi" }, dav.GetCalendarICS(info.CalendarID).Events.Select(e => (string)e.Summary).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void AnItemReplacedOnTheServerIsFetchedByUidAndKeepsItsTimeZone()
+        {
+            CalendarManager manager = SignIn();
+            CalendarInfo info = NewCalendar(manager, "Abroad");
+            CalDavServer dav = new CalDavServer(manager.UnionId);
+            iCalendar other = BaseCalendar.LoadFromString("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//other//EN\r\n" +
+                "BEGIN:VTIMEZONE\r\nTZID:Europe/Berlin\r\nBEGIN:STANDARD\r\nDTSTART:19701025T030000\r\nTZOFFSETFROM:+0200\r\nTZOFFSETTO:+0100\r\n" +
+                "END:STANDARD\r\nEND:VTIMEZONE\r\nBEGIN:VEVENT\r\nUID:berlin-1\r\nDTSTAMP:20260101T000000Z\r\n" +
+                "DTSTART;TZID=Europe/Berlin:20260210T090000\r\nDTEND;TZID=Europe/Berlin:20260210T100000\r\nSUMMARY:Museum\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            Assert.True(dav.AddUniqueComponent(info.CalendarID, other.Events["berlin-1"]));
+            other.Events["berlin-1"].Summary = "Museum tour";
+
+            Assert.True(dav.ModifyUniqueComponent(info.CalendarID, other.Events["berlin-1"])); // 204 No Content
+
+            Assert.Contains("SUMMARY:Museum tour", dav.GetUniqueComponentByUid(info.CalendarID, "berlin-1"));
+            Assert.Equal("Europe/Berlin", dav.GetCalendarICS(info.CalendarID).TimeZones.Single().TZID.ID);
+        }
+
+        [Fact]
+        public void SyncRemovesOnlyTheExceptionDeletedOnTheServerAndAddsNoTodoTwice()
+        {
+            CalendarManager manager = SignIn();
+            CalendarInfo info = NewCalendar(manager, "Clubs");
+            string folder = Path.Combine(server.DataPath, "radicale", UnionId, info.CalendarID);
+            Func<string, bool, string> series = (uid, moved) => "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//other//EN\r\n" +
+                "BEGIN:VEVENT\r\nUID:" + uid + "\r\nDTSTAMP:20260101T000000Z\r\nDTSTART:20260105T180000\r\nDTEND:20260105T190000\r\n" +
+                "RRULE:FREQ=WEEKLY\r\nSUMMARY:" + uid + "\r\nEND:VEVENT\r\n" + (moved ? "BEGIN:VEVENT\r\nUID:" + uid + "\r\nDTSTAMP:20260101T000000Z\r\n" +
+                "RECURRENCE-ID:20260112T180000\r\nDTSTART:20260113T180000\r\nDTEND:20260113T190000\r\nSUMMARY:" + uid + " moved\r\nEND:VEVENT\r\n" : "") + "END:VCALENDAR\r\n";
+            File.WriteAllText(Path.Combine(folder, "chess.ics"), series("chess", true));
+            File.WriteAllText(Path.Combine(folder, "yoga.ics"), series("yoga", true));
+            string todo = "BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//other//EN\r\nBEGIN:VTODO\r\nUID:club-todo\r\n" +
+                "DTSTAMP:20260101T000000Z\r\nSUMMARY:Pay the fee\r\nEND:VTODO\r\nEND:VCALENDAR\r\n";
+            File.WriteAllText(Path.Combine(folder, "club-todo.ics"), todo);
+            // the same to-do is already here: the server lists it as added, as on a first sync
+            info.CalObject.SaveTodo(BaseCalendar.LoadFromString(todo).Todos["club-todo"], false);
+            Assert.True(info.CalObject.SyncWithRemote(), info.ErrorMsg);
+            Assert.Single(info.CalObject.GetTodos(), t => t.UID.Value == "club-todo");
+            File.WriteAllText(Path.Combine(folder, "yoga.ics"), series("yoga", false));
+
+            Assert.True(info.CalObject.SyncWithRemote(), info.ErrorMsg);
+
+            Assert.Equal(new[] { "chess", "chess moved", "yoga" }, info.CalObject.Events.Select(e => (string)e.Summary).OrderBy(s => s));
         }
 
         [Fact]

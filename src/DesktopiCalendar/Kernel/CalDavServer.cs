@@ -224,13 +224,13 @@ namespace DesktopiCalendar.Kernel
             {
                 urlPath += "/";
             }
-            HttpWebRequest request = GetHttpWebRequest(urlPath, "PROPFIND", "text/xml; charset=utf-8", false, "text/xml", "1");
+            HttpWebRequest request = GetHttpWebRequest(urlPath, "REPORT", "text/xml; charset=utf-8", false, "text/xml", "1");
 
             //Request XML
-            string requestXMLVEVENT = "<?xml version='1.0' encoding='utf-8' ?>\r\n                        <C:calendar-query xmlns:D='DAV:'\r\n                        xmlns:C='urn:ietf:params:xml:ns:caldav'>\r\n                            <D:prop>\r\n                                <D:getetag />\r\n                             </D:prop>\r\n                            <C:filter>\r\n                                <C:comp-filter name='VCALENDAR'>\r\n                                    <C:comp-filter name='VEVENT'>\r\n                                        <C:time-range start='{0}'end='{1}'/>\r\n                                    </C:comp-filter>\r\n                                </C:comp-filter>\r\n                            </C:filter>\r\n                        </C:calendar-query>";
+            string requestXMLVEVENT = "<?xml version='1.0' encoding='utf-8' ?>\r\n                        <C:calendar-query xmlns:D='DAV:'\r\n                        xmlns:C='urn:ietf:params:xml:ns:caldav'>\r\n                            <D:prop>\r\n                                <D:getetag />\r\n                             </D:prop>\r\n                            <C:filter>\r\n                                <C:comp-filter name='VCALENDAR'>\r\n                                    <C:comp-filter name='VEVENT'>\r\n                                        <C:time-range start='{0}' end='{1}'/>\r\n                                    </C:comp-filter>\r\n                                </C:comp-filter>\r\n                            </C:filter>\r\n                        </C:calendar-query>";
             requestXMLVEVENT = string.Format(requestXMLVEVENT,
-                                             start.ToString("yyyyMMddTHHmmss", System.Globalization.CultureInfo.InvariantCulture),
-                                             end.ToString("yyyyMMddTHHmmss", System.Globalization.CultureInfo.InvariantCulture));
+                                             start.ToUniversalTime().ToString("yyyyMMddTHHmmssZ", System.Globalization.CultureInfo.InvariantCulture),
+                                             end.ToUniversalTime().ToString("yyyyMMddTHHmmssZ", System.Globalization.CultureInfo.InvariantCulture));
 
             //Send Complete Request
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestXMLVEVENT);
@@ -309,7 +309,7 @@ namespace DesktopiCalendar.Kernel
             try
             {
                 response = (HttpWebResponse)request.GetResponse();
-                if (response.StatusCode != HttpStatusCode.OK) return false;
+                if (response.StatusCode != HttpStatusCode.OK && response.StatusCode != HttpStatusCode.Created) return false;
             }
             finally
             {
@@ -448,7 +448,7 @@ namespace DesktopiCalendar.Kernel
             // Get Response
             using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
             {
-                if (response.StatusCode == HttpStatusCode.OK)
+                if (response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.Created || response.StatusCode == HttpStatusCode.NoContent)
                 {
                     return true;
                 }
@@ -550,7 +550,7 @@ namespace DesktopiCalendar.Kernel
             // Get Response
             using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
             {
-                if (response.StatusCode == HttpStatusCode.OK)
+                if (response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.Created || response.StatusCode == HttpStatusCode.NoContent)
                 {
                     return true;
                 }
@@ -568,7 +568,7 @@ namespace DesktopiCalendar.Kernel
             {
                 urlPath += "/";
             }
-            string targetPath = urlPath + UID + ".ics";
+            string targetPath = urlPath + collection + "/" + UID + ".ics";
 
             HttpWebRequest request = GetHttpWebRequest(targetPath, "GET", "text/calendar; charset=utf-8", false, "text/xml", "1");
             // response
@@ -727,7 +727,7 @@ namespace DesktopiCalendar.Kernel
                 {
                     int start = replacementString.IndexOf("BEGIN:VTIMEZONE");
                     int end = replacementString.IndexOf("END:VTIMEZONE") + 13;
-                    string simpleText = replacementString.Substring(start, end - start);
+                    string simpleText = pString.Replace('\t', '\r').Substring(start, end - start);
                     return simpleText;
                 }
             }

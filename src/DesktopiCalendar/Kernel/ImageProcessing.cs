@@ -26,8 +26,9 @@ namespace DesktopiCalendar.Kernel
         public static Image LoadImage(string file)
         {
             using (MemoryStream ms = new MemoryStream(File.ReadAllBytes(file)))
+            using (Image image = Image.FromStream(ms))
             {
-                return new Bitmap(Image.FromStream(ms));
+                return new Bitmap(image);
             }
         }
     }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace DesktopiCalendar.Kernel
 {
@@ -25,13 +27,13 @@ namespace DesktopiCalendar.Kernel
             this.SortStyles = new SortStyle[3];
             SortStyles[0] = new SortStyle();
             SortStyles[0].SotType = getSortStyle(ini.ReadString("SortLevel1", "SortType", ""));
-            SortStyles[0].Ascending = bool.Parse(ini.ReadString("SortLevel1", "Ascending", ""));
+            SortStyles[0].Ascending = bool.Parse(ini.ReadString("SortLevel1", "Ascending", "False"));
             SortStyles[1] = new SortStyle();
             SortStyles[1].SotType = getSortStyle(ini.ReadString("SortLevel2", "SortType", ""));
-            SortStyles[1].Ascending = bool.Parse(ini.ReadString("SortLevel2", "Ascending", ""));
+            SortStyles[1].Ascending = bool.Parse(ini.ReadString("SortLevel2", "Ascending", "False"));
             SortStyles[2] = new SortStyle();
             SortStyles[2].SotType = getSortStyle(ini.ReadString("SortLevel3", "SortType", ""));
-            SortStyles[2].Ascending = bool.Parse(ini.ReadString("SortLevel3", "Ascending", ""));
+            SortStyles[2].Ascending = bool.Parse(ini.ReadString("SortLevel3", "Ascending", "False"));
         }
 
         private SortType getSortStyle(string str)
@@ -83,43 +85,51 @@ namespace DesktopiCalendar.Kernel
                 {
                     case SortType.Completed:
                         if (SortStyles[i].Ascending)
-                            lst.Sort(SortCompletedA);
+                            StableSort(lst, SortCompletedA);
                         else
-                            lst.Sort(SortCompletedD);
+                            StableSort(lst, SortCompletedD);
                         break;
                     case SortType.Created:
                         if (SortStyles[i].Ascending)
-                            lst.Sort(SortCreatedA);
+                            StableSort(lst, SortCreatedA);
                         else
-                            lst.Sort(SortCreatedD);
+                            StableSort(lst, SortCreatedD);
                         break;
                     case SortType.DueDate:
                         if (SortStyles[i].Ascending)
-                            lst.Sort(SortDueDateA);
+                            StableSort(lst, SortDueDateA);
                         else
-                            lst.Sort(SortDueDateD);
+                            StableSort(lst, SortDueDateD);
                         break;
                     case SortType.Priority:
                         if (SortStyles[i].Ascending)
-                            lst.Sort(SortPriorityA);
+                            StableSort(lst, SortPriorityA);
                         else
-                            lst.Sort(SortPriorityD);
+                            StableSort(lst, SortPriorityD);
                         break;
                     case SortType.StartDate:
                         if (SortStyles[i].Ascending)
-                            lst.Sort(SortStartDateA);
+                            StableSort(lst, SortStartDateA);
                         else
-                            lst.Sort(SortStartDateD);
+                            StableSort(lst, SortStartDateD);
                         break;
 
                     case SortType.Subject:
                         if (SortStyles[i].Ascending)
-                            lst.Sort(SortSubjectA);
+                            StableSort(lst, SortSubjectA);
                         else
-                            lst.Sort(SortSubjectD);
+                            StableSort(lst, SortSubjectD);
                         break;
                 }
             }
+        }
+
+        // List.Sort 不稳定，会打乱低一级排好的顺序；OrderBy 是稳定的
+        private static void StableSort(List<DesktopiCalendar.Kernel.Calendars.CalendarTodo> lst, Comparison<DesktopiCalendar.Kernel.Calendars.CalendarTodo> comparison)
+        {
+            List<DesktopiCalendar.Kernel.Calendars.CalendarTodo> sorted = lst.OrderBy(todo => todo, Comparer<DesktopiCalendar.Kernel.Calendars.CalendarTodo>.Create(comparison)).ToList();
+            lst.Clear();
+            lst.AddRange(sorted);
         }
 
         private static int SortCompletedA(

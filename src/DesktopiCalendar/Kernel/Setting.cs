@@ -210,8 +210,8 @@ namespace DesktopiCalendar.Kernel
                     break;
                 }
             }
-            Output = Output.Replace("True", "true");
-            Output = Output.Replace("False", "false");
+            Output = System.Text.RegularExpressions.Regex.Replace(Output, "(?<=[>\"])True(?=[<\"])", "true");
+            Output = System.Text.RegularExpressions.Regex.Replace(Output, "(?<=[>\"])False(?=[<\"])", "false");
             return Output;
         }
         public static Setting Instance()

@@ -455,15 +455,15 @@ namespace DesktopiCalendar.Kernel
                         tagCount = tagCount + 1;
                         if (tagCount == 3 || tagCount == 4)
                         {
-                            Curline = Curline.Replace("WindowSetting", "ObjEventForm");
+                            Curline = Curline.Replace("WindowSetting", "EventForm");
                         }
                         else if (tagCount == 5 || tagCount == 6)
                         {
-                            Curline = Curline.Replace("WindowSetting", "ObjTodoForm");
+                            Curline = Curline.Replace("WindowSetting", "TodoForm");
                         }
                         else if (tagCount == 7 || tagCount == 8)
                         {
-                            Curline = Curline.Replace("WindowSetting", "ObjWetherForm");
+                            Curline = Curline.Replace("WindowSetting", "WeatherForm");
                         }
                     }
                     Output = Output + Curline + "\n";
@@ -474,8 +474,8 @@ namespace DesktopiCalendar.Kernel
                     break;
                 }
             }
-            Output = Output.Replace("True", "true");
-            Output = Output.Replace("False", "false");
+            Output = System.Text.RegularExpressions.Regex.Replace(Output, "(?<=[>\"])True(?=[<\"])", "true");
+            Output = System.Text.RegularExpressions.Regex.Replace(Output, "(?<=[>\"])False(?=[<\"])", "false");
             return Output;
         }
 

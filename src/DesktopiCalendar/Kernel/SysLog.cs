@@ -27,7 +27,7 @@ namespace DesktopiCalendar.Kernel
 			lock(this)
 			{
 				Debug.Print(msg);
-				log.Add(string.Format("{0} {1}",DateTime.Now.ToString(),msg));
+				log.Add(string.Format("{0:yyyy-MM-dd HH:mm:ss} {1}",DateTime.Now,msg));
 				try
 				{
 					log.SaveToFile(logPath+"applog.txt",false);

@@ -125,12 +125,15 @@ namespace DesktopiCalendar.Kernel.Calendars
         public List<Todo> GetTodos()
         {
             List<Todo> list = new List<Todo>();
-            if (icalObject != null)
+            lock (ObjcalendarLock)
             {
-                foreach (iCalObject obj in icalObject.Children)
+                if (icalObject != null)
                 {
-                    if (obj is Todo)
-                        list.Add((Todo)obj);
+                    foreach (iCalObject obj in icalObject.Children)
+                    {
+                        if (obj is Todo)
+                            list.Add((Todo)obj);
+                    }
                 }
             }
             return list;

@@ -244,6 +244,7 @@ namespace DesktopiCalendar.Kernel.Calendars
         public bool RemoveCalendarInfo(CalendarInfo info, bool deleteFromServer = true)
         {
             lock (ListLock)
+            lock (listMutex)
             {
                 foreach (CalendarCategory category in this.ListCategory)
                 {
@@ -535,6 +536,8 @@ namespace DesktopiCalendar.Kernel.Calendars
             GetCalendars(calendars);
             foreach (CalendarInfo info in calendars)
             {
+                if (info.CalObject == null || info.CalObject.HasiCalObject == false)
+                    continue;
                 foreach (Event evt in info.CalObject.Events)
                 {
                     bool result = false;

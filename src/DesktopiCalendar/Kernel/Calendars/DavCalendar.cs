@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using DDay.iCal;
 using DDay.iCal.Components;
@@ -151,9 +152,9 @@ namespace DesktopiCalendar.Kernel.Calendars
                     if (item.ChType == ChangedComponent.ChangeType.Added)
                     {
                         bool duplicated = false;
-                        foreach (Event ev in icalObject.Events)
+                        foreach (RecurringComponent ev in icalObject.Children.OfType<RecurringComponent>())
                         {
-                            if (ev.UID.Value == item.CoreObj.UID.Value)
+                            if (ev.UID.Value == item.CoreObj.UID.Value && Equals(ev.Recurrence_ID, ((RecurringComponent)item.CoreObj).Recurrence_ID))
                             {
                                 duplicated = true;
                                 break;
@@ -289,7 +290,7 @@ namespace DesktopiCalendar.Kernel.Calendars
                     Event evTest = null;
                     foreach (Event ev2 in cal.Events)
                     {
-                        if (ev2.Recurrence_ID == ev.Recurrence_ID)
+                        if (ev2.UID.Value == ev.UID.Value && ev.Recurrence_ID.Equals(ev2.Recurrence_ID))
                         {
                             evTest = ev2;
                             break;
