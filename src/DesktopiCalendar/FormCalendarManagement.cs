@@ -117,7 +117,8 @@ namespace DesktopiCalendar {
 						CalendarInfo calendarInfo = calendars[lst.IndexOf(customerCalendar)];
 						calendarInfo.Name = customerCalendar.CldName;
 						calendarInfo.LocalPath = customerCalendar.Path;
-						calendarInfo.CalObject.SetColorProperty(ColorTranslator.FromHtml("#"+ImageProcessing.WriteHexString(customerCalendar.Color.A, customerCalendar.Color.R, customerCalendar.Color.G, customerCalendar.Color.B)));
+						calendarInfo.Color = ColorTranslator.FromHtml("#"+ImageProcessing.WriteHexString(customerCalendar.Color.A, customerCalendar.Color.R, customerCalendar.Color.G, customerCalendar.Color.B));
+						if(calendarInfo.CalObject != null) calendarInfo.CalObject.SetColorProperty(calendarInfo.Color);
 						calendarInfo.Icon = customerCalendar.Icon;
 						lst1.Add(calendarInfo);
 					}
@@ -147,6 +148,7 @@ namespace DesktopiCalendar {
 				objCalManager.CreateNewCalendar(collection);
 				DisplayCalendarList();
 			}
+			FormAddCalendar.staticForm.Dispose();
 		}
 
 		private void btnDelete_Click(object sender, EventArgs e) {

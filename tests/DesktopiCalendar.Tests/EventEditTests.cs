@@ -18,7 +18,7 @@ namespace DesktopiCalendar.Tests
     public class EventEditTests
     {
         // Clicks the button; the message boxes it opens are answered with `answer`, the first one's text returned.
-        private static string Click(Button button, DialogResult answer = DialogResult.OK)
+        internal static string Click(Button button, DialogResult answer = DialogResult.OK)
         {
             string shown = null;
             using (Timer timer = new Timer { Interval = 200 })
@@ -110,6 +110,86 @@ namespace DesktopiCalendar.Tests
         }
 
         [Fact]
+        public void CategoryAndAlarmOfOneEditedOccurrenceGoToThatOccurrenceOnly()
+        {
+            CalendarInfo work = Work();
+            FormEventEdit form = new FormEventEdit(Occurrence(new DateTime(2026, 3, 16), "Team meeting")) { IsEditSerial = false };
+            form.Show();
+            Field<ComboBox>(form, "cboBoxCategory").SelectedIndex = 3;
+            Field<ComboBox>(form, "cboBoxAlarm").SelectedIndex = 1;
+            Field<ComboBox>(form, "cboTimeToAlarm").SelectedIndex = 2;
+            Click(Field<Button>(form, "btnOk"));
+
+            string[] meeting = File.ReadAllText(work.LocalPath).Split(new[] { "BEGIN:VEVENT" }, StringSplitOptions.None).Where(v => v.Contains("UID:meeting-1")).ToArray();
+            work.CalObject.Children.RemoveAll(c => c is DDay.iCal.Components.Event && ((DDay.iCal.Components.Event)c).Recurrence_ID != null);
+            work.CalObject.SaveToIcs();
+            string series = meeting.Single(v => !v.Contains("RECURRENCE-ID")), occurrence = meeting.Single(v => v.Contains("RECURRENCE-ID"));
+            Assert.DoesNotContain("Business", series);
+            Assert.DoesNotContain("TRIGGER", series);
+            Assert.Contains("CATEGORIES:Business", occurrence);
+            Assert.Contains("TRIGGER:-PT15M", occurrence);
+        }
+
+        [Fact]
+        public void UntilKeepsTheLastOccurrenceOfATimedEventEastOfUtc()
+        {
+            CalendarInfo work = Work();
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                FormEventEdit form = NewEvent(new DateTime(2026, 4, 6), "Choir"); // a Monday, 08:00 here, 00:00 UTC
+                Field<ComboBox>(form, "cboBoxPeriod").SelectedIndex = 2;
+                Field<RadioButton>(form, "rdoBtnUntil").Checked = true;
+                Field<DateTimePicker>(form, "dtPickerEnd").Value = new DateTime(2026, 4, 20);
+                Click(Field<Button>(form, "btnOk"));
+
+                List<CalendarEvent> april = new List<CalendarEvent>();
+                CalendarManager.Instance().GetEvents(april, new DateTime(2026, 4, 1), new DateTime(2026, 4, 30, 23, 59, 59));
+                CalendarEvent[] choir = april.Where(e => e.Summary == "Choir").ToArray();
+                work.CalObject.DeleteEvent(choir[0].EventData);
+                Assert.Equal(new[] { 6, 13, 20 }, choir.Select(e => e.StartDate.Day));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        [Fact]
+        public void MonthlyRulesCountingBackFromTheMonthsEndOpenOnTheMonthlyPage()
+        {
+            CalendarInfo work = Work();
+            DDay.iCal.iCalendar rules = BaseCalendar.LoadFromString("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//other//EN\r\n" +
+                "BEGIN:VEVENT\r\nUID:rent-1\r\nDTSTAMP:20260101T000000Z\r\nDTSTART:20260131T090000\r\nDTEND:20260131T100000\r\n" +
+                "RRULE:FREQ=MONTHLY;INTERVAL=36;BYMONTHDAY=-1\r\nSUMMARY:Rent review\r\nEND:VEVENT\r\n" +
+                "BEGIN:VEVENT\r\nUID:club-1\r\nDTSTAMP:20260101T000000Z\r\nDTSTART:20260123T190000\r\nDTEND:20260123T220000\r\n" +
+                "RRULE:FREQ=MONTHLY;BYDAY=-2FR\r\nSUMMARY:Club night\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            foreach (DDay.iCal.Components.Event evt in rules.Events.ToList())
+                work.CalObject.SaveEvent(evt, false);
+            try
+            {
+                FormEventEdit form = new FormEventEdit(Occurrence(new DateTime(2026, 1, 31), "Rent review"));
+                form.Show();
+                PageMonthly page = Field<PageMonthly>(form, "objPageMonthly");
+                Assert.Equal(new[] { 31m, 30m }, new[] { Field<NumericUpDown>(page, "numUpDwnDay").Value, Field<NumericUpDown>(page, "numUpDwnMonth1").Value });
+                form.Close();
+                form = new FormEventEdit(Occurrence(new DateTime(2026, 1, 23), "Club night"));
+                form.Show();
+                ComboBox ordinal = Field<ComboBox>(Field<PageMonthly>(form, "objPageMonthly"), "cboBoxSer");
+                Assert.Equal(ordinal.Items.Count - 1, ordinal.SelectedIndex);
+                form.Close();
+            }
+            finally
+            {
+                work.CalObject.DeleteEvent(work.CalObject.Events["rent-1"]);
+                work.CalObject.DeleteEvent(work.CalObject.Events["club-1"]);
+            }
+        }
+
+        [Fact]
         public void OkWithAnEmptySummaryWarnsAndKeepsTheDialogOpenWithItsInput()
         {
             CalendarInfo work = Work();
@@ -179,14 +259,23 @@ namespace DesktopiCalendar.Tests
         {
             Setting setting = TestData.Init();
             CalendarInfo work = Work();
+            // a calendar whose file could not be opened has no calendar object; its colour is saved too
+            CalendarInfo broken = new CalendarInfo { CalendarID = "broken", Name = "Broken" };
+            CalendarManager.Instance().ListCategory[0].ListItem.Add(broken);
             FormCalendarManagement form = Management(setting, "Work");
             object properties = Field<PropertyGrid>(form, "propertyGridCM").SelectedObject;
             TypeDescriptor.GetProperties(properties)["Color"].SetValue(properties, Color.Purple);
+            Select(form, "Broken");
+            properties = Field<PropertyGrid>(form, "propertyGridCM").SelectedObject;
+            TypeDescriptor.GetProperties(properties)["Color"].SetValue(properties, Color.Orange);
             Click(Field<Button>(form, "btnOk"));
 
-            Assert.Contains("<Color>" + Color.Purple.ToArgb() + "</Color>", File.ReadAllText(setting.AppCalendarFile));
+            string saved = File.ReadAllText(setting.AppCalendarFile);
+            CalendarManager.Instance().ListCategory[0].ListItem.Remove(broken);
             work.CalObject.SetColorProperty(Color.FromArgb(TestData.WorkColor));
             CalendarManager.Instance().SaveToFile();
+            Assert.Contains("<Color>" + Color.Purple.ToArgb() + "</Color>", saved);
+            Assert.Contains("<Color>" + Color.Orange.ToArgb() + "</Color>", saved);
         }
 
         [Fact]

@@ -84,6 +84,39 @@ namespace DesktopiCalendar.Tests
         }
 
         [Fact]
+        public void OkOnTheAppearancePageKeepsAStyleNameThatNoSkinInTheListMatches()
+        {
+            Setting setting = TestData.Init();
+            string file = setting.AppSettingFilename;
+            string saved = File.ReadAllText(file);
+            bool singleLine = setting.ObjAppearenceSetting.SingleLine;
+            // 正在用的皮肤的文件夹被删了：皮肤已读入，列表里却没有它
+            string folder = setting.AppSkinRootPath + "Mine";
+            Directory.CreateDirectory(folder);
+            File.Copy(setting.AppSkinFilename, folder + @"\skin.xml");
+            setting.ObjAppearenceSetting.StyleName = "Mine";
+            Skin.InitSkinObj(setting.AppSkinFilename);
+            Directory.Delete(folder, true);
+            try
+            {
+                FormSetting form = new FormSetting();
+                form.Show();
+                Field<RadioButton>(Field<UctrlAppearanceSetting>(form, "uctrlAppearanceSetting1"), singleLine ? "rdobtnNormal" : "rdoBtnSingleLine").Checked = true;
+
+                Assert.Null(EventEditTests.Click(Field<Button>(form, "btnOk")));
+                Assert.Equal("Mine", Xml(file, "/setting/AppearenceSetting/StyleName"));
+                Assert.Equal(XmlConvert.ToString(!singleLine), Xml(file, "/setting/AppearenceSetting/SingleLine"));
+            }
+            finally
+            {
+                File.WriteAllText(file, saved);
+                Setting old = Setting.LoadSetting();
+                setting.StoreSettings(old.ObjGeneralSetting, old.ObjAppearenceSetting, old.ObjWeather, old.ObjAppointment, old.ObjTodoTask, old.ObjMottoConfig);
+                Skin.InitSkinObj(setting.AppSkinFilename);
+            }
+        }
+
+        [Fact]
         public void OkLiesAboveTheSettingPages()
         {
             TestData.Init();
@@ -109,6 +142,12 @@ namespace DesktopiCalendar.Tests
                 Field<ComboBox>(page, "cboBoxChooseskin").SelectedItem = "BlackGlass";
                 Assert.True(Field<RadioButton>(page, "rdoBtnSidebar").Enabled);
                 Assert.True(Field<RadioButton>(page, "rdoBtnSingleLine").Enabled);
+            }
+            // 皮肤编辑器打开它：侧边栏背景没有图片
+            using (FormSkinEdit edit = new FormSkinEdit("BlackGlass"))
+            {
+                edit.Show();
+                Assert.Equal(typeof(string), TypeDescriptor.GetProperties(Field<PropertyGrid>(edit, "propertyGridGeneral").SelectedObject)["背景图片"].PropertyType);
             }
         }
 

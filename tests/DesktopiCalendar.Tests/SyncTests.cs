@@ -287,6 +287,15 @@ namespace DesktopiCalendar.Tests
 
             string folder = Path.Combine(server.DataPath, "feedback");
             Assert.True(WaitFor(() => Directory.Exists(folder) && Directory.GetFiles(folder).Any(f => File.ReadAllText(f).Contains(problem))));
+
+            // a failed upload reaches Send's error path instead of the thanks
+            FormBugReport.FeedbackUrl = server.AppSettings["FormBugReport.FeedbackUrl"].Replace("feedback.php", "missing.php");
+            using (FormBugReport form = new FormBugReport())
+            {
+                TargetInvocationException failed = Assert.Throws<TargetInvocationException>(() =>
+                    typeof(FormBugReport).GetMethod("PostData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null));
+                Assert.IsType<WebException>(failed.InnerException);
+            }
         }
 
         [Fact]

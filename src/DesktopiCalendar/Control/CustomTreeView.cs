@@ -334,7 +334,9 @@ namespace DesktopiCalendar.Control
 
         public int MaxFontHeight(IntPtr handle)
         {
-            int num = (int)(Drawing.Graphics.FromHwnd(handle).MeasureString(" ", nodeFont).Height + 0.9);
+            int num;
+            using (Drawing.Graphics graphics = Drawing.Graphics.FromHwnd(handle))
+                num = (int)(graphics.MeasureString(" ", nodeFont).Height + 0.9);
             foreach (var item in nodes)
             {
                 int node_h = item.MaxFontHeight(handle);
@@ -407,6 +409,7 @@ namespace DesktopiCalendar.Control
                 rc.Width -= 1;
                 rc.Height -= 1;
                 graphics.FillRectangle(new Drawing.SolidBrush(Drawing.Color.FromArgb(25, backColor)), rc);
+                graphics.DrawRectangle(pen, rc);
             }
             else if (isMouseEnter && enableFocus)
             {
@@ -415,6 +418,7 @@ namespace DesktopiCalendar.Control
                 rc.Width -= 1;
                 rc.Height -= 1;
                 graphics.FillRectangle(new Drawing.SolidBrush(Drawing.Color.FromArgb(25, backColor)), rc);
+                graphics.DrawRectangle(pen, rc);
             }
 
             if (!isDragged)

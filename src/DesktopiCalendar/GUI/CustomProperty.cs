@@ -641,7 +641,8 @@ namespace DesktopiCalendar.GUI
                 Name = "高度"
             };
             proplist.Add(prop);
-            prop = new MyProperty(Picture, delegate (object value) { })
+            prop = new MyProperty(Picture, delegate (object value)
+            { Picture = (string)value; })
             {
                 Category = "属性",
                 Name = "图片"
@@ -857,7 +858,7 @@ namespace DesktopiCalendar.GUI
 
         public override bool IsReadOnly { get { return false; } }
 
-        public override Type PropertyType { get { return myProperty.Value.GetType(); } }
+        public override Type PropertyType { get { return myProperty.Value == null ? typeof(string) : myProperty.Value.GetType(); } } //只有没设的图片路径为 null
 
         public override void ResetValue(object component) { }
 

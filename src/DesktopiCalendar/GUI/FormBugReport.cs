@@ -117,7 +117,7 @@ namespace DesktopiCalendar.GUI
                 this.textBoxProblem.Text 
                 + "\r\n" + this.textBoxLog.Text);
             System.Uri uri = new System.Uri(FeedbackUrl);
-            wc.UploadValuesAsync(uri, "POST", nvcData);
+            wc.UploadValues(uri, "POST", nvcData);
 		}
 
         private void txtboxEmailEnter(object sender, System.EventArgs e)

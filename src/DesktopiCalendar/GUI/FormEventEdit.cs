@@ -388,7 +388,7 @@ namespace DesktopiCalendar.GUI
                 }
                 catch
                 {
-                    cboBoxCalendar.SelectedIndex = 0;
+                    cboBoxCategory.SelectedIndex = 0;
                     return;
                 }
 
@@ -792,8 +792,8 @@ namespace DesktopiCalendar.GUI
                     new Property(evt, "X-OWNER-AVATAR", LoginWindow.MeInfo.Binding.WeChat.BasicInfo.AvatarUrl);
                 }
 
-                SaveCategory();
-                SaveAlarm();
+                SaveCategory(evt);
+                SaveAlarm(evt);
                 if (newEvent || recurenceChanged)
                     if (!SaveEditEventProperties(icalzone, evt))
                     {
@@ -858,9 +858,8 @@ namespace DesktopiCalendar.GUI
         /// <summary>
         /// 保存分类
         /// </summary>
-        private void SaveCategory()
+        private void SaveCategory(Event evt)
         {
-            Event evt = (Event)cldEvent.ObjOccurrence.Component;
             string categtext = imageList[cboBoxCategory.SelectedIndex].name;
             evt.Categories = null;
 
@@ -873,9 +872,8 @@ namespace DesktopiCalendar.GUI
         }
 
 
-        private void SaveAlarm()
+        private void SaveAlarm(Event evt)
         {
-            Event evt = (Event)cldEvent.ObjOccurrence.Component;
             if (cboBoxAlarm.SelectedIndex >= 1)
             {
                 if (evt.Alarms == null) evt.Alarms = new List<Alarm>();
@@ -1050,7 +1048,7 @@ namespace DesktopiCalendar.GUI
                 else
                 {
                     rp.Until.IsUniversalTime = true;
-                    DateTime oldTime = evet.Start.Value;
+                    DateTime oldTime = evet.Start.Value.ToLocalTime();
                     DateTime newTime = new DateTime(dtPickerEnd.Value.Date.Year, dtPickerEnd.Value.Date.Month, dtPickerEnd.Value.Date.Day, oldTime.Hour, oldTime.Minute, oldTime.Second);
                     rp.Until.Value = newTime.ToUniversalTime();
                 }

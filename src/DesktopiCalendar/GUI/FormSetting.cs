@@ -195,6 +195,7 @@ namespace DesktopiCalendar.GUI
                     {
                         if (!this.uctrlGoogleSync1.GetAttribute(ref genSetting.GoogleSyncInterval, ref genSetting.SyncGoogleInterval, ref oldCalendarsGoogle, ref delCalendarsGoogle, ref newCalendarsGoogle))
                         {
+                            this.btnApply.Enabled = true;
                             return;
                         }
                     }
@@ -330,11 +331,14 @@ namespace DesktopiCalendar.GUI
                     {
                         if (!this.uctrlGoogleSync1.GetAttribute(ref genSetting.GoogleSyncInterval, ref genSetting.SyncGoogleInterval, ref oldCalendarsGoogle, ref delCalendarsGoogle, ref newCalendarsGoogle))
                         {
+                            this.btnApply.Enabled = true;
                             return;
                         }
                     }
                    
-                    if (genSetting.RunAtStartup != this.objSetting.ObjGeneralSetting.RunAtStartup)
+                    if (genSetting.RunAtStartup != this.objSetting.ObjGeneralSetting.RunAtStartup ||
+                        genSetting.GoogleSyncInterval != this.objSetting.ObjGeneralSetting.GoogleSyncInterval ||
+                        genSetting.SyncGoogleInterval != this.objSetting.ObjGeneralSetting.SyncGoogleInterval)
                     {
                         type |= RefreshType.General;
                     }

@@ -82,18 +82,18 @@ namespace DesktopiCalendar.GUI
             if (rp.ByMonthDay.Count > 0)
             {
                 rdoBtnDay.Checked = true;
-                numUpDwnDay.Value = (decimal)rp.ByMonthDay[0];
-                numUpDwnMonth1.Value = (decimal)rp.Interval;
+                numUpDwnDay.Value = rp.ByMonthDay[0] < 0 ? numUpDwnDay.Maximum + 1 + rp.ByMonthDay[0] : rp.ByMonthDay[0]; //负数从月末倒数
+                numUpDwnMonth1.Value = Math.Min(numUpDwnMonth1.Maximum, rp.Interval);
             }
             else if (rp.ByDay.Count > 0)
             {
                 rdoBtnThe.Checked = true;
-                if (rp.ByDay[0].Num == -1)
+                if (rp.ByDay[0].Num < 0 || rp.ByDay[0].Num >= cboBoxSer.Items.Count)
                     cboBoxSer.SelectedIndex = cboBoxSer.Items.Count - 1;
                 else
                     cboBoxSer.SelectedIndex = rp.ByDay[0].Num - 1;
                 cboBoxWeekDay.SelectedIndex = (int)rp.ByDay[0].DayOfWeek;
-                numUpDwnMonth2.Value = (decimal)rp.Interval;
+                numUpDwnMonth2.Value = Math.Min(numUpDwnMonth2.Maximum, rp.Interval);
             }
         }
 

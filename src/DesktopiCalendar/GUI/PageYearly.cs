@@ -54,13 +54,13 @@ namespace DesktopiCalendar.GUI
             int month = rp.ByMonth.Count > 0 ? rp.ByMonth[0] : date.Month;
             cboBoxMonth1.SelectedIndex = month - 1;
             cboBoxMonth2.SelectedIndex = month - 1;
-            numUpDwnDay.Value = rp.ByMonthDay.Count > 0 ? rp.ByMonthDay[0] : date.Day;
+            numUpDwnDay.Value = rp.ByMonthDay.Count > 0 ? (rp.ByMonthDay[0] < 0 ? numUpDwnDay.Maximum + 1 + rp.ByMonthDay[0] : rp.ByMonthDay[0]) : date.Day;
             cboBoxSer.SelectedIndex = Math.Min((date.Day - 1) / 7, 3);
             cboBoxWeekDay.SelectedIndex = (int)date.DayOfWeek;
             if (rp.ByDay.Count > 0)
             {
                 rdoBtnThe.Checked = true;
-                if (rp.ByDay[0].Num == -1)
+                if (rp.ByDay[0].Num < 0 || rp.ByDay[0].Num >= cboBoxSer.Items.Count)
                     cboBoxSer.SelectedIndex = cboBoxSer.Items.Count - 1;
                 else if (rp.ByDay[0].Num > 0)
                     cboBoxSer.SelectedIndex = rp.ByDay[0].Num - 1;

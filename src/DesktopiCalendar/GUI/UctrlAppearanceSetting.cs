@@ -129,7 +129,7 @@ namespace DesktopiCalendar.GUI
             settings.Normal = this.rdobtnNormal.Checked;
             settings.Sidebar = this.rdoBtnSidebar.Checked;
             settings.SingleLine = this.rdoBtnSingleLine.Checked;
-            settings.StyleName = this.cboBoxChooseskin.SelectedItem.ToString();
+            settings.StyleName = this.cboBoxChooseskin.SelectedItem == null ? this.styleName : this.cboBoxChooseskin.SelectedItem.ToString();
             settings.Transparent = this.trackBar1.Value;
             settings.Movable = movable;
             if (this.comboBoxScreen.SelectedIndex >= 0)
@@ -173,7 +173,7 @@ namespace DesktopiCalendar.GUI
         private void labelBackColor_Click(object sender, EventArgs e)
         {
             // 弹出的子窗口是编辑当前的
-            if (this.cboBoxChooseskin.SelectedItem.ToString() == styleName)
+            if (this.cboBoxChooseskin.SelectedItem == null || this.cboBoxChooseskin.SelectedItem.ToString() == styleName)
             {
                 if (FormSkinEdit.staticForm == null)
                 {
@@ -190,6 +190,7 @@ namespace DesktopiCalendar.GUI
             {
                 FormSkinEdit fse = new FormSkinEdit(this.cboBoxChooseskin.SelectedItem.ToString());
                 fse.ShowDialog();
+                fse.Dispose();
             }
         }
 

@@ -146,6 +146,7 @@ namespace DesktopiCalendar.GUI
             {
                 this.txtBoxReminderWav.Text = fd.FileName;
             }
+            fd.Dispose();
         }
 
         #endregion
