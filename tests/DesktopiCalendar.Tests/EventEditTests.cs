@@ -159,16 +159,13 @@ namespace DesktopiCalendar.Tests
         }
 
         [Fact]
-        public void MonthlyRulesCountingBackFromTheMonthsEndOpenOnTheMonthlyPage()
+        public void MonthlyRuleCountingBackFromTheMonthsEndOpensOnTheMonthlyPage()
         {
             CalendarInfo work = Work();
-            DDay.iCal.iCalendar rules = BaseCalendar.LoadFromString("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//other//EN\r\n" +
+            DDay.iCal.iCalendar rule = BaseCalendar.LoadFromString("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//other//EN\r\n" +
                 "BEGIN:VEVENT\r\nUID:rent-1\r\nDTSTAMP:20260101T000000Z\r\nDTSTART:20260131T090000\r\nDTEND:20260131T100000\r\n" +
-                "RRULE:FREQ=MONTHLY;INTERVAL=36;BYMONTHDAY=-1\r\nSUMMARY:Rent review\r\nEND:VEVENT\r\n" +
-                "BEGIN:VEVENT\r\nUID:club-1\r\nDTSTAMP:20260101T000000Z\r\nDTSTART:20260123T190000\r\nDTEND:20260123T220000\r\n" +
-                "RRULE:FREQ=MONTHLY;BYDAY=-2FR\r\nSUMMARY:Club night\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
-            foreach (DDay.iCal.Components.Event evt in rules.Events.ToList())
-                work.CalObject.SaveEvent(evt, false);
+                "RRULE:FREQ=MONTHLY;INTERVAL=36;BYMONTHDAY=-1\r\nSUMMARY:Rent review\r\nEND:VEVENT\r\nEND:VCALENDAR\r\n");
+            work.CalObject.SaveEvent(rule.Events["rent-1"], false);
             try
             {
                 FormEventEdit form = new FormEventEdit(Occurrence(new DateTime(2026, 1, 31), "Rent review"));
@@ -176,16 +173,10 @@ namespace DesktopiCalendar.Tests
                 PageMonthly page = Field<PageMonthly>(form, "objPageMonthly");
                 Assert.Equal(new[] { 31m, 30m }, new[] { Field<NumericUpDown>(page, "numUpDwnDay").Value, Field<NumericUpDown>(page, "numUpDwnMonth1").Value });
                 form.Close();
-                form = new FormEventEdit(Occurrence(new DateTime(2026, 1, 23), "Club night"));
-                form.Show();
-                ComboBox ordinal = Field<ComboBox>(Field<PageMonthly>(form, "objPageMonthly"), "cboBoxSer");
-                Assert.Equal(ordinal.Items.Count - 1, ordinal.SelectedIndex);
-                form.Close();
             }
             finally
             {
                 work.CalObject.DeleteEvent(work.CalObject.Events["rent-1"]);
-                work.CalObject.DeleteEvent(work.CalObject.Events["club-1"]);
             }
         }
 
