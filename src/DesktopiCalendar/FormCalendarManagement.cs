@@ -118,7 +118,7 @@ namespace DesktopiCalendar {
 						calendarInfo.Name = customerCalendar.CldName;
 						calendarInfo.LocalPath = customerCalendar.Path;
 						calendarInfo.Color = ColorTranslator.FromHtml("#"+ImageProcessing.WriteHexString(customerCalendar.Color.A, customerCalendar.Color.R, customerCalendar.Color.G, customerCalendar.Color.B));
-						if(calendarInfo.CalObject != null) calendarInfo.CalObject.SetColorProperty(calendarInfo.Color);
+						if(calendarInfo.CalObject != null) calendarInfo.CalObject.AttachPropertiestoCalendar();
 						calendarInfo.Icon = customerCalendar.Icon;
 						lst1.Add(calendarInfo);
 					}

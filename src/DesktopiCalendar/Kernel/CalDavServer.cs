@@ -719,7 +719,8 @@ namespace DesktopiCalendar.Kernel
         /// Get timezone from iCalendar
         private string GetTimeZoneFromString(string pString)
         {
-            string replacementString = pString.Replace('\t', '\r').ToUpper();
+            string originalString = pString.Replace('\t', '\r');
+            string replacementString = originalString.ToUpper();
 
             try
             {
@@ -727,7 +728,7 @@ namespace DesktopiCalendar.Kernel
                 {
                     int start = replacementString.IndexOf("BEGIN:VTIMEZONE");
                     int end = replacementString.IndexOf("END:VTIMEZONE") + 13;
-                    string simpleText = pString.Replace('\t', '\r').Substring(start, end - start);
+                    string simpleText = originalString.Substring(start, end - start);
                     return simpleText;
                 }
             }
