@@ -97,7 +97,8 @@ namespace DesktopiCalendar.Kernel.Calendars
         public static Color GetColorFromOccourence(Occurrence oc)
         {
             Property prop = oc.Component.iCalendar.Properties["COLOR"];
-            return prop == null ? Color.Orange : ColorTranslator.FromWin32(int.Parse(prop.Value));
+            int color;
+            return prop == null || !int.TryParse(prop.Value, out color) ? Color.Orange : ColorTranslator.FromWin32(color);
         }
         #endregion
 

@@ -372,7 +372,7 @@ namespace Jalveren.BigCalendar.Controls {
                         this.PrepareBmp();
                         this.DrawBmptoWindow();
                         if (this.PanelGetFocus != null) {
-                            this.PanelGetFocus(SenderType.WeekPanel, null);
+                            this.PanelGetFocus(SenderType.AlldayPanel, null);
                         }
                         if (mouseoperate.SelectedEventView != null) {
                             mouseoperate.SelectedEventView.ObjCalendarInfo.CalObject.SaveToIcs();
@@ -382,12 +382,12 @@ namespace Jalveren.BigCalendar.Controls {
                         editing = true;
                         RefreshiCalendar();
                     }
-                } else { 
+                }
+            } else { 
                     if (CalendarManager.Instance().GetCalendarTotalNum() > 0)
                         MessageBox.Show(DesktopiCalendar.Kernel.Languages.GetResString("CCalendarPromptMsgPlsSelectCalendar1"), DesktopiCalendar.Kernel.Languages.GetResString("CCalendarPromptTitleInformation"), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     else
                         MessageBox.Show(DesktopiCalendar.Kernel.Languages.GetResString("CCalendarPromptMsgPlsSelectCalendar2"), DesktopiCalendar.Kernel.Languages.GetResString("CCalendarPromptTitleInformation"), MessageBoxButtons.OK, MessageBoxIcon.Information);
-                }
             }
         }
 
@@ -404,6 +404,10 @@ namespace Jalveren.BigCalendar.Controls {
                 DrawBmptoWindow();
                 RefreshiCalendar();
             }
+            moving = false;
+            resizingLeft = false;
+            resizingRight = false;
+            isInPanelDrag = false;
           
             if (this.ItemChanged != null) {
                 ItemChanged(SenderType.AlldayPanel, null);

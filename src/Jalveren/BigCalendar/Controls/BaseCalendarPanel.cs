@@ -131,12 +131,12 @@ namespace Jalveren.BigCalendar.Controls
             newEvent = false;
             clickNum = 0;
             clickRect = new Rectangle(0, 0, 0, 0);
-            ((UniqueComponent)mouseoperate.SelectedEventView.ObjOccurrence.Component).Summary = name;
             PrepareBmp();
             DrawBmptoWindow();
 
             if (mouseoperate.SelectedEventView != null)
             {
+                ((UniqueComponent)mouseoperate.SelectedEventView.ObjOccurrence.Component).Summary = name;
                 Event e = (Event)mouseoperate.SelectedEventView.ObjOccurrence.Component;
                 mouseoperate.SelectedEventView.ObjCalendarInfo.CalObject.SaveEvent(e, false);
                 SelectablePanel.RefreshiCalendar();
@@ -183,6 +183,7 @@ namespace Jalveren.BigCalendar.Controls
             InternalCalendarView = new CalendarView();
             eventViewList = new List<CalendarEvent>();
             mouseoperate = new MouseOperation();
+            objCalendars = CalendarManager.Instance();
             SelectedDate = dateValue;
         }
 
@@ -254,7 +255,8 @@ namespace Jalveren.BigCalendar.Controls
                     {
                         DDay.iCal.Components.Property prop = new DDay.iCal.Components.Property(oc.Component.iCalendar, "COLOR", ColorTranslator.ToWin32(Color.Orange).ToString());
                     }
-                    eventView.Color = ColorTranslator.FromWin32(int.Parse(oc.Component.iCalendar.Properties["COLOR"].Value));
+                    int color;
+                    eventView.Color = int.TryParse(oc.Component.iCalendar.Properties["COLOR"].Value, out color) ? ColorTranslator.FromWin32(color) : Color.Orange;
 
                     eventView.ObjOccurrence = oc;
                     eventView.EventData = eventData;
@@ -560,6 +562,8 @@ namespace Jalveren.BigCalendar.Controls
             }
             catch
             {
+                attachEvent.EventData.Parent = cals;
+                s = "";
             }
 
             return s;
@@ -616,10 +620,10 @@ namespace Jalveren.BigCalendar.Controls
                 {
                     curTimeZone = objCal.CalObject.CreateTimeZone(tzi);
                 }
-                eventData.Start.IsUniversalTime = false;
                 eventData.Start = new iCalDateTime(eventData.Start.Local, curTimeZone.TZID, curTimeZone.iCalendar);
-                eventData.End.IsUniversalTime = false;
+                eventData.Start.IsUniversalTime = false;
                 eventData.End = new iCalDateTime(eventData.End.Local, curTimeZone.TZID, curTimeZone.iCalendar);
+                eventData.End.IsUniversalTime = false;
             }
         }
         #endregion

@@ -302,6 +302,8 @@ namespace Jalveren.BigCalendar.Controls
             {
                 panel.Dispose();
             }
+            if (HeaderCalendarPanel != null)
+                HeaderCalendarPanel.Dispose();
             if (this.listPannel != null)
             {
                 this.listPannel.Dispose();

@@ -57,9 +57,17 @@ namespace Jalveren.BigCalendar.Controls
 			{
 				return -1;
 			}
+			else if (!v1.IsSelected && v2.IsSelected)
+			{
+				return 1;
+			}
 			else if (v1.IsSolid && !v2.IsSolid)
             {
                 return -1;
+            }
+			else if (!v1.IsSolid && v2.IsSolid)
+            {
+                return 1;
             }
 			return 0;
 		}

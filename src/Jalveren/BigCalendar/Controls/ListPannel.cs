@@ -220,6 +220,7 @@ namespace Jalveren.BigCalendar.Controls
 				
 			}
 
+			index = 0;
 			foreach (OccurrenceDetailView view in ListOccurrenceView)
 			{
 				DrawView(view, index++ , gUtil);
@@ -396,6 +397,8 @@ namespace Jalveren.BigCalendar.Controls
 			}
 			catch
 			{
+				attachEvent.EventData.Parent = calendar;
+				azFile = "";
 			}
 			return azFile;
 		}

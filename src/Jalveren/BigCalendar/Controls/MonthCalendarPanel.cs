@@ -205,7 +205,7 @@ namespace Jalveren.BigCalendar.Controls
                                 re = CalcMonthEventRect(dt, endTime.Date.AddDays(1), title);
                             }
                             else //跨2行以上。
-                                re = this.CalcMonthEventRect(dt, endRowTimes[(n + 1)].AddDays(1.0), title);
+                                re = this.CalcMonthEventRect(dt, endRowTimes[(n + 1)], title);
                         }
                         else if (n == index - 1) //最后1个小矩形。
                         {
@@ -389,6 +389,7 @@ namespace Jalveren.BigCalendar.Controls
                     color = renderG.BackColor;
                     renderG.BackColor = eventView.Color;
                     renderG.Render(re.Rect, offgi);
+                    renderG.BackColor = color;
                     ThemeRender.GetRender("AllDayEventFont").Render("   " + (string)((UniqueComponent)eventView.EventData).Summary, re.Rect, offgi);
                     offgi.DrawDot(rect, color);
                 }
@@ -398,6 +399,7 @@ namespace Jalveren.BigCalendar.Controls
                     color = renderG.BackColor;
                     renderG.BackColor = eventView.Color;
                     renderG.Render(re.Rect, offgi);
+                    renderG.BackColor = color;
                     ThemeRender.GetRender("EventFont").Render("  " + (string)((UniqueComponent)eventView.EventData).Summary, re.Rect, offgi);
                     offgi.DrawDot(rect, color);
                 }

@@ -42,14 +42,14 @@ namespace Jalveren.BigCalendar.Controls
                 else
                 {
                     int i = (value.Year - this.selectedDate.Year) * 12 + value.Month - this.selectedDate.Month;
-                    if (i < 0 && i > -5)
+                    if (i < 0)
                     {
                         foreach (CalendarView cv in CalendarList)
                         {
                             cv.GotoPreviousPeriod(-i);
                         }
                     }
-                    else if(i>0 && i<5)
+                    else if(i>0)
                     {
                         foreach (CalendarView cv in CalendarList)
                         {
@@ -149,11 +149,11 @@ namespace Jalveren.BigCalendar.Controls
                 CellView cell = monthCalendar.CellList[i];
                 if (cell.Date == DateTime.Now.Date)
                 {
-                    if (cell.Date == this.selectedDate)
+                    if (cell.Date == this.selectedDate.Date)
                         ThemeRender.GetRender("CellSelectedBackground").Render(cell.r, gdi);
                     ThemeRender.GetRender("CellTodayFont").Render(cell.DisplayValue, cell.r, gdi);
                 }
-                else if (cell.Date == this.selectedDate && cell.IsCurrentMonth)
+                else if (cell.Date == this.selectedDate.Date && cell.IsCurrentMonth)
                 {
                     ThemeRender.GetRender("CellSelectedBackground").Render(cell.r, gdi);
                     ThemeRender.GetRender("CellSelectedFont").Render(cell.DisplayValue, cell.r, gdi);

@@ -12,7 +12,7 @@ namespace Jalveren.BigCalendar.Controls
 		private struct NMHDR 
 		{
 			public IntPtr HwndFrom;
-			public int IdFrom;
+			public IntPtr IdFrom;
 			public int Code;
 		}
 		
@@ -81,6 +81,7 @@ namespace Jalveren.BigCalendar.Controls
 			set 
 			{
 				_customFormat = value;
+				if(!_isNull) SetFormat();
 			}
 		}
 

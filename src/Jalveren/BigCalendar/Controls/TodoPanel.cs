@@ -384,7 +384,7 @@ namespace Jalveren.BigCalendar.Controls
                 {
                     position = 0;
                     currentPos = 1;
-                    if (calInfo.CalendarType == "Local")
+                    if (calInfo.CalendarType == "Local" && nextTodo != null)
                     {
                         long pos = long.Parse(nextTodo.Properties["GTODO-POSITION"].Value) - 1000;
                         todo.Properties["GTODO-POSITION"].Value = "" + pos;
@@ -565,7 +565,7 @@ namespace Jalveren.BigCalendar.Controls
             Point p = this.PointToClient(Control.MousePosition);
             if (this.contextMenuStripC.Visible || isDeleteMenu)
                 return;
-            if (p.X < this.Location.X || p.X >= (this.Location.X + this.Width) || p.Y < this.Location.Y || p.Y >= this.Location.Y + this.Height)
+            if (p.X < 0 || p.X >= this.Width || p.Y < 0 || p.Y >= this.Height)
             {
                 if (tickCount > 0)
                 {
