@@ -86,6 +86,27 @@ namespace DesktopiCalendar.Tests
 
                 ClickCheckBox(panel, panel.treeView, panel.treeView[0][0]);
                 Assert.True(work.IsActive);
+
+                // 比滚动条还窄（如窗口最小化时），恢复后照常绘制
+                panel.Width = 10;
+                panel.Width = 174;
+                panel.DrawToBitmap(new Bitmap(174, 370), new Rectangle(0, 0, 174, 370));
+            }
+        }
+
+        [Fact]
+        public void PrintCalendarListShowsAHiddenCalendarWithTheHiddenIcon()
+        {
+            CalendarInfo work = Work();
+            work.IsActive = false;
+            try
+            {
+                using (CalendarListView listView = new CalendarListView(true))
+                    Assert.Equal("Work_checked", Field<TreeView>(listView, "tvCalendarList").Nodes[0].Nodes[0].ImageKey);
+            }
+            finally
+            {
+                work.IsActive = true;
             }
         }
 

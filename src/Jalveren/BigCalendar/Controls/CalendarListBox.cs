@@ -105,6 +105,7 @@ namespace Jalveren.BigCalendar.Controls
                 c.Color = DesktopiCalendar.GUI.FormAddCalendar.staticForm.CColor;
                 CalendarManager.Instance().CreateNewCalendar(c);
             }
+            DesktopiCalendar.GUI.FormAddCalendar.staticForm.Dispose();
             calendarListPanel1.RefreshData();//刷新数据源
             CalendarsChanged?.Invoke(null, null);
         }

@@ -124,6 +124,7 @@ namespace Jalveren.BigCalendar.Controls
 
 
            rt.Width = rt.Width - SystemInformation.VerticalScrollBarWidth;
+            if (rt.Width < 1) return;
             this.AutoScrollMinSize = rt.Size;
 
             if ((OffBmp.Width != rt.Width) || (OffBmp.Height != rt.Height))
@@ -426,6 +427,7 @@ namespace Jalveren.BigCalendar.Controls
                     objManager.CreateNewCalendar(c);
                     RefreshData();
                 }
+                FormAddCalendar.staticForm.Dispose();
             }
         }
 

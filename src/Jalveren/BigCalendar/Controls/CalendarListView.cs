@@ -174,7 +174,7 @@ namespace Jalveren.BigCalendar.Controls
                 g.ColorImg(calInfo.Color, Resources.ball, 0, 0);
                 imageList1.Images.Add(calInfo.Name, bm);
                 g.ColorImg(Color.FromArgb(50, 50, 50), Resources._checked, 0, 0);
-                node.ImageIndex = imageList1.Images.Count - 1;
+                node.ImageKey = calInfo.IsActive ? calInfo.Name : calInfo.Name + "_checked";
                 imageList1.Images.Add(calInfo.Name + "_checked", bm);
                 node.SelectedImageIndex = -1;
                 g.Dispose();
@@ -369,12 +369,12 @@ namespace Jalveren.BigCalendar.Controls
 
         private void tvCalendarList_AfterExpand(object sender, TreeViewEventArgs e)
         {
-            SwitchIcon(SelectedNodeItem);
+            SwitchIcon(e.Node);
         }
 
         private void tvCalendarList_AfterCollapse(object sender, TreeViewEventArgs e)
         {
-            SwitchIcon(SelectedNodeItem);
+            SwitchIcon(e.Node);
         }
 
         private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e)
@@ -414,7 +414,7 @@ namespace Jalveren.BigCalendar.Controls
 
         private void onlyShowToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (SelectedNodeItem.Level < 1)
+            if (SelectedNodeItem == null || SelectedNodeItem.Level < 1)
             {
                 return;
             }
@@ -619,6 +619,7 @@ namespace Jalveren.BigCalendar.Controls
                 return;
             isDraging = true;
             this.DoDragDrop(tvCalendarList.SelectedNode, DragDropEffects.Move);
+            isDraging = false;
         }
 
         private void tvCalendarList_DragEnter(object sender, DragEventArgs e)

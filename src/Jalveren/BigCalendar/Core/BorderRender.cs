@@ -56,6 +56,7 @@ namespace Jalveren.BigCalendar.Core
             p.Width = this.Size;
             if (this.Radius != 0)
             {
+                gp.Dispose();
                 gp = g.CreateRoundedRectanglePath(r, this.Radius);
             }
             else

@@ -234,6 +234,7 @@ namespace Jalveren.BigCalendar.Core
             Canvas.Restore(state);
             brush.Dispose();
             pen.Dispose();
+            roundPath.Dispose();
         }
         public void DrawRoundRect(Rectangle rect, int cornerRadius, Color color)
         {
@@ -564,8 +565,9 @@ namespace Jalveren.BigCalendar.Core
         /// </summary>
         public void ApplyColor(Color c, Bitmap bmp, int x, int y)
         {
-            Bitmap tempBmp = AdjustColor_ValidFormats(bmp, c.R, c.G, c.B);
+            Bitmap tempBmp = AdjustColor_ValidFormats(new Bitmap(bmp), c.R, c.G, c.B);
             Canvas.DrawImage(tempBmp, x, y);
+            tempBmp.Dispose();
         }
         static unsafe Bitmap AdjustColor_ValidFormats(Bitmap bmp, int red, int green, int blue)
         //Here we adjust the red, green and blue color intensities
@@ -595,7 +597,7 @@ namespace Jalveren.BigCalendar.Core
 
             byte* pPixel = (byte*)(void*)bmData.Scan0;
 
-            int nOffset = 3;
+            int nOffset = Image.GetPixelFormatSize(bmp.PixelFormat) / 8;
             int nWidth = bmData.Stride - bmData.Width * nOffset;
 
             for (int y = 0; y < bmData.Height; y++)

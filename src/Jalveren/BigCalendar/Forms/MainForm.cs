@@ -156,8 +156,9 @@ namespace Jalveren.BigCalendar.Forms
         private void btnNewEvent_Click(object sender, EventArgs e)
         {
             calendarBox.DealEditSummary();
-            if (new FormEventEdit(calendarBox.SelectedDate, true).ShowDialog() == DialogResult.OK)
-                RefreshData();
+            using (FormEventEdit form = new FormEventEdit(calendarBox.SelectedDate, true))
+                if (form.ShowDialog() == DialogResult.OK)
+                    RefreshData();
         }
 
         //打印预览所选的月份，左边勾选要打印的日历

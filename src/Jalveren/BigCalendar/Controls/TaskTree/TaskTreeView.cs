@@ -307,6 +307,7 @@ namespace Jalveren.BigCalendar.Controls.TaskTree
 
          if (Height <= 0)
          {
+            contentUtil.Dispose();
             contentBitmap.Dispose();
             return;
          }
@@ -332,6 +333,8 @@ namespace Jalveren.BigCalendar.Controls.TaskTree
          {
             // 画照片本身
             gUtil.Canvas.DrawImage(contentBitmap, ContentBounds);
+            contentUtil.Dispose();
+            contentBitmap.Dispose();
 
             if (dragging && dragedNode != null)
             {
