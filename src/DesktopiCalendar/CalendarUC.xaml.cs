@@ -213,7 +213,7 @@ namespace DesktopiCalendar
                 {
                     TextBlock tbk = new TextBlock()
                     {
-                        Text = CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(first.AddDays(row * 7), CalendarWeekRule.FirstDay, firstDay).ToString(),
+                        Text = CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(first.AddDays(row * 7 + 6), CalendarWeekRule.FirstDay, firstDay).ToString(),
                         VerticalAlignment = VerticalAlignment.Center,
                         Margin = new Thickness(0, 0, 4, 0),
                     };

@@ -408,6 +408,11 @@ namespace DesktopiCalendar
                 windowList.Add(todoWindow);
             }
 
+            if (mottoWindow != null && mottoWindow.IsLoaded == true)
+            {
+                windowList.Add(mottoWindow);
+            }
+
             if (windowList.Count > 0)
             {
                 windowList[0].Top = point1.Y;

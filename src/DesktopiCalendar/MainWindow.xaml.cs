@@ -260,6 +260,10 @@ namespace DesktopiCalendar
             {
                 windowList.Add(todoWindow);
             }
+            if (mottoWindow != null && mottoWindow.IsLoaded == true)
+            {
+                windowList.Add(mottoWindow);
+            }
 
             double top = rect.Top;
             if (appearence.Sidebar == true && calendarUC.IsVisible == true)

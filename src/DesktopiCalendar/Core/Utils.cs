@@ -81,10 +81,12 @@ namespace DesktopiCalendar.Core
             try
             {
                 XmlSerializer xml = new XmlSerializer(typeof(T));
-                System.IO.StreamWriter sw = new System.IO.StreamWriter(filePath, false);
-                xml.Serialize(sw, o);
-                sw.Flush();
-                sw.Close();
+                using (System.IO.StreamWriter sw = new System.IO.StreamWriter(filePath, false))
+                {
+                    xml.Serialize(sw, o);
+                    sw.Flush();
+                    sw.Close();
+                }
             }
             catch (Exception)
             {
@@ -101,10 +103,12 @@ namespace DesktopiCalendar.Core
                 try
                 {
                     XmlSerializer xml = new XmlSerializer(typeof(T));
-                    System.IO.StreamReader sr = new System.IO.StreamReader(filePath);
-                    T o = (T)xml.Deserialize(sr);
-                    sr.Close();
-                    return o;
+                    using (System.IO.StreamReader sr = new System.IO.StreamReader(filePath))
+                    {
+                        T o = (T)xml.Deserialize(sr);
+                        sr.Close();
+                        return o;
+                    }
                 }
                 catch (Exception)
                 {
