@@ -255,8 +255,7 @@ namespace Jalveren.BigCalendar.Controls
                     {
                         DDay.iCal.Components.Property prop = new DDay.iCal.Components.Property(oc.Component.iCalendar, "COLOR", ColorTranslator.ToWin32(Color.Orange).ToString());
                     }
-                    int color;
-                    eventView.Color = int.TryParse(oc.Component.iCalendar.Properties["COLOR"].Value, out color) ? ColorTranslator.FromWin32(color) : Color.Orange;
+                    eventView.Color = BaseCalendar.GetColorFromOccourence(oc);
 
                     eventView.ObjOccurrence = oc;
                     eventView.EventData = eventData;
@@ -621,9 +620,7 @@ namespace Jalveren.BigCalendar.Controls
                     curTimeZone = objCal.CalObject.CreateTimeZone(tzi);
                 }
                 eventData.Start = new iCalDateTime(eventData.Start.Local, curTimeZone.TZID, curTimeZone.iCalendar);
-                eventData.Start.IsUniversalTime = false;
                 eventData.End = new iCalDateTime(eventData.End.Local, curTimeZone.TZID, curTimeZone.iCalendar);
-                eventData.End.IsUniversalTime = false;
             }
         }
         #endregion
