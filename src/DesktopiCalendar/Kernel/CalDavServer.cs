@@ -12,8 +12,6 @@ using System.Text.RegularExpressions;
 using System.Diagnostics;
 using DDay.iCal.Components;
 using System.Text;
-using System.Windows.Forms.VisualStyles;
-using System.Security.AccessControl;
 
 namespace DesktopiCalendar.Kernel
 {
@@ -31,7 +29,7 @@ namespace DesktopiCalendar.Kernel
             this.urlPath += openid;
         }
 
-        #region Serach
+        #region Search
 
         /// get principal
         /// <summary>
@@ -121,20 +119,20 @@ namespace DesktopiCalendar.Kernel
                         if (href != null && name != null && !string.IsNullOrEmpty(href.InnerText) && !string.IsNullOrEmpty(name.InnerText))
                         {
                            
-                            Collection cCol = new Collection();
-                            cCol.Name = name.InnerText;
-                            cCol.ID = href.InnerText.Replace(openID, "").Trim('/');
+                            Collection collection = new Collection();
+                            collection.Name = name.InnerText;
+                            collection.ID = href.InnerText.Replace(openID, "").Trim('/');
                             if (name.InnerText.Contains(";"))
                             {
-                                string[] arry = name.InnerText.Split(';');
-                                if(arry.Length == 3)
+                                string[] nameParts = name.InnerText.Split(';');
+                                if(nameParts.Length == 3)
                                 {
-                                    cCol.Name = arry[0];
+                                    collection.Name = nameParts[0];
                                 }
                             }
 
-                            if (color != null) cCol.Color = color.InnerText;
-                            collectionList.Add(cCol);
+                            if (color != null) collection.Color = color.InnerText;
+                            collectionList.Add(collection);
                         }
                     }
                 }
@@ -204,8 +202,7 @@ namespace DesktopiCalendar.Kernel
                 fullText += "END:VCALENDAR";
 
                 //iCalendarに変換して返す
-                iCalendar cal = BaseCalendar.LoadFromString(fullText);
-                return cal;
+                return BaseCalendar.LoadFromString(fullText);
             }
             #endregion
         }
@@ -244,8 +241,7 @@ namespace DesktopiCalendar.Kernel
             {
                 Stream stm = response.GetResponseStream();
                 XmlDocument doc = GetXMLFromStream(stm);
-                string etags = ParseEtags(doc);
-                return etags;
+                return ParseEtags(doc);
             }
         }
         #endregion
@@ -273,8 +269,7 @@ namespace DesktopiCalendar.Kernel
             {
                 Stream stm = response.GetResponseStream();
                 XmlDocument doc = GetXMLFromStream(stm);
-                string etags = ParseCTags(doc);
-                return etags;
+                return ParseCTags(doc);
             }
         }
 
@@ -440,9 +435,9 @@ namespace DesktopiCalendar.Kernel
             requestComponent = requestComponent.Replace("TRIGGER:P\r\n", "TRIGGER:PT0S\r\n");
 
             //Send Complete Request
-            byte[] requestcomponentubytes = System.Text.Encoding.UTF8.GetBytes(requestComponent);
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestComponent);
             Stream stream = request.GetRequestStream();
-            stream.Write(requestcomponentubytes, 0, requestcomponentubytes.Length);
+            stream.Write(bytes, 0, bytes.Length);
             stream.Close();
 
             // Get Response
@@ -542,9 +537,9 @@ namespace DesktopiCalendar.Kernel
             requestComponent = requestComponent.Replace("TRIGGER:P\r\n", "TRIGGER:PT0S\r\n");
 
             //Send Complete Request
-            byte[] requestcomponentubytes = System.Text.Encoding.UTF8.GetBytes(requestComponent);
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(requestComponent);
             Stream stream = request.GetRequestStream();
-            stream.Write(requestcomponentubytes, 0, requestcomponentubytes.Length);
+            stream.Write(bytes, 0, bytes.Length);
             stream.Close();
 
             // Get Response
@@ -560,7 +555,7 @@ namespace DesktopiCalendar.Kernel
         #endregion
 
 
-        #region Clien Task
+        #region Client Task
         /// Get unique component by UID
         public string GetUniqueComponentByUid(string collection, string UID)
         {
@@ -643,33 +638,31 @@ namespace DesktopiCalendar.Kernel
         }
 
         /// iCalendarにparse
-        private string ParseUniqueComponentToString(UniqueComponent UCobject)
+        private string ParseUniqueComponentToString(UniqueComponent component)
         {
             //Unique Component Serializer
-            UniqueComponentSerializer ser = new UniqueComponentSerializer(UCobject);
+            UniqueComponentSerializer serializer = new UniqueComponentSerializer(component);
             string timezonestring = "";
             string componentstring = "";
 
             try
             {
                 //Serialize the unique component's associated timezone objects
-                List<iCalTimeZone> timeZone = UCobject.iCalendar.TimeZones;
-                foreach (iCalTimeZone itz in timeZone)
+                List<iCalTimeZone> timeZones = component.iCalendar.TimeZones;
+                foreach (iCalTimeZone itz in timeZones)
                 {
-                    ComponentBaseSerializer sert = new ComponentBaseSerializer(itz);
-                    timezonestring += sert.SerializeToString();
+                    ComponentBaseSerializer timeZoneSerializer = new ComponentBaseSerializer(itz);
+                    timezonestring += timeZoneSerializer.SerializeToString();
                 }
             }
             catch { }//Throws exception if no associated timezone serialized
             try
             {
                 //Serialize the component
-                componentstring = ser.SerializeToString();
+                componentstring = serializer.SerializeToString();
             }
             catch { }
-            string requestComponent = "BEGIN:VCALENDAR\r\nPRODID:-Nextocal//Desktop iCalendar\r\nVERSION:2.0\r\nCALSCALE:GREGORIAN\r\n" + timezonestring + componentstring + "END:VCALENDAR\r\n";
-
-            return requestComponent;
+            return "BEGIN:VCALENDAR\r\nPRODID:-Nextocal//Desktop iCalendar\r\nVERSION:2.0\r\nCALSCALE:GREGORIAN\r\n" + timezonestring + componentstring + "END:VCALENDAR\r\n";
         }
         #endregion
         #region Parse
@@ -728,8 +721,7 @@ namespace DesktopiCalendar.Kernel
                 {
                     int start = replacementString.IndexOf("BEGIN:VTIMEZONE");
                     int end = replacementString.IndexOf("END:VTIMEZONE") + 13;
-                    string simpleText = originalString.Substring(start, end - start);
-                    return simpleText;
+                    return originalString.Substring(start, end - start);
                 }
             }
             catch
@@ -848,12 +840,12 @@ namespace DesktopiCalendar.Kernel
                 }
 
                 //該当のVEVENTからタイムゾーンを抜き出す
-                string tiemzone = GetTimeZoneFromString(calData.InnerText);
-                if (tiemzone != null)
+                string timeZone = GetTimeZoneFromString(calData.InnerText);
+                if (timeZone != null)
                 {
-                    if (!retString.Contains(tiemzone))
+                    if (!retString.Contains(timeZone))
                     {
-                        retString += tiemzone + "\r\n";
+                        retString += timeZone + "\r\n";
                     }
                 }
                 retString += GetUniqueComponentFromString(calData.InnerText, XmlEtag) + "\r\n";
