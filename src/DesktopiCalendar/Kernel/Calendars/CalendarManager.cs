@@ -7,15 +7,12 @@ using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Xml;
-using System.Xml.Linq;
-using System.Xml.Schema;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using DDay.iCal;
 using DDay.iCal.Components;
 
 using DDay.iCal.DataTypes;
-using System.Reflection;
 namespace DesktopiCalendar.Kernel.Calendars
 {
     [XmlRoot("Root")]
@@ -147,7 +144,7 @@ namespace DesktopiCalendar.Kernel.Calendars
 
         public void AddCalendarInfo(CalendarInfo calendarInfo, string categoryName = "")
         {
-            CalendarCategory cal = null;
+            CalendarCategory target = null;
 
             calendarInfo.CalObject.AttachPropertiestoCalendar();
             lock (listMutex)
@@ -158,7 +155,7 @@ namespace DesktopiCalendar.Kernel.Calendars
                     {
                         if (category.Name == categoryName)
                         {
-                            cal = category;
+                            target = category;
                             break;
                         }
                     }
@@ -169,40 +166,40 @@ namespace DesktopiCalendar.Kernel.Calendars
                     {
                         if (category.Name == "Default")
                         {
-                            cal = category;
+                            target = category;
                             break;
                         }
                     }
                 }
-                if (cal == null)
+                if (target == null)
                 {
-                    cal = new CalendarCategory { Name = categoryName.Trim() != "" ? categoryName : "Default", CategoryId = Guid.NewGuid().ToString() };
-                    ListCategory.Add(cal);
+                    target = new CalendarCategory { Name = categoryName.Trim() != "" ? categoryName : "Default", CategoryId = Guid.NewGuid().ToString() };
+                    ListCategory.Add(target);
                 }
-                cal.ListItem.Add(calendarInfo);
+                target.ListItem.Add(calendarInfo);
             }
         }
 
         public void AddCalendarInfo(CalendarCategory category, CalendarInfo item)
         {
             bool isExist = false;
-            CalendarCategory temp = null;
+            CalendarCategory existing = null;
 
             item.CalObject.AttachPropertiestoCalendar();
             lock (listMutex)
             {
-                foreach (CalendarCategory category1 in this.ListCategory)
+                foreach (CalendarCategory listed in this.ListCategory)
                 {
-                    if (category1.CategoryId == category.CategoryId)
+                    if (listed.CategoryId == category.CategoryId)
                     {
-                        temp = category1;
+                        existing = listed;
                         isExist = true;
                         break;
                     }
                 }
                 if (isExist)
                 {
-                    temp.ListItem.Add(item);
+                    existing.ListItem.Add(item);
                 }
                 else
                 {
@@ -217,9 +214,9 @@ namespace DesktopiCalendar.Kernel.Calendars
             int num = 0;
             lock (listMutex)
             {
-                foreach (CalendarCategory category1 in this.ListCategory)
+                foreach (CalendarCategory category in this.ListCategory)
                 {
-                    foreach (CalendarInfo info in category1.ListItem)
+                    foreach (CalendarInfo info in category.ListItem)
                     {
                         num++;
                     }
@@ -495,7 +492,7 @@ namespace DesktopiCalendar.Kernel.Calendars
                 RemoveRecurrecenIDRepeat(ocList);
                 foreach (Occurrence oc in ocList)
                 {
-                    Event evt = (oc.Component as Event);
+                    Event evt = oc.Component as Event;
                     if (evt == null || evt.IsActive() == false)
                     {
                         continue;
@@ -521,9 +518,9 @@ namespace DesktopiCalendar.Kernel.Calendars
                 if (info.IsActive == false || info.CalObject == null || info.CalObject.HasiCalObject == false)
                     continue;
 
-                foreach (Todo to in info.CalObject.GetTodos())
+                foreach (Todo todo in info.CalObject.GetTodos())
                 {
-                    calendarTodos.Add(new CalendarTodo(info, to));
+                    calendarTodos.Add(new CalendarTodo(info, todo));
                 }//end of all Todos
 
             }//end of all calendars
@@ -577,7 +574,7 @@ namespace DesktopiCalendar.Kernel.Calendars
         {
             List<CalendarEvent> events = new List<CalendarEvent>();
             DateTime startTime = dateTime.Date;
-            DateTime endTime = (dateTime.Date.AddDays(1.0)).AddSeconds(-1.0);
+            DateTime endTime = dateTime.Date.AddDays(1.0).AddSeconds(-1.0);
             GetEvents(events, startTime, endTime);
             occurrenceList.Clear();
             foreach (CalendarEvent evt in events)
@@ -594,7 +591,7 @@ namespace DesktopiCalendar.Kernel.Calendars
             List<Occurrence> occurrenceList = new List<Occurrence>();
             List<CalendarEvent> events = new List<CalendarEvent>();
             DateTime startTime = dateTime.Date;
-            DateTime endTime = (dateTime.Date.AddDays(1.0)).AddSeconds(-1.0);
+            DateTime endTime = dateTime.Date.AddDays(1.0).AddSeconds(-1.0);
             GetEvents(events, startTime, endTime);
             foreach (CalendarEvent evt in events)
             {
@@ -635,12 +632,12 @@ namespace DesktopiCalendar.Kernel.Calendars
             iCalDateTime endDate = new iCalDateTime();
             
             if (startDate.IsUniversalTime)
-                startDate = (iCalDateTime)DateTime.Now.ToUniversalTime();
+                startDate = DateTime.Now.ToUniversalTime();
             else
-                startDate = (iCalDateTime)DateTime.Now;
+                startDate = DateTime.Now;
 
             if (endDate.IsUniversalTime)
-                endDate = (iCalDateTime)startDate.UTC.AddMonths(1);
+                endDate = startDate.UTC.AddMonths(1);
             else
                 endDate = startDate.AddMonths(1);
 
@@ -656,7 +653,7 @@ namespace DesktopiCalendar.Kernel.Calendars
                 RemoveRecurrecenIDRepeat(ocList);
                 foreach (Occurrence oc in ocList)
                 {
-                    Event evt = (oc.Component as Event);
+                    Event evt = oc.Component as Event;
                     if (evt == null || evt.IsActive() == false)
                     {
                         continue;
@@ -718,17 +715,17 @@ namespace DesktopiCalendar.Kernel.Calendars
             Thread.Sleep(5000);
             while (true)
             {
-                int minite = objSetting.ObjGeneralSetting.SyncGoogleInterval;
+                int minutes = objSetting.ObjGeneralSetting.SyncGoogleInterval;
 
                 List<CalendarInfo> list = GetAllCalendars();
                 List<CalendarInfo> checkList = new List<CalendarInfo>();
                 if (stopThread)
                     return;
                 if (DateTime.Now.Hour >= 21 || DateTime.Now.Hour < 5)
-                     if (minite < 60) //delay to 60 minutes if night time
-                         minite = 60;
+                     if (minutes < 60) //delay to 60 minutes if night time
+                         minutes = 60;
 
-                if (minite < 20) minite = 20;
+                if (minutes < 20) minutes = 20;
                 try
                 {
                     lock (ListLock)
@@ -815,7 +812,7 @@ namespace DesktopiCalendar.Kernel.Calendars
                             else
                             {
                                 ts = new TimeSpan(DateTime.Now.Ticks - info.LastSyncTime.Ticks);
-                                if (ts.TotalSeconds >= (minite * 60))
+                                if (ts.TotalSeconds >= (minutes * 60))
                                 {
                                     IsSyncing = true;
                                     checkList.Add(info);
@@ -1028,9 +1025,9 @@ namespace DesktopiCalendar.Kernel.Calendars
                 rk = currentUserKey.OpenSubKey("Software\\bridanex\\icalendar", true);
                 if (rk == null)
                     rk = currentUserKey.CreateSubKey("Software\\bridanex\\icalendar");
-                DateTime TempTime = DateTime.Now.AddDays(-1);
-                string str1 = (string)rk.GetValue(System.IO.Path.GetFileName(path), TempTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), RegistryValueOptions.DoNotExpandEnvironmentNames);
-                ret = DateTime.Parse(str1);
+                DateTime defaultTime = DateTime.Now.AddDays(-1);
+                string syncTime = (string)rk.GetValue(System.IO.Path.GetFileName(path), defaultTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), RegistryValueOptions.DoNotExpandEnvironmentNames);
+                ret = DateTime.Parse(syncTime);
             }
             finally
             {
