@@ -69,7 +69,7 @@ namespace DesktopiCalendar.Kernel.Calendars
         public ChangedEvent(Event objEvent, ChangedComponent.ChangeType chType) : base(chType, ChangedComponent.ComponentType.iCalEvent)
         {
             this.ObjEvent = objEvent;
-            ID = (string)objEvent.UID;
+            ID = objEvent.UID;
             if (objEvent.Last_Modified != null)
             {
                 LastModified = objEvent.Last_Modified.Value;
@@ -104,7 +104,7 @@ namespace DesktopiCalendar.Kernel.Calendars
         public ChangedTodo(Todo objTodo, ChangedComponent.ChangeType chType) : base (chType, ChangedComponent.ComponentType.iCalTodo)
         {
             this.ObjTodo = objTodo;
-            ID = (string)objTodo.UID;
+            ID = objTodo.UID;
             if (objTodo.Last_Modified != null)
             {
                 LastModified = objTodo.Last_Modified.Value;

@@ -287,22 +287,22 @@ namespace DesktopiCalendar.Kernel.Calendars
                 }
                 else
                 {
-                    Event evTest = null;
+                    Event match = null;
                     foreach (Event ev2 in cal.Events)
                     {
                         if (ev2.UID.Value == ev.UID.Value && ev.Recurrence_ID.Equals(ev2.Recurrence_ID))
                         {
-                            evTest = ev2;
+                            match = ev2;
                             break;
                         }
                     }
-                    if (evTest!=null) cal.RemoveChild(evTest);
+                    if (match!=null) cal.RemoveChild(match);
                 }
             }
             if (item.CoType == ChangedComponent.ComponentType.iCalTodo)
             {
-                Todo to = cal.Todos[item.ID];
-                if (to!=null) cal.RemoveChild(to);
+                Todo todo = cal.Todos[item.ID];
+                if (todo!=null) cal.RemoveChild(todo);
             }
         }
 
@@ -312,7 +312,7 @@ namespace DesktopiCalendar.Kernel.Calendars
         private static void UpdateETItem(iCalendar cal, ChangedComponent item)
         {
             RemoveETItem(cal, item);
-            cal.AddChild((iCalObject)item.CoreObj);
+            cal.AddChild(item.CoreObj);
         }
         #endregion
     }
