@@ -10,20 +10,20 @@ namespace DesktopiCalendar.Kernel
         /// <summary>
         /// Get the location list from Json file.
         /// </summary>
-        public static Cities GetLocations(string file1)
+        public static Cities GetLocations(string file)
         {
             Cities cities = new Cities();
             try
             {
-                using (StreamReader sr = File.OpenText(file1))
+                using (StreamReader sr = File.OpenText(file))
                 {
                     using (JsonTextReader reader = new JsonTextReader(sr))
                     {
                         JsonSerializer serializer = new JsonSerializer();
-                        List<Location> cs = serializer.Deserialize<List<Location>>(reader);
-                        foreach (Location c in cs)
+                        List<Location> locations = serializer.Deserialize<List<Location>>(reader);
+                        foreach (Location location in locations)
                         {
-                            cities.Add(c);
+                            cities.Add(location);
                         }
                     }
                 }

@@ -20,7 +20,7 @@ namespace DesktopiCalendar.Kernel
     {
         public static List<Category> GetPublicList(string filename)
         {
-            List<Category> cc = new List<Category>();
+            List<Category> categories = new List<Category>();
             try
             {
 
@@ -31,11 +31,11 @@ namespace DesktopiCalendar.Kernel
 
                 foreach (XmlNode n in nl)
                 {
-                    Category a = new Category(n.InnerText);
+                    Category category = new Category(n.InnerText);
 
-                    if (ProcessPulicCalendar(@"//Category[@Name=" + ToXPathLiteral(n.InnerText) + @"]/Cal", doc, a))
+                    if (ProcessPublicCalendar(@"//Category[@Name=" + ToXPathLiteral(n.InnerText) + @"]/Cal", doc, category))
                     {
-                        cc.Add(a);
+                        categories.Add(category);
                     }
 
                 }
@@ -45,7 +45,7 @@ namespace DesktopiCalendar.Kernel
             {
                 SysLog.AddLog("Get public calendars: " + ex.Message);
             }
-            return cc;
+            return categories;
         }
 
         private static string ToXPathLiteral(string value)
@@ -55,13 +55,13 @@ namespace DesktopiCalendar.Kernel
             return "concat('" + value.Replace("'", "',\"'\",'") + "')";
         }
 
-        private static bool ProcessPulicCalendar(string xmlPath, XmlDocument xmlDoc, Category category)
+        private static bool ProcessPublicCalendar(string xmlPath, XmlDocument xmlDoc, Category category)
         {
 
-            XmlNodeList nl = xmlDoc.SelectNodes((xmlPath));
+            XmlNodeList nl = xmlDoc.SelectNodes(xmlPath);
             foreach (XmlNode n in nl)
             {
-                category.Dic.Add((n.Attributes[0]).InnerText, (n.Attributes[1]).InnerText);
+                category.Dic.Add(n.Attributes[0].InnerText, n.Attributes[1].InnerText);
             }
 
             return true;

@@ -167,18 +167,16 @@ namespace DesktopiCalendar.Kernel
         }
         private string GetAppPath()
         {
-            string AppPath = System.Windows.Forms.Application.ExecutablePath;
-            AppPath = Path.GetDirectoryName(AppPath);
-            return AppPath;
+            return Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
         }
         public static Setting LoadSetting()
         {
 
             Setting objSettings = new Setting();
-            string sFilename = File.ReadAllText(objSettings.AppSettingFilename);
-            sFilename = HandleBeforeLoad(sFilename);
+            string settingXml = File.ReadAllText(objSettings.AppSettingFilename);
+            settingXml = HandleBeforeLoad(settingXml);
             XmlSerializer config = new XmlSerializer(typeof(Setting));
-            StringReader objStream = new StringReader(sFilename);
+            StringReader objStream = new StringReader(settingXml);
             objSettings = (Setting)config.Deserialize(objStream);
             if (string.IsNullOrEmpty(objSettings.ObjAppearenceSetting.StyleName))
                 objSettings.ObjAppearenceSetting.StyleName = "Transparent";
@@ -247,18 +245,18 @@ namespace DesktopiCalendar.Kernel
         }
         public static string GetOrderParams()
         {
-            string params1 = "style=";
+            string orderParams = "style=";
             string StyleName = ObjSetting.ObjAppearenceSetting.StyleName;
             string[] styles = new string[] { "BlackGlass", "Glass2", "BlackBox", "BlackGlass(small)", "Glass3", "Glass4", "Metal", "Metal2", "Pink", "ThinGlass", "SemiTrans", "ThinGlass(small)", "Trans(blue_small)", "Trans(Large)", "Trans(white_small)", "Transparent" };
             for (int i = 0; i < styles.Length; i++)
             {
                 if (StyleName.Equals(styles[i]))
                 {
-                    params1 += i.ToString();
+                    orderParams += i.ToString();
                 }
             }
-            params1 += "&version=" + System.Windows.Forms.Application.ProductVersion;
-            return params1;
+            orderParams += "&version=" + System.Windows.Forms.Application.ProductVersion;
+            return orderParams;
         }
         public static string GetRandomSkin()
         {
@@ -334,9 +332,9 @@ namespace DesktopiCalendar.Kernel
             ObjTodoTask.ShowTaskLevel = filter;
             return StoreSetting();
         }
-        public bool StoreDisplay(string witch, bool display)
+        public bool StoreDisplay(string which, bool display)
         {
-            switch (witch)
+            switch (which)
             {
                 case "DisplayCalendar":
                     ObjGeneralSetting.DisplayCalendar = display;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Xml.Serialization;
 using System.IO;
 using System.Text;
-using static DesktopiCalendar.Kernel.CalendarForm;
 
 namespace DesktopiCalendar.Kernel
 {
@@ -35,8 +34,7 @@ namespace DesktopiCalendar.Kernel
         public CFont() { }
         public static Font ToFont(CFont cfont)
         {
-            Font font = new Font(cfont.FontName, cfont.Size, (FontStyle)cfont.Style);
-            return font;
+            return new Font(cfont.FontName, cfont.Size, (FontStyle)cfont.Style);
         }
 
     }
@@ -444,7 +442,6 @@ namespace DesktopiCalendar.Kernel
             string Output = "";
             string Curline = "";
             int tagCount = 0;
-            int CurlineCount = 1;
             while (true)
             {
                 Curline = sr.ReadLine();
@@ -467,7 +464,6 @@ namespace DesktopiCalendar.Kernel
                         }
                     }
                     Output = Output + Curline + "\n";
-                    CurlineCount = CurlineCount + 1;
                 }
                 else
                 {

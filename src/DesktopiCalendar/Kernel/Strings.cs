@@ -70,12 +70,12 @@ namespace DesktopiCalendar.Kernel
 			catch(Exception e){throw e;}
 		}
 
-		public void SaveToFile(string filename,bool overwite)
+		public void SaveToFile(string filename,bool overwrite)
 		{
 			StreamWriter sw = null;
 			try
 			{
-                sw = new StreamWriter(File.Open(filename, FileMode.OpenOrCreate | (overwite ?  FileMode.Truncate : FileMode.Append), FileAccess.Write));
+                sw = new StreamWriter(File.Open(filename, FileMode.OpenOrCreate | (overwrite ?  FileMode.Truncate : FileMode.Append), FileAccess.Write));
 				for (int i = 0; i<Count; i++) sw.WriteLine(this[i]);
 			}
 			catch(Exception e){throw e;}

@@ -96,14 +96,12 @@ namespace DesktopiCalendar.Kernel
 
 		public static void AddLog(string msg, object[] args)
 		{
-			string tmpMsg = string.Format(msg,args);
-			iCalendarLog.addLog(tmpMsg);
+			iCalendarLog.addLog(string.Format(msg,args));
 		}
 
 		public static void AddLog(string value, object arg)
 		{
-			string tmpMsg = string.Format(value,arg);
-			iCalendarLog.addLog(tmpMsg);
+			iCalendarLog.addLog(string.Format(value,arg));
 		}
 
 		public static string GetLogs()
@@ -142,10 +140,10 @@ namespace DesktopiCalendar.Kernel
 				stringVersion = Environment.OSVersion.ServicePack;
 
 				System.Management.WqlObjectQuery wqlObjQuery = new System.Management.WqlObjectQuery("select * from win32_OperatingSystem");
-				System.Management.ManagementObjectSearcher obj = new System.Management.ManagementObjectSearcher(wqlObjQuery);
-				foreach (System.Management.ManagementObject share in obj.Get())
+				System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(wqlObjQuery);
+				foreach (System.Management.ManagementObject os in searcher.Get())
 				{
-					stringName = share["name"].ToString();
+					stringName = os["name"].ToString();
 					string[] arrayTmp = stringName.Split('|');
 					strTmpName = arrayTmp[0];
 				}
