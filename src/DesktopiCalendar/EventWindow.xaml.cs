@@ -36,7 +36,7 @@ namespace DesktopiCalendar
                 }
             };
 
-            DesktopiCalendar.Core.XEventHandler.VisibleChanged += () =>
+            XEventHandler.VisibleChanged += () =>
             {
                 this.Dispatcher.Invoke(() =>
                 {
@@ -71,16 +71,15 @@ namespace DesktopiCalendar
             // 保存窗口锚点
             if (this.IsLoaded)
             {
-                var win = Core.PositionManager.Instance.GetWindow(this.Title, null);
+                var win = PositionManager.Instance.GetWindow(this.Title, null);
                 win.Coordinate.X = this.Left;
                 win.Coordinate.Y = this.Top;
 
-                Task _t = new Task(() =>
+                new Task(() =>
                 {
-                    Core.PositionManager.Serialize();
+                    PositionManager.Serialize();
 
-                });
-                _t.Start();
+                }).Start();
             }
 
         }
@@ -90,19 +89,18 @@ namespace DesktopiCalendar
         /// </summary>
         protected void SetWindowLocation()
         {
-            // 参考AnchorManager.Init
-            var t = Core.PositionManager.Instance.GetWindow(this.Title, null);
-            if (t == null)
+            var windowPos = PositionManager.Instance.GetWindow(this.Title, null);
+            if (windowPos == null)
             {
                 // 如果获取失败，保存当前窗口坐标 目前为保存初始坐标
-                var p = Core.PositionManager.Instance.GetWindow(this.Title, new Core.PositionManager.WindowPos());
+                PositionManager.Instance.GetWindow(this.Title, new PositionManager.WindowPos());
             }
             else
             {
                 // 进行启动后初始定位
-                this.WindowStartupLocation = System.Windows.WindowStartupLocation.Manual;
-                this.Left = t.Coordinate.X;
-                this.Top = t.Coordinate.Y;
+                this.WindowStartupLocation = WindowStartupLocation.Manual;
+                this.Left = windowPos.Coordinate.X;
+                this.Top = windowPos.Coordinate.Y;
             }
         }
 
@@ -116,9 +114,9 @@ namespace DesktopiCalendar
             // 刷新
             this.Refresh();
             // 设置桌面图标可见
-            DesktopiCalendar.Core.Utils.SetDesktop(this);
+            Utils.SetDesktop(this);
 
-            DesktopiCalendar.Core.Utils.SetBottom(this);
+            Utils.SetBottom(this);
         }
 
         /// <summary>
@@ -127,31 +125,29 @@ namespace DesktopiCalendar
         private void Refresh()
         {
             // 读取配置
-            var setting = DesktopiCalendar.Kernel.Setting.Instance();
+            var setting = Setting.Instance();
 
             // 当前皮肤
-            string skinName = setting.ObjAppearenceSetting!.StyleName!;
+            string skinName = setting.ObjAppearenceSetting.StyleName;
             Skin skin = Skin.LoadSkin(setting.AppSkinRootPath + skinName + "\\skin.xml");
             string skinPath = setting.AppSkinRootPath + skinName + "\\";
 
             // 窗体
-            Background background = skin.ObjEventForm!.ObjBackground!;
-            this.Width = (double)background.Width;
-            this.Height = (double)background.Height;
+            Background background = skin.ObjEventForm.ObjBackground;
+            this.Width = background.Width;
+            this.Height = background.Height;
 
             // 边距
-            this.eventUC.mainGrid.RowDefinitions[0].Height = new GridLength((double)background.MarginTop);
-            this.eventUC.mainGrid.RowDefinitions[2].Height = new GridLength((double)background.MarginBottom);
-            this.eventUC.mainGrid.ColumnDefinitions[0].Width = new GridLength((double)background.MarginLeft);
-            this.eventUC.mainGrid.ColumnDefinitions[4].Width = new GridLength((double)background.MarginRight);
+            this.eventUC.mainGrid.RowDefinitions[0].Height = new GridLength(background.MarginTop);
+            this.eventUC.mainGrid.RowDefinitions[2].Height = new GridLength(background.MarginBottom);
+            this.eventUC.mainGrid.ColumnDefinitions[0].Width = new GridLength(background.MarginLeft);
+            this.eventUC.mainGrid.ColumnDefinitions[4].Width = new GridLength(background.MarginRight);
 
             // 背景
-            BitmapImage img;
-
-            if (!string.IsNullOrEmpty(skin.ObjEventForm.ObjBackground!.Bitmap))
+            if (!string.IsNullOrEmpty(skin.ObjEventForm.ObjBackground.Bitmap))
             {
-                this.eventUC.mainBorder.Image = new BitmapImage(new Uri(skinPath + background.Bitmap!));
-                this.eventUC.mainBorder.ImageMargin = new Thickness((double)background.MarginLeft, (double)background.MarginTop, (double)background.MarginRight, (double)background.MarginBottom);
+                this.eventUC.mainBorder.Image = new BitmapImage(new Uri(skinPath + background.Bitmap));
+                this.eventUC.mainBorder.ImageMargin = new Thickness(background.MarginLeft, background.MarginTop, background.MarginRight, background.MarginBottom);
             }
             else
             {
@@ -162,40 +158,40 @@ namespace DesktopiCalendar
             }
 
             // 控件
-            img = new BitmapImage(new Uri(skinPath + skin.ObjEventForm!.ObjCloseBtn!.Img!));
+            BitmapImage img = new BitmapImage(new Uri(skinPath + skin.ObjEventForm.ObjCloseBtn.Img));
             this.eventUC.btnClose.NormalImage = img;
             this.eventUC.btnClose.HoverImage = img;
             this.eventUC.btnClose.PressedImage = img;
-            this.eventUC.btnClose.Width = skin.ObjEventForm!.ObjCloseBtn.Width;
-            this.eventUC.btnClose.Height = skin.ObjEventForm!.ObjCloseBtn.Height;
+            this.eventUC.btnClose.Width = skin.ObjEventForm.ObjCloseBtn.Width;
+            this.eventUC.btnClose.Height = skin.ObjEventForm.ObjCloseBtn.Height;
 
-            img = new BitmapImage(new Uri(skinPath + skin.ObjEventForm!.ObjMenuBtn!.Img!));
+            img = new BitmapImage(new Uri(skinPath + skin.ObjEventForm.ObjMenuBtn.Img));
             this.eventUC.btnMenu.NormalImage = img;
             this.eventUC.btnMenu.HoverImage = img;
             this.eventUC.btnMenu.PressedImage = img;
-            this.eventUC.btnMenu.Width = skin.ObjEventForm!.ObjMenuBtn.Width;
-            this.eventUC.btnMenu.Height = skin.ObjEventForm!.ObjMenuBtn.Height;
+            this.eventUC.btnMenu.Width = skin.ObjEventForm.ObjMenuBtn.Width;
+            this.eventUC.btnMenu.Height = skin.ObjEventForm.ObjMenuBtn.Height;
 
-            img = new BitmapImage(new Uri(skinPath + skin.ObjEventForm!.ObjAddBtn!.Img!));
+            img = new BitmapImage(new Uri(skinPath + skin.ObjEventForm.ObjAddBtn.Img));
             this.eventUC.btnAdd.NormalImage = img;
             this.eventUC.btnAdd.HoverImage = img;
             this.eventUC.btnAdd.PressedImage = img;
-            this.eventUC.btnAdd.Width = skin.ObjEventForm!.ObjAddBtn.Width;
-            this.eventUC.btnAdd.Height = skin.ObjEventForm!.ObjAddBtn.Height;
+            this.eventUC.btnAdd.Width = skin.ObjEventForm.ObjAddBtn.Width;
+            this.eventUC.btnAdd.Height = skin.ObjEventForm.ObjAddBtn.Height;
 
             // 标题
-            this.eventUC.tbkEvents.Text = skin.ObjEventForm.ObjHeader!.Text!;
-            DesktopiCalendar.Core.Utils.SetFont(this.eventUC.tbkEvents, skin.ObjEventForm.ObjHeader!.Font!);
+            this.eventUC.tbkEvents.Text = skin.ObjEventForm.ObjHeader.Text;
+            Utils.SetFont(this.eventUC.tbkEvents, skin.ObjEventForm.ObjHeader.Font);
         }
 
         private void Window_Activated(object sender, EventArgs e)
         {
-            DesktopiCalendar.Core.Utils.SetBottom(this);
+            Utils.SetBottom(this);
         }
 
         private void Window_StateChanged(object sender, EventArgs e)
         {
-            DesktopiCalendar.Core.Utils.SetBottom(this);
+            Utils.SetBottom(this);
         }
     }
 }
