@@ -42,9 +42,6 @@ namespace DesktopiCalendar
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            // 获取窗口配置
-            PositionManager.WindowPos windowPos = PositionManager.Instance.GetWindow(this.Title);
-
             Utils.SetDesktop(this);
 
             if (DesignerProperties.GetIsInDesignMode(this))

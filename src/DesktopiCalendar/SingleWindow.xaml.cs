@@ -68,9 +68,6 @@ namespace DesktopiCalendar
         }
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            // 获取窗口配置
-            PositionManager.WindowPos windowPos = PositionManager.Instance.GetWindow(this.Title);
-
             Utils.SetDesktop(this);
             Utils.SetBottom(this);
         }

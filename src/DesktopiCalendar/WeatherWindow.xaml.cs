@@ -67,8 +67,8 @@ namespace DesktopiCalendar
         /// </summary>
         protected void SetWindowLocation()
         {
-            var t = PositionManager.Instance.GetWindow(this.Title);
-            if (t == null)
+            var windowPos = PositionManager.Instance.GetWindow(this.Title);
+            if (windowPos == null)
             {
                 // 未找到则新建
                 PositionManager.Instance.GetWindow(this.Title, new PositionManager.WindowPos());
@@ -76,8 +76,8 @@ namespace DesktopiCalendar
             else
             {
                 this.WindowStartupLocation = WindowStartupLocation.Manual;
-                this.Left = t.Coordinate.X;
-                this.Top = t.Coordinate.Y;
+                this.Left = windowPos.Coordinate.X;
+                this.Top = windowPos.Coordinate.Y;
             }
         }
 
