@@ -72,14 +72,14 @@ namespace DesktopiCalendar.Core
                 //get Response
                 try
                 {
-                    var Response = client.GetAsync(url).Result;
-                    if (Response.IsSuccessStatusCode)
+                    var response = client.GetAsync(url).Result;
+                    if (response.IsSuccessStatusCode)
                     {
-                        return Response.Content.ReadAsStreamAsync().Result;
+                        return response.Content.ReadAsStreamAsync().Result;
                     }
                     else
                     {
-                        SysLog.AddLog(Response.RequestMessage.Method + " " + Response.RequestMessage.RequestUri + " " + (int)Response.StatusCode);
+                        SysLog.AddLog(response.RequestMessage.Method + " " + response.RequestMessage.RequestUri + " " + (int)response.StatusCode);
                     }
                 }
                 catch(HttpRequestException hrex)
@@ -119,16 +119,16 @@ namespace DesktopiCalendar.Core
                 //get Response
                 try
                 {
-                    var Response = client.GetAsync(url).Result;
-                    if (Response.IsSuccessStatusCode)
+                    var response = client.GetAsync(url).Result;
+                    if (response.IsSuccessStatusCode)
                     {
-                        var resContent = Response.Content.ReadAsStringAsync();
+                        var resContent = response.Content.ReadAsStringAsync();
                         var json = resContent.Result;
                         return JsonConvert.DeserializeObject<T>(json);
                     }
                     else
                     {
-                        SysLog.AddLog(Response.RequestMessage.Method + " " + Response.RequestMessage.RequestUri + " " + (int)Response.StatusCode);
+                        SysLog.AddLog(response.RequestMessage.Method + " " + response.RequestMessage.RequestUri + " " + (int)response.StatusCode);
                     }
                 }
                 catch(HttpRequestException hrex)
@@ -214,14 +214,14 @@ namespace DesktopiCalendar.Core
 
                 try
                 {
-                    var Response = client.SendAsync(requestMessage).Result;
-                    if (Response.IsSuccessStatusCode)
+                    var response = client.SendAsync(requestMessage).Result;
+                    if (response.IsSuccessStatusCode)
                     {
-                        return Response.Content.ReadAsStreamAsync().Result;
+                        return response.Content.ReadAsStreamAsync().Result;
                     }
                     else
                     {
-                        SysLog.AddLog(Response.RequestMessage.Method + " " + Response.RequestMessage.RequestUri + " " + (int)Response.StatusCode);
+                        SysLog.AddLog(response.RequestMessage.Method + " " + response.RequestMessage.RequestUri + " " + (int)response.StatusCode);
                     }
                 }
                 catch (HttpRequestException hrex)
@@ -263,8 +263,7 @@ namespace DesktopiCalendar.Core
 
                 try
                 {
-                    var Response = client.SendAsync(requestMessage).Result;
-                    return Response;
+                    return client.SendAsync(requestMessage).Result;
                 }
                 catch(HttpRequestException hrex)
                 {

@@ -23,8 +23,8 @@ namespace DesktopiCalendar.Core
             textBlock.FontSize = cFont.Size;
             textBlock.FontStyle = cFont.Style == 2 ? FontStyles.Italic : FontStyles.Normal;
             textBlock.FontWeight = (cFont.Style == 1) ? FontWeights.Bold : FontWeights.Normal;
-            Color drwaColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
-            textBlock.Foreground = new SolidColorBrush(drwaColor);
+            Color drawColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
+            textBlock.Foreground = new SolidColorBrush(drawColor);
         }
 
         public static void SetFont(TextBlock textBlock, CFont cFont)
@@ -33,18 +33,18 @@ namespace DesktopiCalendar.Core
             textBlock.FontSize = cFont.Size;
             textBlock.FontStyle = cFont.Style == 2 ? FontStyles.Italic : FontStyles.Normal;
             textBlock.FontWeight = (cFont.Style == 1) ? FontWeights.Bold : FontWeights.Normal;
-            Color drwaColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
-            textBlock.Foreground = new SolidColorBrush(drwaColor);
+            Color drawColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
+            textBlock.Foreground = new SolidColorBrush(drawColor);
         }
         
-        public static void SetFont(Label lable, CFont cFont)
+        public static void SetFont(Label label, CFont cFont)
         {
-            lable.FontFamily = new FontFamily(cFont.FontName);
-            lable.FontSize = cFont.Size;
-            lable.FontStyle = cFont.Style == 2 ? FontStyles.Italic : FontStyles.Normal;
-            lable.FontWeight = (cFont.Style == 1) ? FontWeights.Bold : FontWeights.Normal;
-            Color drwaColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
-            lable.Foreground = new SolidColorBrush(drwaColor);
+            label.FontFamily = new FontFamily(cFont.FontName);
+            label.FontSize = cFont.Size;
+            label.FontStyle = cFont.Style == 2 ? FontStyles.Italic : FontStyles.Normal;
+            label.FontWeight = (cFont.Style == 1) ? FontWeights.Bold : FontWeights.Normal;
+            Color drawColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
+            label.Foreground = new SolidColorBrush(drawColor);
         }
 
         public static void SetFont(CalendarComponent component, CFont cFont)
@@ -53,8 +53,8 @@ namespace DesktopiCalendar.Core
             component.FontSize = cFont.Size;
             component.FontStyle = cFont.Style == 2 ? FontStyles.Italic : FontStyles.Normal;
             component.FontWeight = (cFont.Style == 1) ? FontWeights.Bold : FontWeights.Normal;
-            Color drwaColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
-            component.Foreground = new SolidColorBrush(drwaColor);
+            Color drawColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
+            component.Foreground = new SolidColorBrush(drawColor);
         }
 
         public static void SetFont(PNodeItem item, CFont cFont)
@@ -63,8 +63,8 @@ namespace DesktopiCalendar.Core
             item.FontSize = cFont.Size;
             item.FontStyle = cFont.Style == 2 ? FontStyles.Italic : FontStyles.Normal;
             item.FontWeight = (cFont.Style == 1) ? FontWeights.Bold : FontWeights.Normal;
-            Color drwaColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
-            item.Foreground = new SolidColorBrush(drwaColor);
+            Color drawColor = Color.FromArgb(cFont.ToRGBColor().A, cFont.ToRGBColor().R, cFont.ToRGBColor().G, cFont.ToRGBColor().B);
+            item.Foreground = new SolidColorBrush(drawColor);
         }
         #region 窗口层级操作
 
@@ -156,11 +156,11 @@ namespace DesktopiCalendar.Core
 
         public static async void RunAsync<TResult>(Func<TResult> function, Action<TResult> callback)
         {
-            var rlt = await Task.Run(() =>
+            var result = await Task.Run(() =>
             {
                 return function();
             });
-            callback?.Invoke(rlt);
+            callback?.Invoke(result);
         }
     
         /// <summary>
