@@ -366,14 +366,14 @@ namespace DesktopiCalendar
         private void AutoAlign()
         {
             System.Windows.Forms.Screen screen = System.Windows.Forms.Screen.AllScreens[0];
-            foreach (var screen1 in System.Windows.Forms.Screen.AllScreens)
+            foreach (var candidate in System.Windows.Forms.Screen.AllScreens)
             {
                 // 横坐标是否在可视范围内
                 var point = this.PointToScreen(new Point(0, 0));
 
-                if (point.X >= screen1.Bounds.X && point.X < screen1.Bounds.Width + screen1.Bounds.X && point.Y >= screen1.Bounds.Y && point.Y < screen1.Bounds.Height + screen1.Bounds.Y)
+                if (point.X >= candidate.Bounds.X && point.X < candidate.Bounds.Width + candidate.Bounds.X && point.Y >= candidate.Bounds.Y && point.Y < candidate.Bounds.Height + candidate.Bounds.Y)
                 {
-                    screen = screen1;
+                    screen = candidate;
                 }
             }
             // 获取可用屏幕区域
@@ -382,7 +382,7 @@ namespace DesktopiCalendar
             //.NET中提供的屏幕分辨率的大小是乘以缩放系数以后得到的，实际分辨率是提供的分辨率除以缩放系数，这里进行转换
             PresentationSource source = PresentationSource.FromVisual(this);
             Matrix m = source.CompositionTarget.TransformFromDevice;
-            Point point1 = m.Transform(new Point(rect.Right, rect.Top));
+            Point topRight = m.Transform(new Point(rect.Right, rect.Top));
 
             #region 逻辑
 
@@ -415,8 +415,8 @@ namespace DesktopiCalendar
 
             if (windowList.Count > 0)
             {
-                windowList[0].Top = point1.Y;
-                windowList[0].Left = point1.X - windowList[0].ActualWidth;
+                windowList[0].Top = topRight.Y;
+                windowList[0].Left = topRight.X - windowList[0].ActualWidth;
                 for (int i = 1; i < windowList.Count; i++)
                 {
                     windowList[i].Top = windowList[i - 1].Top + windowList[i - 1].ActualHeight;
