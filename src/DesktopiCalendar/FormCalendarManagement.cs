@@ -16,7 +16,7 @@ namespace DesktopiCalendar {
 	public partial class FormCalendarManagement:Form {
 		public static FormCalendarManagement		staticForm;
 		private CalendarManager						objCalManager;
-		private List<CustomerCalendar>				lst;
+		private List<CustomerCalendar>				customerCalendars;
 		private List<CalendarInfo>					calendars;
 		private string								cldSettingFile;
 
@@ -24,7 +24,7 @@ namespace DesktopiCalendar {
 			InitializeComponent();
 
 			objCalManager = CalendarManager.Instance();
-			lst = new List<CustomerCalendar>();
+			customerCalendars = new List<CustomerCalendar>();
 			this.cldSettingFile = cldSettingFile;
 		}
 
@@ -57,11 +57,11 @@ namespace DesktopiCalendar {
 
 		private void DisplayCalendarList() {
 			dataGridViewCM.Rows.Clear();
-			lst.Clear();
+			customerCalendars.Clear();
 
 			calendars = objCalManager.GetAllCalendars();
 			foreach(CalendarInfo calendarInfo in calendars) {
-				lst.Add(new CustomerCalendar(calendarInfo));
+				customerCalendars.Add(new CustomerCalendar(calendarInfo));
 				dataGridViewCM.Rows.Add();
 				DataGridViewRow row = dataGridViewCM.Rows[dataGridViewCM.Rows.Count-1];
 				UpdateRow(calendarInfo, row);
@@ -91,7 +91,7 @@ namespace DesktopiCalendar {
 				int row = dataGridViewCM.SelectedRows[0].Index;
 				if(row >= 0) {
 					CalendarInfo calendarInfo = calendars[row];
-					propertyGridCM.SelectedObject = lst[row];
+					propertyGridCM.SelectedObject = customerCalendars[row];
 					if(("f63f6721-5b6e-4760-8c85-231bf095ff6a-subscribe" == calendarInfo.CalendarID) ||
 						 ("f63f6721-5b6e-4760-8c85-231bf095ff6a-default" == calendarInfo.CalendarID)) {
 						btnDelete.Enabled = false;
@@ -110,21 +110,21 @@ namespace DesktopiCalendar {
 
 		private void btnOk_Click(object sender, EventArgs e) {
 			try {
-				List<CalendarInfo> lst1 = new List<CalendarInfo>();
+				List<CalendarInfo> changedCalendars = new List<CalendarInfo>();
 				
-				foreach(CustomerCalendar customerCalendar in lst) {
+				foreach(CustomerCalendar customerCalendar in customerCalendars) {
 					if(customerCalendar.Changed) {
-						CalendarInfo calendarInfo = calendars[lst.IndexOf(customerCalendar)];
+						CalendarInfo calendarInfo = calendars[customerCalendars.IndexOf(customerCalendar)];
 						calendarInfo.Name = customerCalendar.CldName;
 						calendarInfo.LocalPath = customerCalendar.Path;
 						calendarInfo.Color = ColorTranslator.FromHtml("#"+ImageProcessing.WriteHexString(customerCalendar.Color.A, customerCalendar.Color.R, customerCalendar.Color.G, customerCalendar.Color.B));
 						if(calendarInfo.CalObject != null) calendarInfo.CalObject.AttachPropertiestoCalendar();
 						calendarInfo.Icon = customerCalendar.Icon;
-						lst1.Add(calendarInfo);
+						changedCalendars.Add(calendarInfo);
 					}
 				}
 
-				if(lst1.Count > 0) {
+				if(changedCalendars.Count > 0) {
 					objCalManager.SaveToFile();
 					XEventHandler.ShouldRefresh(RefreshType.Refresh_calendarEditor);
 				}
