@@ -8,7 +8,6 @@ using DesktopiCalendar.Core;
 using DesktopiCalendar.Kernel.Calendars;
 using System.Drawing;
 using System.Drawing.Design;
-using System.Windows.Forms.Design;
 using Jalveren.BigCalendar.Forms;
 
 namespace DesktopiCalendar {
@@ -213,18 +212,6 @@ namespace DesktopiCalendar {
 			XEventHandler.ShouldRefresh(RefreshType.Refresh_calendarEditor | RefreshType.Refresh_EventEditForm | RefreshType.Refresh_EventViewForm | RefreshType.Refresh_pageCalendar | RefreshType.Refresh_monthAgendaNoteForm);
 			objCalManager.SaveToFile();
 		}
-	}
-
-	public class IconCustomFileNameEditor:FileNameEditor {
-		protected override void InitializeDialog(OpenFileDialog openFileDialog) {
-			base.InitializeDialog(openFileDialog);
-
-			openFileDialog.Filter = "Image Files(*.jpg;*.bmp;*.png;*.jpeg;*.gif)|*.jpg;*.bmp;*.png;*.jpeg;*.gif";
-			openFileDialog.Title = Languages.FmtResString("formSkinEditOpenFileDialogTitleText");
-			openFileDialog.FileName = objSetting.AppCalendarIcons + "DefaultCalendar.png";
-		}
-
-		private Setting objSetting = Setting.Instance();
 	}
 
 	class CustomerCalendar {
