@@ -24,11 +24,11 @@ namespace DesktopiCalendar.GUI
             public System.Drawing.Image image;
             public string name;
             public string chinese;
-            public ImagePair(string val1, string val2, System.Drawing.Image val3)
+            public ImagePair(string name, string chinese, System.Drawing.Image image)
             {
-                this.image = val3;
-                name = val1;
-                chinese = val2;
+                this.image = image;
+                this.name = name;
+                this.chinese = chinese;
             }
         }
         private Setting objSetting;
@@ -311,13 +311,13 @@ namespace DesktopiCalendar.GUI
 
             if (cldEvent != null)
             {
-                Event evet = (Event)cldEvent.ObjOccurrence.Component;
-                if (evet.RRule != null && evet.RRule.Length > 0)
+                Event evt = (Event)cldEvent.ObjOccurrence.Component;
+                if (evt.RRule != null && evt.RRule.Length > 0)
                 {
-                    dtPickerStart.Value = evet.Start.UTC.ToLocalTime();
+                    dtPickerStart.Value = evt.Start.UTC.ToLocalTime();
                     
                     hasRRule = true;
-                    dayOfWeek = evet.RRule[0].Wkst;
+                    dayOfWeek = evt.RRule[0].Wkst;
                     InitRecurrence();
                 }
             }
@@ -365,20 +365,20 @@ namespace DesktopiCalendar.GUI
             {
                 try
                 {
-                    Event evet = (Event)cldEvent.ObjOccurrence.Component;
-                    if (evet.Categories != null
-                        && evet.Categories.Length > 0
-                        && evet.Categories[evet.Categories.Length - 1].Values != null
-                        && evet.Categories[evet.Categories.Length - 1].Values.Count > 0)
+                    Event evt = (Event)cldEvent.ObjOccurrence.Component;
+                    if (evt.Categories != null
+                        && evt.Categories.Length > 0
+                        && evt.Categories[evt.Categories.Length - 1].Values != null
+                        && evt.Categories[evt.Categories.Length - 1].Values.Count > 0)
                     {
-                        if (evet.Categories[evet.Categories.Length - 1].Values[0].Value.Contains("2005#event"))
+                        if (evt.Categories[evt.Categories.Length - 1].Values[0].Value.Contains("2005#event"))
                         {
                             cboBoxCategory.SelectedIndex = 0;
                             return;
                         }
                         for (int i = 0; i < cboBoxCategory.Items.Count; i++)
                         {
-                            if (cboBoxCategory.Items[i].ToString().ToLower() == evet.Categories[evet.Categories.Length - 1].Values[0].Value.ToLower())
+                            if (cboBoxCategory.Items[i].ToString().ToLower() == evt.Categories[evt.Categories.Length - 1].Values[0].Value.ToLower())
                             {
                                 cboBoxCategory.SelectedIndex = i;
                                 break;
@@ -405,21 +405,21 @@ namespace DesktopiCalendar.GUI
             buttonRS.Enabled = false;
             if (cldEvent != null)
             {
-                Event evet = (Event)cldEvent.ObjOccurrence.Component;
-                if (evet.Alarms != null && evet.Alarms.Count > 0)
+                Event evt = (Event)cldEvent.ObjOccurrence.Component;
+                if (evt.Alarms != null && evt.Alarms.Count > 0)
                 {
-                    if (evet.Properties.ContainsKey("IsSoundReminder"))
+                    if (evt.Properties.ContainsKey("IsSoundReminder"))
                     {
-                        reminderSoundChecked = bool.Parse(evet.Properties["IsSoundReminder"].Value);
-                        if (evet.Properties.ContainsKey("SoundPath") && reminderSoundChecked)
+                        reminderSoundChecked = bool.Parse(evt.Properties["IsSoundReminder"].Value);
+                        if (evt.Properties.ContainsKey("SoundPath") && reminderSoundChecked)
                         {
-                            reminderSound = evet.Properties["SoundPath"].Value;
+                            reminderSound = evt.Properties["SoundPath"].Value;
                         }
                     }
 
                     cboBoxAlarm.SelectedIndex = 1;
-                    int temp = (int)evet.Alarms[0].Trigger.Duration.Value.TotalMinutes;
-                    switch (temp)
+                    int minutes = (int)evt.Alarms[0].Trigger.Duration.Value.TotalMinutes;
+                    switch (minutes)
                     {
                         case 0:
                             cboTimeToAlarm.SelectedIndex = 0;
@@ -449,7 +449,7 @@ namespace DesktopiCalendar.GUI
                             cboTimeToAlarm.SelectedIndex = 8;
                             break;
                         default:
-                            cboTimeToAlarm.Items.Add(string.Format("{0} " + Languages.FmtResString("StringMinutes"), -(int)evet.Alarms[0].Trigger.Duration.Value.TotalMinutes));
+                            cboTimeToAlarm.Items.Add(string.Format("{0} " + Languages.FmtResString("StringMinutes"), -(int)evt.Alarms[0].Trigger.Duration.Value.TotalMinutes));
                             cboTimeToAlarm.SelectedIndex = cboTimeToAlarm.Items.Count - 1;
                             break;
                     }
@@ -490,10 +490,10 @@ namespace DesktopiCalendar.GUI
         {
             if (cldEvent == null)
                 return;
-            Event evet = cldEvent.ObjOccurrence.Component as Event;
-            if (evet.RRule != null && evet.RRule.Length > 0)
+            Event evt = cldEvent.ObjOccurrence.Component as Event;
+            if (evt.RRule != null && evt.RRule.Length > 0)
             {
-                RecurrencePattern rp = evet.RRule[0];
+                RecurrencePattern rp = evt.RRule[0];
                 switch (rp.Frequency)
                 {
                     case FrequencyType.Daily:
@@ -520,13 +520,13 @@ namespace DesktopiCalendar.GUI
                         InitMonthly(rp);
                         break;
                     case FrequencyType.Yearly:
-                        InitYearly(rp, (iCalDateTime)evet.Start.Date.ToLocalTime());
+                        InitYearly(rp, (iCalDateTime)evt.Start.Date.ToLocalTime());
                         break;
                 }
                 if (rp.Until != null)
                 {
                     rdoBtnUntil.Checked = true;
-                    if (evet.IsAllDay)
+                    if (evt.IsAllDay)
                     {
                         if (rp.Until.IsUniversalTime)
                             dtPickerEnd.Value = rp.Until.UTC.ToLocalTime();
@@ -614,11 +614,11 @@ namespace DesktopiCalendar.GUI
                 objPageDaily.Enabled = false;
                 objPageNone.Enabled = false;
                 dtPickerStart.Enabled = false;
-                objPageNone.Visible = (cboBoxPeriod.SelectedIndex == 0 ? true : false);
-                objPageDaily.Visible = (cboBoxPeriod.SelectedIndex == 1 ? true : false);
-                objPageWeekly.Visible = (cboBoxPeriod.SelectedIndex == 2 ? true : false);
-                objPageMonthly.Visible = (cboBoxPeriod.SelectedIndex == 3 ? true : false);
-                objPageYearly.Visible = (cboBoxPeriod.SelectedIndex == 4 ? true : false);
+                objPageNone.Visible = cboBoxPeriod.SelectedIndex == 0;
+                objPageDaily.Visible = cboBoxPeriod.SelectedIndex == 1;
+                objPageWeekly.Visible = cboBoxPeriod.SelectedIndex == 2;
+                objPageMonthly.Visible = cboBoxPeriod.SelectedIndex == 3;
+                objPageYearly.Visible = cboBoxPeriod.SelectedIndex == 4;
             }
             else
             {
@@ -631,15 +631,15 @@ namespace DesktopiCalendar.GUI
                 objPageDaily.Enabled = true;
                 objPageNone.Enabled = true;
                 dtPickerStart.Enabled = true;
-                objPageNone.Visible = (cboBoxPeriod.SelectedIndex == 0 ? true : false);
-                objPageDaily.Visible = (cboBoxPeriod.SelectedIndex == 1 ? true : false);
-                objPageWeekly.Visible = (cboBoxPeriod.SelectedIndex == 2 ? true : false);
+                objPageNone.Visible = cboBoxPeriod.SelectedIndex == 0;
+                objPageDaily.Visible = cboBoxPeriod.SelectedIndex == 1;
+                objPageWeekly.Visible = cboBoxPeriod.SelectedIndex == 2;
                 if (objPageWeekly.Visible)
                 {
                     objPageWeekly.TickWeek(fromDate.DayOfWeek);
                 }
-                objPageMonthly.Visible = (cboBoxPeriod.SelectedIndex == 3 ? true : false);
-                objPageYearly.Visible = (cboBoxPeriod.SelectedIndex == 4 ? true : false);
+                objPageMonthly.Visible = cboBoxPeriod.SelectedIndex == 3;
+                objPageYearly.Visible = cboBoxPeriod.SelectedIndex == 4;
             }
         }
 
@@ -727,15 +727,15 @@ namespace DesktopiCalendar.GUI
                 }
 
                 CalendarInfo selCal = null;
-                int tempInt = 0;
+                int index = 0;
                 foreach (CalendarInfo info in calendarsShow)
                 {
-                    if (tempInt == cboBoxCalendar.SelectedIndex)
+                    if (index == cboBoxCalendar.SelectedIndex)
                     {
                         selCal = info;
                         break;
                     }
-                    tempInt++;
+                    index++;
                 }
 
                 if (!selCal.CalObject.HasiCalObject)
@@ -777,7 +777,7 @@ namespace DesktopiCalendar.GUI
                 if (evt.Last_Modified == null) evt.Last_Modified = new iCalDateTime();
                 evt.Last_Modified.IsUniversalTime = true;
                 evt.Last_Modified.Value = DateTime.Now.ToUniversalTime();
-                evt.Last_Modified.Value = new DateTime(evt.Last_Modified.Value.Ticks-evt.Last_Modified.Value.Ticks%(long)1e7, evt.Last_Modified.Value.Kind);
+                evt.Last_Modified.Value = new DateTime(evt.Last_Modified.Value.Ticks-evt.Last_Modified.Value.Ticks%TimeSpan.TicksPerSecond, evt.Last_Modified.Value.Kind);
 
                 if (!evt.Properties.ContainsKey("X-OWNER-OPENID"))
                 {
@@ -837,7 +837,7 @@ namespace DesktopiCalendar.GUI
                 Event evt = (Event)cldEvent.ObjOccurrence.Component;
                 if (evt.iCalendar.TimeZones == null) evt.iCalendar.TimeZones = new List<iCalTimeZone>();
                 Win32.TimeZoneInformation localzone;
-                int returnValue = Win32.GetTimeZoneInformation(out localzone);
+                Win32.GetTimeZoneInformation(out localzone);
                 bool zoneExist = false;
                 foreach (iCalTimeZone zone in ((iCalObject)evt).iCalendar.TimeZones)
                     if (localzone.standardName == zone.TZID.ID)
@@ -920,13 +920,13 @@ namespace DesktopiCalendar.GUI
                 }
                 if (!evt.Properties.ContainsKey("IsSoundReminder"))
                 {
-                    Property property = new Property(evt, "IsSoundReminder", "");
+                    new Property(evt, "IsSoundReminder", "");
                 }
                 evt.Properties["IsSoundReminder"].Value = reminderSoundChecked.ToString();
 
                 if (!evt.Properties.ContainsKey("SoundPath"))
                 {
-                    Property property = new Property(evt, "SoundPath", "");
+                    new Property(evt, "SoundPath", "");
                 }
                 evt.Properties["SoundPath"].Value = reminderSound;
             }
@@ -997,10 +997,10 @@ namespace DesktopiCalendar.GUI
         /// <summary>
         /// 安装循环规则
         /// </summary>
-        /// <param name="evet"></param>
-        private void SaveRecurrence(ref Event evet)
+        /// <param name="evt"></param>
+        private void SaveRecurrence(ref Event evt)
         {
-            RecurrencePattern rp = evet.RRule[0];
+            RecurrencePattern rp = evt.RRule[0];
             string period = (string)cboBoxPeriod.SelectedItem;
 
             if (period == Languages.FmtResString("ListItemDaily"))
@@ -1040,7 +1040,7 @@ namespace DesktopiCalendar.GUI
                 if (rp.Until == null)
                     rp.Until = new iCalDateTime();
 
-                if (evet.IsAllDay)
+                if (evt.IsAllDay)
                 {
                     rp.Until.IsUniversalTime = false;
                     rp.Until.Value = dtPickerEnd.Value.Date;
@@ -1048,7 +1048,7 @@ namespace DesktopiCalendar.GUI
                 else
                 {
                     rp.Until.IsUniversalTime = true;
-                    DateTime oldTime = evet.Start.Value.ToLocalTime();
+                    DateTime oldTime = evt.Start.Value.ToLocalTime();
                     DateTime newTime = new DateTime(dtPickerEnd.Value.Date.Year, dtPickerEnd.Value.Date.Month, dtPickerEnd.Value.Date.Day, oldTime.Hour, oldTime.Minute, oldTime.Second);
                     rp.Until.Value = newTime.ToUniversalTime();
                 }
@@ -1060,7 +1060,7 @@ namespace DesktopiCalendar.GUI
 
         private void FormEventEdit_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 13 && !txtBoxDescription.Focused && btnOk.Enabled)
+            if (e.KeyValue == (int)Keys.Enter && !txtBoxDescription.Focused && btnOk.Enabled)
                 btnOk_Click(btnOk, null);
         }
 
@@ -1082,7 +1082,7 @@ namespace DesktopiCalendar.GUI
             reminderSoundChecked = reminderChecked;
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnMap_Click(object sender, EventArgs e)
         {
             FormMap map = new FormMap(latitude,longitude);
             map.ShowDialog();
@@ -1566,7 +1566,7 @@ namespace DesktopiCalendar.GUI
             this.btnMap.TabIndex = 3;
             this.btnMap.Text = "地图";
             this.btnMap.UseVisualStyleBackColor = true;
-            this.btnMap.Click += new System.EventHandler(this.button1_Click);
+            this.btnMap.Click += new System.EventHandler(this.btnMap_Click);
             // 
             // tabPageRecurrence
             // 
