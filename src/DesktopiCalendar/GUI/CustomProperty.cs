@@ -45,10 +45,10 @@ namespace DesktopiCalendar.GUI
         [Category("Properties")]
         public Color WeekendDayColor { get => day_weekendFontColor; set { day_weekendFontColor = value; Changed(); } }
 
-        public CustomerDay(FormSkinEdit objForm, Day objDay, string flg)
+        public CustomerDay(FormSkinEdit objForm, Day objDay, string style)
         {
             this.objForm = objForm;
-            style = flg;
+            this.style = style;
             day_font = new Font(objDay.Font.FontName, objDay.Font.Size, (FontStyle)objDay.Font.Style);
             day_fontColor = ImageProcessing.TransformStringToColor(objDay.Font.Color);
             day_fontShadow = objDay.Font.Shadow;
@@ -125,18 +125,18 @@ namespace DesktopiCalendar.GUI
 
         [Category("Properties")]
         public Color Color { get => fontColor; set { fontColor = value; Changed(); } }
-        public CustomFont(FormSkinEdit objForm, WeekDay objWeekDay, string flg)
+        public CustomFont(FormSkinEdit objForm, WeekDay objWeekDay, string style)
         {
             this.objForm = objForm;
-            style = flg;
+            this.style = style;
             font =
                 new Font(objWeekDay.Font.FontName, objWeekDay.Font.Size, (FontStyle)objWeekDay.Font.Style);
             fontColor = ImageProcessing.TransformStringToColor(objWeekDay.Font.Color);
         }
-        public CustomFont(FormSkinEdit objForm, CFont parafont, string flg)
+        public CustomFont(FormSkinEdit objForm, CFont parafont, string style)
         {
             this.objForm = objForm;
-            style = flg;
+            this.style = style;
             font =
                 new Font(parafont.FontName, parafont.Size, (FontStyle)parafont.Style);
             fontColor = ImageProcessing.TransformStringToColor(parafont.Color);
@@ -214,15 +214,15 @@ namespace DesktopiCalendar.GUI
         }
     }
 
-    internal class CustomFont2 : CustomFont
+    internal class CustomWeekDayFont : CustomFont
     {
         private bool useShort;
 
         [Category("Properties")]
         public bool UseShort { get => useShort; set { useShort = value; Changed(); } }
 
-        public CustomFont2(FormSkinEdit objForm, WeekDay objWeekDay, string flg, bool isShort)
-            : base(objForm, objWeekDay, flg)
+        public CustomWeekDayFont(FormSkinEdit objForm, WeekDay objWeekDay, string style, bool isShort)
+            : base(objForm, objWeekDay, style)
         {
             useShort = isShort;
         }
@@ -281,10 +281,10 @@ namespace DesktopiCalendar.GUI
         [Category("Properties")]
         public bool Visible { get => weekNum_visible; set { weekNum_visible = value; Changed(); } }
 
-        public CustomerWeekNum(FormSkinEdit objForm, WeekNumber objWeekNumber, string flg)
+        public CustomerWeekNum(FormSkinEdit objForm, WeekNumber objWeekNumber, string style)
         {
             this.objForm = objForm;
-            style = flg;
+            this.style = style;
             weekNum_font =
                 new Font(objWeekNumber.Font.FontName, objWeekNumber.Font.Size, (FontStyle)objWeekNumber.Font.Style);
             weekNum_fontColor = ImageProcessing.TransformStringToColor(objWeekNumber.Font.Color);
@@ -338,10 +338,10 @@ namespace DesktopiCalendar.GUI
 
         public Point Location { get => month_location; set { month_location = value; Changed(); } }
 
-        public CustomerMonth(FormSkinEdit objForm, Kernel.CalendarForm.Month objMonth, string flg)
+        public CustomerMonth(FormSkinEdit objForm, Kernel.CalendarForm.Month objMonth, string style)
         {
             this.objForm = objForm;
-            style = flg;
+            this.style = style;
             month_font =
                 new Font(objMonth.Font.FontName, objMonth.Font.Size, (FontStyle)objMonth.Font.Style);
             month_fontColor = ImageProcessing.TransformStringToColor(objMonth.Font.Color);
@@ -391,10 +391,10 @@ namespace DesktopiCalendar.GUI
 
         public Point Location { get => year_location; set { year_location = value; Changed(); } }
 
-        public CustomerYear(FormSkinEdit objForm, Kernel.CalendarForm.Year objYear, string flg)
+        public CustomerYear(FormSkinEdit objForm, Kernel.CalendarForm.Year objYear, string style)
         {
             this.objForm = objForm;
-            style = flg;
+            this.style = style;
             year_font =
                 new Font(objYear.Font.FontName, objYear.Font.Size, (FontStyle)objYear.Font.Style);
             year_fontColor = ImageProcessing.TransformStringToColor(objYear.Font.Color);
@@ -472,10 +472,10 @@ namespace DesktopiCalendar.GUI
         [Category("Properties")]
         public int BottomPadding { get => bottomPadding; set { bottomPadding = value; Changed(); } }
 
-        public CustomerBackgrd(FormSkinEdit objForm, Background objBackground, string flg)
+        public CustomerBackgrd(FormSkinEdit objForm, Background objBackground, string style)
         {
             this.objForm = objForm;
-            style = flg;
+            this.style = style;
             backgrd_picName = objBackground.Bitmap;
             backgrd_location = new Point(objBackground.Offset.X, objBackground.Offset.Y);
             backgrd_marginLeft = objBackground.MarginLeft;
@@ -555,8 +555,6 @@ namespace DesktopiCalendar.GUI
 
         private void Changed()
         {
-            string style;
-            style = this.style;
             switch (style)
             {
                 case "singleRow":
@@ -574,10 +572,10 @@ namespace DesktopiCalendar.GUI
         public string Picture { get => preButton_picName; set { preButton_picName = value; Changed(); } }
 
 
-        public CustomerImage(FormSkinEdit objForm, string todayImage, string flg)
+        public CustomerImage(FormSkinEdit objForm, string todayImage, string style)
         {
             this.objForm = objForm;
-            style = flg;
+            this.style = style;
             preButton_picName = todayImage;
         }
         public MyProperties GetProperties()
@@ -657,10 +655,10 @@ namespace DesktopiCalendar.GUI
     }
     internal class CustomerPreBtn : CustomerBtn
     {
-        public CustomerPreBtn(FormSkinEdit objForm, NpButton objPreBtn, string flg)
+        public CustomerPreBtn(FormSkinEdit objForm, NpButton objPreBtn, string style)
             : base(objForm, objPreBtn)
         {
-            style = flg;
+            this.style = style;
         }
 
         protected override void Changed()
@@ -670,10 +668,10 @@ namespace DesktopiCalendar.GUI
     }
     internal class CustomerNxtBtn : CustomerBtn
     {
-        public CustomerNxtBtn(FormSkinEdit objForm, NpButton objNxtBtn, string flg)
+        public CustomerNxtBtn(FormSkinEdit objForm, NpButton objNxtBtn, string style)
             : base(objForm, objNxtBtn)
         {
-            style = flg;
+            this.style = style;
         }
 
         protected override void Changed()

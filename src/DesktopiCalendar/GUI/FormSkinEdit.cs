@@ -24,7 +24,7 @@ namespace DesktopiCalendar.GUI
 			CalendarChanged = false;
 			
 			customerDay = new CustomerDay(this, calendarForm.ObjDay, "calendar");
-			customDayOfWeek = new CustomFont2(this, calendarForm.ObjWeekDay, "calendar", calendarForm.ObjWeekDay.UseShort);
+			customDayOfWeek = new CustomWeekDayFont(this, calendarForm.ObjWeekDay, "calendar", calendarForm.ObjWeekDay.UseShort);
 
 			customerWeekNum = new CustomerWeekNum(this, calendarForm.ObjWeekNumber, "calendar");
 			customerMonth = new CustomerMonth(this, calendarForm.ObjMonth, "calendar");
@@ -48,7 +48,7 @@ namespace DesktopiCalendar.GUI
 		public enum SingleRowPropertyType: int { Background, Year, Month, DayOfTheWeek, Day };
 		
 		CustomerDay customerDay;
-		CustomFont2 customDayOfWeek;
+		CustomWeekDayFont customDayOfWeek;
 
 		private DesktopiCalendar.Kernel.Setting objSetting;
 		private DesktopiCalendar.Kernel.Skin objSkin;
@@ -79,7 +79,7 @@ namespace DesktopiCalendar.GUI
 		CustomerPreBtn		singleRowPreBtn;
 		CustomerBackgrd		singleRowBackgrd;
 		CustomerDay singleRowDay;
-		CustomFont2 singleRowDayOfWeek;
+		CustomWeekDayFont singleRowDayOfWeek;
 		CustomerImage singleRowTodayImage;
 
 		public FormSkinEdit(int index)
@@ -576,7 +576,7 @@ namespace DesktopiCalendar.GUI
 			SingleRowCalendarChanged = false;
 
 			singleRowDay = new CustomerDay(this, calendarForm.ObjDay, "singleRow");
-			singleRowDayOfWeek = new CustomFont2(this, calendarForm.ObjWeekDay, "singleRow", calendarForm.ObjWeekDay.UseShort);
+			singleRowDayOfWeek = new CustomWeekDayFont(this, calendarForm.ObjWeekDay, "singleRow", calendarForm.ObjWeekDay.UseShort);
 
 			singleRowWeekNum = new CustomerWeekNum(this, calendarForm.ObjWeekNumber, "singleRow");
 			singleRowMonth = new CustomerMonth(this, calendarForm.ObjMonth, "singleRow");
@@ -2740,10 +2740,10 @@ namespace DesktopiCalendar.GUI
 				}
 			}
 
-			public CustomGeneralBackgrd(FormSkinEdit objForm, GernalBackground objBackground, string flg)
+			public CustomGeneralBackgrd(FormSkinEdit objForm, GernalBackground objBackground, string style)
 			{
 				this.objForm = objForm;
-				style = flg;
+				this.style = style;
 				backgrd_picName = objBackground.Bitmap;
 				backgroundColor = ImageProcessing.TransformStringToColor(objBackground.BackgroundColor);
 				opacity = objBackground.Opacity;
