@@ -97,7 +97,7 @@ namespace DesktopiCalendar.Control
         bool isDragged = false;
         bool isVisible = true;
         bool checkBox = true;
-        Drawing.Font nodeFont = new Drawing.Font("Microsoft YaHei", (float)9, Drawing.FontStyle.Regular, Drawing.GraphicsUnit.Point, ((byte)(134)));
+        Drawing.Font nodeFont = new Drawing.Font("Microsoft YaHei", 9F, Drawing.FontStyle.Regular, Drawing.GraphicsUnit.Point, ((byte)(134)));
         Drawing.Image image = null;
         CustomTreeNode parent;
         CustomTreeNode parentBackup;

@@ -294,7 +294,7 @@ namespace DesktopiCalendar.GUI
 				if(img.Width > box.Width || img.Height > box.Height) box.SizeMode = PictureBoxSizeMode.Zoom;
 				else box.SizeMode = PictureBoxSizeMode.CenterImage;
 
-				box.Image = ChangeOpacity(img, ((float)(opacity*1/100)));
+				box.Image = ChangeOpacity(img, opacity / 100);
 			}
 			catch(Exception ex)
 			{
@@ -1896,7 +1896,7 @@ namespace DesktopiCalendar.GUI
 				return;
 			}
 
-			DrawImgSamples(pictureBoxGeneral, customGeneralBackgrd.BackgroundPicture, (float)customGeneralBackgrd.Opacity);
+			DrawImgSamples(pictureBoxGeneral, customGeneralBackgrd.BackgroundPicture, customGeneralBackgrd.Opacity);
 		}
 
 		private void listBoxGeneral_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -2840,7 +2840,7 @@ namespace DesktopiCalendar.GUI
 				this.objForm = objForm;
 				backgrd_width = motto.Width;
 				backgrd_height = motto.Height;
-				font = new Font(motto.Font.FontName, (float)motto.Font.Size, (FontStyle)motto.Font.Style);
+				font = new Font(motto.Font.FontName, motto.Font.Size, (FontStyle)motto.Font.Style);
 				color = motto.Font.ToRGBColor();
 				shadow = motto.Font.Shadow;
 			}

@@ -35,7 +35,7 @@ namespace DesktopiCalendar.GUI
             else
             {
                 rdoBtnEvery.Checked = true;
-                numUpDwnDay.Value = (decimal)rp.Interval;
+                numUpDwnDay.Value = rp.Interval;
             }
         }
 

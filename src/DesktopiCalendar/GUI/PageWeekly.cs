@@ -44,7 +44,7 @@ namespace DesktopiCalendar.GUI
 
         public void InitPageWeekly(RecurrencePattern rp)
         {
-            numUpDwnWeek.Value = (decimal)rp.Interval;
+            numUpDwnWeek.Value = rp.Interval;
             for (int i = 0; i < 7; i++)
                 ckBoxDays[i].Checked = rp.ByDay.Exists(ds => (int)ds.DayOfWeek == i);
         }
