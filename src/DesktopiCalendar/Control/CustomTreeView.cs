@@ -53,14 +53,14 @@ namespace DesktopiCalendar.Control
 
         public virtual int GetNodeCount(bool includeSubTrees)
         {
-            int num = 0;
+            int count = 0;
             foreach (var item in nodes)
             {
                 if (includeSubTrees)
-                    num += item.GetNodeCount(includeSubTrees);
-                num++;
+                    count += item.GetNodeCount(includeSubTrees);
+                count++;
             }
-            return num;
+            return count;
         }
     }
 
@@ -334,16 +334,16 @@ namespace DesktopiCalendar.Control
 
         public int MaxFontHeight(IntPtr handle)
         {
-            int num;
+            int height;
             using (Drawing.Graphics graphics = Drawing.Graphics.FromHwnd(handle))
-                num = (int)(graphics.MeasureString(" ", nodeFont).Height + 0.9);
+                height = (int)(graphics.MeasureString(" ", nodeFont).Height + 0.9);
             foreach (var item in nodes)
             {
-                int node_h = item.MaxFontHeight(handle);
-                if (node_h > num)
-                    num = node_h;
+                int nodeHeight = item.MaxFontHeight(handle);
+                if (nodeHeight > height)
+                    height = nodeHeight;
             }
-            return num;
+            return height;
         }
 
         public virtual void SetBounds()
@@ -540,17 +540,17 @@ namespace DesktopiCalendar.Control
 
         public override int GetNodeCount(bool includeSubTrees)
         {
-            int num = 0;
+            int count = 0;
             if (!isDragged)
             {
                 foreach (var item in nodes)
                 {
                     if (includeSubTrees)
-                        num += item.GetNodeCount(includeSubTrees);
-                    num++;
+                        count += item.GetNodeCount(includeSubTrees);
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
 
         public void GetChilden(List<CustomTreeNode> list, bool includeSubTrees)

@@ -90,9 +90,9 @@ namespace DesktopiCalendar.GUI
                                 MessageBoxIcon.Information);
                 Close();
             }
-            catch (Exception e1)
+            catch (Exception ex)
             {
-                SysLog.AddLog("Send bug report: " + e1.Message);
+                SysLog.AddLog("Send bug report: " + ex.Message);
                 btnSend.Enabled = true;
             }
 		}

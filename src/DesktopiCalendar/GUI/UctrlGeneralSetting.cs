@@ -74,7 +74,7 @@ namespace DesktopiCalendar.GUI
             //通用设置
             this.ckBoxRunAtStartup.Checked = settings.RunAtStartup;
             this.ckBoxHourlyTimeAnnouncement.Checked = settings.HourlyTimeAnnouncement;
-            this.ckBoxFirstDayOfWeek.Checked = (settings.FirstDayofWeek == 0) ? true : false;
+            this.ckBoxFirstDayOfWeek.Checked = settings.FirstDayofWeek == 0;
             this.checkBoxHide.Checked = settings.AutoHide;
             this.checkBoxSidebarMode.Checked = settings.SidebarMode;
             this.checkBoxTraditional.Checked = settings.ShowTraditional;
