@@ -20,7 +20,6 @@ namespace DesktopiCalendar.GUI
             lblNone.Text = Languages.FmtResString("pageNonelblNoneText");
         }
 
-        #region Component Designer generated code
         private System.Windows.Forms.Label lblNone;
         /// <summary> 
         /// Required designer variable.
@@ -68,7 +67,6 @@ namespace DesktopiCalendar.GUI
             this.Size = new System.Drawing.Size(444, 112);
             this.ResumeLayout(false);
         }
-        #endregion
         #endregion
     }
 }

@@ -18,9 +18,8 @@ namespace DesktopiCalendar.GUI
 
         public UctrlAppearanceSetting()
         {
-            Setting gb = Setting.Instance();
-            GeneralSetting generalSetting = gb.ObjGeneralSetting;
-            Skin skin = Skin.InitSkinObj(gb.AppSkinFilename);
+            Setting setting = Setting.Instance();
+            Skin skin = Skin.InitSkinObj(setting.AppSkinFilename);
 
             InitializeComponent();
             this.InitUIString();
@@ -71,8 +70,8 @@ namespace DesktopiCalendar.GUI
 
         private List<string> GetSkinList()
         {
-            Setting gb = Setting.Instance();
-            string path = gb.AppSkinRootPath;
+            Setting setting = Setting.Instance();
+            string path = setting.AppSkinRootPath;
             DirectoryInfo info = new DirectoryInfo(path);
             List<string> skinlist = new List<string>();
             DirectoryInfo[] dinfos = info.GetDirectories();
@@ -200,8 +199,8 @@ namespace DesktopiCalendar.GUI
             string strName = cb.SelectedItem as string;
             if (strName != null)
             {
-                Setting gs = Setting.Instance();
-                Skin skin = Skin.LoadSkin(gs.AppSkinRootPath + strName + "\\skin.xml");
+                Setting setting = Setting.Instance();
+                Skin skin = Skin.LoadSkin(setting.AppSkinRootPath + strName + "\\skin.xml");
                 if (skin != null)
                 {
                     if (!skin.ObjGeneralForm.SideBar)
