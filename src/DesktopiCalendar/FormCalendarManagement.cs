@@ -206,8 +206,7 @@ namespace DesktopiCalendar {
 				MessageBox.Show(Languages.FmtResString("formCalendarManagementOpenFailedMsg"),Languages.FmtResString("StringWarning"),MessageBoxButtons.OK,MessageBoxIcon.Warning);
 				return;
 			}
-			bool isActive = Convert.ToBoolean(cell.EditedFormattedValue.ToString());
-			calendarInfo.IsActive = isActive;
+			calendarInfo.IsActive = Convert.ToBoolean(cell.EditedFormattedValue.ToString());
 			if(MainForm.MooCalendar != null) MainForm.MooCalendar.RefreshData();
 			XEventHandler.ShouldRefresh(RefreshType.Refresh_calendarEditor | RefreshType.Refresh_EventEditForm | RefreshType.Refresh_EventViewForm | RefreshType.Refresh_pageCalendar | RefreshType.Refresh_monthAgendaNoteForm);
 			objCalManager.SaveToFile();

@@ -1092,8 +1092,7 @@ namespace DesktopiCalendar.GUI
         //将控制字符替换为空格
         private void txtBoxDescription_TextChanged(object sender, EventArgs e)
         {
-            string inputStr = txtBoxDescription.Text;
-            txtBoxDescription.Text = Regex.Replace(inputStr, @"([\u0001-\u0009]|[\u000B-\u000C]|[\u000E-\u001F]|[\u007F])", " ");
+            txtBoxDescription.Text = Regex.Replace(txtBoxDescription.Text, @"([\u0001-\u0009]|[\u000B-\u000C]|[\u000E-\u001F]|[\u007F])", " ");
         }
 
         #region Windows Form Designer generated code

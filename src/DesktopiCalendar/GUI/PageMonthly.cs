@@ -112,8 +112,7 @@ namespace DesktopiCalendar.GUI
                 int num = cboBoxSer.SelectedIndex + 1;
                 if (cboBoxSer.SelectedIndex == cboBoxSer.Items.Count - 1)
                     num = -1;
-                DaySpecifier ds = new DaySpecifier((DayOfWeek)cboBoxWeekDay.SelectedIndex, num);
-                rp.ByDay.Add(ds);
+                rp.ByDay.Add(new DaySpecifier((DayOfWeek)cboBoxWeekDay.SelectedIndex, num));
                 rp.Interval = (int)numUpDwnMonth2.Value;
             }
         }
