@@ -70,7 +70,7 @@ namespace Jalveren.BigCalendar.Controls {
             GdiUtils gu = new GdiUtils(OffBmp);
             Rectangle r = ev.Rects[0].Rect;
             Color foreColor = Color.White;
-            bool isSelectedCalendar = ((DDay.iCal.Components.iCalObject)ev.EventData).Parent == ActiveCalendar;
+            bool isSelectedCalendar = ev.EventData.Parent == ActiveCalendar;
             StringFormat sf = new StringFormat();
             sf.Trimming = StringTrimming.EllipsisCharacter;
             sf.Alignment = StringAlignment.Near;
@@ -182,7 +182,7 @@ namespace Jalveren.BigCalendar.Controls {
                     } else
                         clickNum++;
 
-                    ActiveCalendar = (iCalendar)(((DDay.iCal.Components.iCalObject)cev.EventData).Parent);
+                    ActiveCalendar = (iCalendar)cev.EventData.Parent;
                     mouseoperate.SelectedEventView = cev;
                     mouseoperate.Operate = OperationOfMouse.drag;
                     mouseoperate.Location = e.Location;
@@ -504,7 +504,7 @@ namespace Jalveren.BigCalendar.Controls {
             if (resizingLeft) {
                 icDateTime = new iCalDateTime(PtToDatetime(this.PointToClient(System.Windows.Forms.Control.MousePosition)));
                 if (mouseoperate.SelectedEventView.ObjOccurrence.Period.EndTime.Value.Date.Subtract(icDateTime.Value.Date).TotalDays >= 0) {
-                    mouseoperate.SelectedEventView.EventData.Start = (DDay.iCal.DataTypes.iCalDateTime)icDateTime;
+                    mouseoperate.SelectedEventView.EventData.Start = icDateTime;
                     mouseoperate.SelectedEventView.ObjOccurrence.Period.StartTime = icDateTime;
                     mouseoperate.SelectedEventView.EventData.DTStamp.IsUniversalTime = true;
                     mouseoperate.SelectedEventView.EventData.DTStamp.Value = DateTime.Now.ToUniversalTime();

@@ -136,7 +136,7 @@ namespace Jalveren.BigCalendar.Controls
 
             if (mouseoperate.SelectedEventView != null)
             {
-                ((UniqueComponent)mouseoperate.SelectedEventView.ObjOccurrence.Component).Summary = name;
+                mouseoperate.SelectedEventView.ObjOccurrence.Component.Summary = name;
                 Event e = (Event)mouseoperate.SelectedEventView.ObjOccurrence.Component;
                 mouseoperate.SelectedEventView.ObjCalendarInfo.CalObject.SaveEvent(e, false);
                 SelectablePanel.RefreshiCalendar();

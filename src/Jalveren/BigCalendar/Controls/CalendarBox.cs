@@ -215,9 +215,9 @@ namespace Jalveren.BigCalendar.Controls
                 editSummaryBox1.Location = point;
 
                 CalendarEvent obj = HeaderCalendarPanel.FocusEvent;
-                editSummaryBox1.Width = (int)obj.TextRect.Width + 1;
+                editSummaryBox1.Width = obj.TextRect.Width + 1;
                 if (!editSummaryBox1.Visible)
-                    editSummaryBox1.Text = (string)((UniqueComponent)HeaderCalendarPanel.FocusEvent.ObjOccurrence.Component).Summary;
+                    editSummaryBox1.Text = (string)HeaderCalendarPanel.FocusEvent.ObjOccurrence.Component.Summary;
                 editSummaryBox1.Visible = true;
                 editSummaryBox1.Focus();
                 editSummaryBox1.SelectAll();
@@ -234,10 +234,10 @@ namespace Jalveren.BigCalendar.Controls
                 editSummaryBox2.Location = point;
 
                 editSummaryBox2.Width = rect.Width - 1;
-                editSummaryBox2.Height = (int)obj.TextRect.Height;
+                editSummaryBox2.Height = obj.TextRect.Height;
 
                 if (!editSummaryBox2.Visible)
-                    editSummaryBox2.Text = (string)((UniqueComponent)MainCalendarPanel.FocusEvent.ObjOccurrence.Component).Summary;
+                    editSummaryBox2.Text = (string)MainCalendarPanel.FocusEvent.ObjOccurrence.Component.Summary;
                 editSummaryBox2.Visible = true;
                 editSummaryBox2.Focus();
                 editSummaryBox2.SelectAll();

@@ -150,7 +150,7 @@ namespace Jalveren.BigCalendar.Controls
         {
             ev.Rects.Clear();
 
-            string title = "  " + (string)((UniqueComponent)ev.EventData).Summary;
+            string title = "  " + (string)ev.EventData.Summary;
 
             iCalDateTime endTime = ev.ObjOccurrence.Period.EndTime;
 
@@ -378,7 +378,7 @@ namespace Jalveren.BigCalendar.Controls
             if (eventView.IsSelected)
             {
                 ThemeRender.GetRender("SelectedEventBackground").Render(re.Rect, offgi);
-                ThemeRender.GetRender("SelectedEventFont").Render("  " + (string)((UniqueComponent)eventView.EventData).Summary, re.Rect, offgi);
+                ThemeRender.GetRender("SelectedEventFont").Render("  " + (string)eventView.EventData.Summary, re.Rect, offgi);
                 offgi.DrawDot(rect, Color.White);
             }
             else
@@ -390,7 +390,7 @@ namespace Jalveren.BigCalendar.Controls
                     renderG.BackColor = eventView.Color;
                     renderG.Render(re.Rect, offgi);
                     renderG.BackColor = color;
-                    ThemeRender.GetRender("AllDayEventFont").Render("   " + (string)((UniqueComponent)eventView.EventData).Summary, re.Rect, offgi);
+                    ThemeRender.GetRender("AllDayEventFont").Render("   " + (string)eventView.EventData.Summary, re.Rect, offgi);
                     offgi.DrawDot(rect, color);
                 }
                 else
@@ -400,7 +400,7 @@ namespace Jalveren.BigCalendar.Controls
                     renderG.BackColor = eventView.Color;
                     renderG.Render(re.Rect, offgi);
                     renderG.BackColor = color;
-                    ThemeRender.GetRender("EventFont").Render("  " + (string)((UniqueComponent)eventView.EventData).Summary, re.Rect, offgi);
+                    ThemeRender.GetRender("EventFont").Render("  " + (string)eventView.EventData.Summary, re.Rect, offgi);
                     offgi.DrawDot(rect, color);
                 }
             }
@@ -490,14 +490,14 @@ namespace Jalveren.BigCalendar.Controls
                         CalendarEvent ObjCalendarEvent = new CalendarEvent();
                         ObjCalendarEvent.IsMulityDay = false;
                         ObjCalendarEvent.EventData = CalendarManager.SelectedCalendar.CalObject.CreateEvent();
-                        ((RecurringComponent)ObjCalendarEvent.EventData).Start = (iCalDateTime)mouseoperate.Date.Date.AddHours(8);
-                        ObjCalendarEvent.EventData.End = ((RecurringComponent)ObjCalendarEvent.EventData).Start.AddMinutes(30);
+                        ObjCalendarEvent.EventData.Start = mouseoperate.Date.Date.AddHours(8);
+                        ObjCalendarEvent.EventData.End = ObjCalendarEvent.EventData.Start.AddMinutes(30);
                         ObjCalendarEvent.Color = CalendarManager.SelectedCalendar.Color;
                         Text ctmp = new Text();
                         ctmp.Value = Languages.GetResString("CCalendarCalendarBoxNewEventMenuItem");
-                        ((UniqueComponent)ObjCalendarEvent.EventData).Summary = ctmp;//"新建事件";
+                        ObjCalendarEvent.EventData.Summary = ctmp;//"新建事件";
                         ObjCalendarEvent.ObjCalendarInfo = CalendarManager.SelectedCalendar;
-                        ObjCalendarEvent.ObjOccurrence = ((RecurringComponent)ObjCalendarEvent.EventData).GetOccurrences(((RecurringComponent)ObjCalendarEvent.EventData).Start)[0];
+                        ObjCalendarEvent.ObjOccurrence = ObjCalendarEvent.EventData.GetOccurrences(ObjCalendarEvent.EventData.Start)[0];
                     }
                 }
             }
@@ -540,15 +540,15 @@ namespace Jalveren.BigCalendar.Controls
                             ObjCalendarEvent.IsMulityDay = false;
                             ObjCalendarEvent.EventData = CalendarManager.SelectedCalendar.CalObject.CreateEvent();
 
-                            ((RecurringComponent)ObjCalendarEvent.EventData).Start = (iCalDateTime)mouseoperate.Date.Date.AddHours(8);
+                            ObjCalendarEvent.EventData.Start = mouseoperate.Date.Date.AddHours(8);
 
-                            ObjCalendarEvent.EventData.End = ((RecurringComponent)ObjCalendarEvent.EventData).Start.AddMinutes(30);
+                            ObjCalendarEvent.EventData.End = ObjCalendarEvent.EventData.Start.AddMinutes(30);
                             ObjCalendarEvent.Color = CalendarManager.SelectedCalendar.Color;
                             Text ctmp = new Text();
                             ctmp.Value = Languages.GetResString("CCalendarCalendarBoxNewEventMenuItem");
-                            ((UniqueComponent)ObjCalendarEvent.EventData).Summary = ctmp;//"新建事件";
+                            ObjCalendarEvent.EventData.Summary = ctmp;//"新建事件";
                             ObjCalendarEvent.ObjCalendarInfo = CalendarManager.SelectedCalendar;
-                            ObjCalendarEvent.ObjOccurrence = ((RecurringComponent)ObjCalendarEvent.EventData).GetOccurrences(((RecurringComponent)ObjCalendarEvent.EventData).Start)[0];
+                            ObjCalendarEvent.ObjOccurrence = ObjCalendarEvent.EventData.GetOccurrences(ObjCalendarEvent.EventData.Start)[0];
                             CalendarManager.SelectedCalendar.CalObject.SaveToIcs();
                             SelectablePanel.RefreshiCalendar();
                         }
@@ -652,7 +652,7 @@ namespace Jalveren.BigCalendar.Controls
                                     this.mouseoperate.SelectedEventView.ObjOccurrence.Period.EndTime = this.mouseoperate.SelectedEventView.ObjOccurrence.Period.EndTime
                                        + view.Date.Subtract(this.mouseoperate.Date);
 
-                                        ((RecurringComponent)this.mouseoperate.SelectedEventView.EventData).Start.Value = this.mouseoperate.SelectedEventView.ObjOccurrence.Period.StartTime.Value ;
+                                        this.mouseoperate.SelectedEventView.EventData.Start.Value = this.mouseoperate.SelectedEventView.ObjOccurrence.Period.StartTime.Value ;
 
                                         this.mouseoperate.SelectedEventView.EventData.End.Value = this.mouseoperate.SelectedEventView.ObjOccurrence.Period.EndTime.Value ;
 

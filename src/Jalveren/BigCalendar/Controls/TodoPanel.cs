@@ -172,7 +172,7 @@ namespace Jalveren.BigCalendar.Controls
             {
                 if (e.Location.Y + this.treeView.ItemHeight > this.Height)
                 {
-                    Point pScroll = new Point(0, (int)(Math.Abs(this.AutoScrollPosition.Y) + this.treeView.ItemHeight));
+                    Point pScroll = new Point(0, Math.Abs(this.AutoScrollPosition.Y) + this.treeView.ItemHeight);
                     this.AutoScrollPosition = pScroll;
                 }
             }
@@ -275,7 +275,7 @@ namespace Jalveren.BigCalendar.Controls
                 {
                     Todo todo = (Todo)node.Attached;
                     if ((todo.Properties.ContainsKey("GTASK-TASKID") && todo.Properties["GTASK-TASKID"].Value == taskId)
-                        || ((EncodableDataType)todo.UID).Value == taskId)
+                        || todo.UID.Value == taskId)
                         return node;
                 }
                 result = SearchParentNode(node, taskId);
@@ -367,7 +367,7 @@ namespace Jalveren.BigCalendar.Controls
                     if (tempTodo.Properties.ContainsKey("GTASK-TASKID"))
                         id = tempTodo.Properties["GTASK-TASKID"].Value;
                     else
-                        id = ((EncodableDataType)tempTodo.UID).Value;
+                        id = tempTodo.UID.Value;
                     #endregion
                     if (todo.Properties.ContainsKey("GTASK-PARENTID"))
                         todo.Properties["GTASK-PARENTID"].Value = id;
