@@ -473,7 +473,7 @@ namespace Jalveren.BigCalendar.Controls {
             if (drgevent.Data == null) return;
             Point pt = new Point(drgevent.X, drgevent.Y);
             pt = this.PointToClient(pt);
-            if (pt.X < 60 || pt.X > this.Width - System.Windows.Forms.SystemInformation.VerticalScrollBarWidth) {
+            if (pt.X < WeekCalendarPanel.TimeWidth || pt.X > this.Width - System.Windows.Forms.SystemInformation.VerticalScrollBarWidth) {
                 drgevent.Effect = DragDropEffects.None;
             } else {
                 drgevent.Effect = DragDropEffects.Move;

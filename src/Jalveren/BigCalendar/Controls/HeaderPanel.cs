@@ -297,13 +297,13 @@ namespace Jalveren.BigCalendar.Controls
 
             this.InternalCalendarView.View = ViewType.Week;
             this.InternalCalendarView.BuildWeekDayName(this.InternalCalendarView.SelectedDate);
-            this.InternalCalendarView.ResizeHeader(this.Width - 60 - SystemInformation.VerticalScrollBarWidth, this.Height);
-            Rectangle lastRect = new Rectangle(0, 0, 60, 15);
+            this.InternalCalendarView.ResizeHeader(this.Width - WeekCalendarPanel.TimeWidth - SystemInformation.VerticalScrollBarWidth, this.Height);
+            Rectangle lastRect = new Rectangle(0, 0, WeekCalendarPanel.TimeWidth, 15);
             int i = 0;
 
             foreach (HeaderView hv in InternalCalendarView.Header)
             {
-                hv.Rect.Offset(60, 0);
+                hv.Rect.Offset(WeekCalendarPanel.TimeWidth, 0);
                 DateTime date = InternalCalendarView.FirstDate.AddDays(i);
                 BaseElementRender render = null;
                 if(date.Date == DateTime.Now.Date)
@@ -334,7 +334,7 @@ namespace Jalveren.BigCalendar.Controls
             }
 
 
-            lastRect.Width = 60;
+            lastRect.Width = WeekCalendarPanel.TimeWidth;
             lastRect.X = 0;
 
             ThemeRender.GetRender("CellFont").Render(this.InternalCalendarView.FirstDate.Year.ToString(), lastRect, gdi);
@@ -373,11 +373,11 @@ namespace Jalveren.BigCalendar.Controls
             {
                 ThemeRender.LoadRenderList("WeekCalendar");
                 int i = 0;
-                this.InternalCalendarView.ResizeHeader(this.Width - 60 - SystemInformation.VerticalScrollBarWidth, this.Height);
+                this.InternalCalendarView.ResizeHeader(this.Width - WeekCalendarPanel.TimeWidth - SystemInformation.VerticalScrollBarWidth, this.Height);
                 Point cp = this.PointToClient(Cursor.Position);
                 foreach (HeaderView hv in InternalCalendarView.Header)
                 {
-                    hv.Rect.Offset(60, 0);
+                    hv.Rect.Offset(WeekCalendarPanel.TimeWidth, 0);
                     if (cp.X > hv.Rect.X && cp.X < hv.Rect.X + hv.Rect.Width && cp.Y > hv.Rect.Y && cp.Y < hv.Rect.Y + hv.Rect.Height)
                     {
                         DesktopiCalendar.Kernel.WeatherAnalyzer wa = WeatherAnalyzer.GetWeatherAnalyzer();
@@ -414,11 +414,11 @@ namespace Jalveren.BigCalendar.Controls
             {
                 ThemeRender.LoadRenderList("WeekCalendar");
                 int i = 0;
-                this.InternalCalendarView.ResizeHeader(this.Width - 60 - SystemInformation.VerticalScrollBarWidth, this.Height);
+                this.InternalCalendarView.ResizeHeader(this.Width - WeekCalendarPanel.TimeWidth - SystemInformation.VerticalScrollBarWidth, this.Height);
                 Point cp = e.Location;
                 foreach (HeaderView hv in InternalCalendarView.Header)
                 {
-                    hv.Rect.Offset(60, 0);
+                    hv.Rect.Offset(WeekCalendarPanel.TimeWidth, 0);
                     if (cp.X > hv.Rect.X && cp.X < hv.Rect.X + hv.Rect.Width && cp.Y > hv.Rect.Y && cp.Y < hv.Rect.Y + hv.Rect.Height)
                     {
                         if (this.dayIndex == i + 1)
