@@ -247,8 +247,7 @@ namespace Jalveren.BigCalendar.Controls {
         protected override void OnClick(EventArgs e) {
             base.OnClick(e);
             editing = false;
-            Point mousePosition = System.Windows.Forms.Cursor.Position;
-            mousePosition = this.PointToClient(mousePosition);
+            Point mousePosition = this.PointToClient(System.Windows.Forms.Cursor.Position);
             if (mouseoperate.SelectedEventView != null) {
                 if (!mouseoperate.SelectedEventView.CanCreateEvent) return;
                 if (!mouseoperate.SelectedEventView.TextRect.Contains(mousePosition)) return;
@@ -471,8 +470,7 @@ namespace Jalveren.BigCalendar.Controls {
 
         protected override void OnDragOver(DragEventArgs drgevent) {
             if (drgevent.Data == null) return;
-            Point pt = new Point(drgevent.X, drgevent.Y);
-            pt = this.PointToClient(pt);
+            Point pt = this.PointToClient(new Point(drgevent.X, drgevent.Y));
             if (pt.X < WeekCalendarPanel.TimeWidth || pt.X > this.Width - System.Windows.Forms.SystemInformation.VerticalScrollBarWidth) {
                 drgevent.Effect = DragDropEffects.None;
             } else {
@@ -487,8 +485,7 @@ namespace Jalveren.BigCalendar.Controls {
         private void HandleDrag(Point pt) {
             
             DateTime dt = PtToDatetime(pt);
-            DateTime cd = dt.Date;
-            if(cd<System.DateTime.Now.AddMonths(-1))
+            if(dt.Date<System.DateTime.Now.AddMonths(-1))
             {
                 return;
             }

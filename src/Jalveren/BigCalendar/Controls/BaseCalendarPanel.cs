@@ -253,7 +253,7 @@ namespace Jalveren.BigCalendar.Controls
 
                     if (eventData.iCalendar.Properties["COLOR"] == null)
                     {
-                        DDay.iCal.Components.Property prop = new DDay.iCal.Components.Property(oc.Component.iCalendar, "COLOR", ColorTranslator.ToWin32(Color.Orange).ToString());
+                        new DDay.iCal.Components.Property(oc.Component.iCalendar, "COLOR", ColorTranslator.ToWin32(Color.Orange).ToString());
                     }
                     eventView.Color = BaseCalendar.GetColorFromOccourence(oc);
 
@@ -276,8 +276,7 @@ namespace Jalveren.BigCalendar.Controls
         //判断是否超出范围
         protected bool IsOutOfRect(Point center, int distance, Point pt)
         {
-            Rectangle rect;
-            rect = new Rectangle();
+            Rectangle rect = new Rectangle();
             rect.X = center.X - 3;
             rect.Y = center.Y - 3;
             rect.Width = 6;
@@ -600,7 +599,7 @@ namespace Jalveren.BigCalendar.Controls
             {
                 iCalTimeZone curTimeZone = new iCalTimeZone();
                 Win32.TimeZoneInformation tzi;
-                int n = Win32.GetTimeZoneInformation(out tzi);
+                Win32.GetTimeZoneInformation(out tzi);
                 bool foundTimeZone = false;
                 if (objCal.CalObject.TimeZones != null)
                 {

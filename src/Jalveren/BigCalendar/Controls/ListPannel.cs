@@ -313,8 +313,7 @@ namespace Jalveren.BigCalendar.Controls
 			{
 				if( view.Selected && view.OccurrenceEvent != null)
 				{
-                    BaseCalendar calObj = view.OccurrenceEvent.ObjCalendarInfo.CalObject;
-                    calObj.DeleteEvent(view.OccurrenceEvent.EventData );
+                    view.OccurrenceEvent.ObjCalendarInfo.CalObject.DeleteEvent(view.OccurrenceEvent.EventData );
 
 					RefreshData();
 

@@ -289,9 +289,7 @@ namespace Jalveren.BigCalendar.Controls
             
             CellView cellView = InternalCalendarView.CellList[0];
             
-            TimeSpan span1 = startDate - cellView.Date;
-            
-            int startCellIndex = span1.Days;
+            int startCellIndex = (startDate - cellView.Date).Days;
             
             if (startCellIndex < 0) startCellIndex = 0;
             

@@ -30,9 +30,7 @@ namespace Jalveren.BigCalendar.Controls
             }
             set
             {
-                DateTime da = value.Date;
-                DateTime dan=System.DateTime.Now;
-                if (da == dan.Date)
+                if (value.Date == System.DateTime.Now.Date)
                 {
                     for (int i = 0; i < CalendarList.Count; i++)
                     {
@@ -188,8 +186,7 @@ namespace Jalveren.BigCalendar.Controls
 
             gdi.Dispose();
 
-            Point cpoint;
-            cpoint = new Point();
+            Point cpoint = new Point();
             foreach (CalendarView monthCalendar in this.CalendarList)
             {
                 DrawCalendar(cpoint, monthCalendar);

@@ -172,8 +172,7 @@ namespace Jalveren.BigCalendar.Controls
             {
                 if (e.Location.Y + this.treeView.ItemHeight > this.Height)
                 {
-                    Point pScroll = new Point(0, Math.Abs(this.AutoScrollPosition.Y) + this.treeView.ItemHeight);
-                    this.AutoScrollPosition = pScroll;
+                    this.AutoScrollPosition = new Point(0, Math.Abs(this.AutoScrollPosition.Y) + this.treeView.ItemHeight);
                 }
             }
         }
