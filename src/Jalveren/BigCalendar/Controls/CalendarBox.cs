@@ -214,8 +214,8 @@ namespace Jalveren.BigCalendar.Controls
                 Point point = new Point(rect.X, rect.Y + 2);
                 editSummaryBox1.Location = point;
 
-                CalendarEvent obj = HeaderCalendarPanel.FocusEvent;
-                editSummaryBox1.Width = obj.TextRect.Width + 1;
+                CalendarEvent focusEvent = HeaderCalendarPanel.FocusEvent;
+                editSummaryBox1.Width = focusEvent.TextRect.Width + 1;
                 if (!editSummaryBox1.Visible)
                     editSummaryBox1.Text = (string)HeaderCalendarPanel.FocusEvent.ObjOccurrence.Component.Summary;
                 editSummaryBox1.Visible = true;
@@ -227,14 +227,14 @@ namespace Jalveren.BigCalendar.Controls
         {
             if (MainCalendarPanel.FocusEvent != null)
             {
-                CalendarEvent obj = MainCalendarPanel.FocusEvent;
+                CalendarEvent focusEvent = MainCalendarPanel.FocusEvent;
                 Rectangle rect = MainCalendarPanel.FocusEvent.Rects[0].Rect;
 
                 Point point = new Point(rect.X + 1, rect.Y - Math.Abs(MainCalendarPanel.AutoScrollPosition.Y) + (rect.Height > 30 ? 15 : 0));
                 editSummaryBox2.Location = point;
 
                 editSummaryBox2.Width = rect.Width - 1;
-                editSummaryBox2.Height = obj.TextRect.Height;
+                editSummaryBox2.Height = focusEvent.TextRect.Height;
 
                 if (!editSummaryBox2.Visible)
                     editSummaryBox2.Text = (string)MainCalendarPanel.FocusEvent.ObjOccurrence.Component.Summary;
@@ -529,10 +529,10 @@ namespace Jalveren.BigCalendar.Controls
             }
         }
 
-        public void UpdateSearchResult(string str, CalendarManager obj)
+        public void UpdateSearchResult(string str, CalendarManager calendarManager)
         {
             SearchStr = str;
-            Calendars = obj;
+            Calendars = calendarManager;
             calendarViewType = ViewType.Search;
             RefreshView();
         }

@@ -343,14 +343,14 @@ namespace Jalveren.BigCalendar.Controls
 			if (attachEvent == null) return;
 			try
 			{
-				string tempFile_OrFileName = EventAsAttach(attachEvent);
-				if (tempFile_OrFileName == "")
+				string attachFileName = EventAsAttach(attachEvent);
+				if (attachFileName == "")
 				{
 					return;
 				}
 
 				MAPI mailObj = new MAPI();
-				mailObj.AddAttachment(tempFile_OrFileName);
+				mailObj.AddAttachment(attachFileName);
 				// dummy address
 				mailObj.AddRecipientTo("email@host.com");
 
@@ -389,9 +389,9 @@ namespace Jalveren.BigCalendar.Controls
 
 				iCalendar oTempCal = new iCalendar();
 				oTempCal.AddChild(attachEvent.ObjOccurrence.Component);
-				DDay.iCal.Serialization.iCalendarSerializer serizer = 
+				DDay.iCal.Serialization.iCalendarSerializer serializer = 
 					new DDay.iCal.Serialization.iCalendarSerializer(oTempCal); 
-				serizer.Serialize(azFile);
+				serializer.Serialize(azFile);
 				attachEvent.EventData.Parent = calendar;
 			}
 			catch

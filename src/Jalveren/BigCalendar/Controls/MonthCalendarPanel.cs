@@ -302,16 +302,16 @@ namespace Jalveren.BigCalendar.Controls
                 rect.X = cellView.r.X + 2;
                 rect.Y = cellView.r.Top + MonthCalendarPanel.SubTitleHeight;
 
-                TimeSpan span2 = endDate - startDate;
-                if (span2.TotalDays < 0)
+                TimeSpan span = endDate - startDate;
+                if (span.TotalDays < 0)
                     rect.Width = cellView.r.Width;
                 else
-                    rect.Width = cellView.r.Width * (int)(span2.TotalDays) - 4;
+                    rect.Width = cellView.r.Width * (int)(span.TotalDays) - 4;
 
                 rect.Height = g.GetStringHeight("  " + title, rect);
                 if (rect.Height > 25)
                     rect.Height = 25;
-                MarkUsedHeight(cellView, rect.Height + 2, (int)(span2.TotalDays));
+                MarkUsedHeight(cellView, rect.Height + 2, (int)(span.TotalDays));
 
                 rextend.Rect = rect;
                 rextend.StartCellIndex = startCellIndex;
@@ -329,7 +329,7 @@ namespace Jalveren.BigCalendar.Controls
                         rextend.OutOfRange = rextend.Rect.Bottom > cellView.r.Bottom;
                     }
                 }
-                MarkUsedHeight(cellView, rextend.Rect.Bottom, (int)span2.TotalDays);
+                MarkUsedHeight(cellView, rextend.Rect.Bottom, (int)span.TotalDays);
 
                 if (!rextend.OutOfRange)
                     this.rectViewList.Add(rextend.Rect);
@@ -475,8 +475,8 @@ namespace Jalveren.BigCalendar.Controls
         {
             if (mouseoperate.SelectedEventView != null)   //双击选中的事件，是编辑事件。
             {
-                FormEventEdit FEE2 = new FormEventEdit(mouseoperate.SelectedEventView, true);
-                FEE2.ShowDialog();
+                FormEventEdit frmContent = new FormEventEdit(mouseoperate.SelectedEventView, true);
+                frmContent.ShowDialog();
             }
             else  //双击空白处，是新建事件。
             {
@@ -491,9 +491,9 @@ namespace Jalveren.BigCalendar.Controls
                         ObjCalendarEvent.EventData.Start = mouseoperate.Date.Date.AddHours(8);
                         ObjCalendarEvent.EventData.End = ObjCalendarEvent.EventData.Start.AddMinutes(30);
                         ObjCalendarEvent.Color = CalendarManager.SelectedCalendar.Color;
-                        Text ctmp = new Text();
-                        ctmp.Value = Languages.GetResString("CCalendarCalendarBoxNewEventMenuItem");
-                        ObjCalendarEvent.EventData.Summary = ctmp;//"新建事件";
+                        Text summary = new Text();
+                        summary.Value = Languages.GetResString("CCalendarCalendarBoxNewEventMenuItem");
+                        ObjCalendarEvent.EventData.Summary = summary;//"新建事件";
                         ObjCalendarEvent.ObjCalendarInfo = CalendarManager.SelectedCalendar;
                         ObjCalendarEvent.ObjOccurrence = ObjCalendarEvent.EventData.GetOccurrences(ObjCalendarEvent.EventData.Start)[0];
                     }
@@ -542,9 +542,9 @@ namespace Jalveren.BigCalendar.Controls
 
                             ObjCalendarEvent.EventData.End = ObjCalendarEvent.EventData.Start.AddMinutes(30);
                             ObjCalendarEvent.Color = CalendarManager.SelectedCalendar.Color;
-                            Text ctmp = new Text();
-                            ctmp.Value = Languages.GetResString("CCalendarCalendarBoxNewEventMenuItem");
-                            ObjCalendarEvent.EventData.Summary = ctmp;//"新建事件";
+                            Text summary = new Text();
+                            summary.Value = Languages.GetResString("CCalendarCalendarBoxNewEventMenuItem");
+                            ObjCalendarEvent.EventData.Summary = summary;//"新建事件";
                             ObjCalendarEvent.ObjCalendarInfo = CalendarManager.SelectedCalendar;
                             ObjCalendarEvent.ObjOccurrence = ObjCalendarEvent.EventData.GetOccurrences(ObjCalendarEvent.EventData.Start)[0];
                             CalendarManager.SelectedCalendar.CalObject.SaveToIcs();

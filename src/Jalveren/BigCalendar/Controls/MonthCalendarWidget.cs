@@ -96,16 +96,16 @@ namespace Jalveren.BigCalendar.Controls
             {
                 lastcv = CalendarList[CalendarList.Count - 1];
             }
-            DateTime dd=System.DateTime.Now.Date;
+            DateTime date=System.DateTime.Now.Date;
             if (lastcv != null)
             {
-                dd = lastcv.SelectedDate.AddMonths(1);
+                date = lastcv.SelectedDate.AddMonths(1);
             }
             cv.TitleHeight = 20;
             cv.SubTitleHeight = 20;
             cv.IsTitleShow = true;
             cv.IsSubTitleShow = true;
-            cv.SelectedDate = dd;
+            cv.SelectedDate = date;
             cv.BuildMonthList();
             CalendarList.Add(cv);
         }

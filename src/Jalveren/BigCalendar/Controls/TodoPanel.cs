@@ -397,11 +397,11 @@ namespace Jalveren.BigCalendar.Controls
                     {
                         if (obj.Name == "VTODO")
                         {
-                            Todo uid = (Todo)obj;
-                            if (uid.UID.Value == tempTodo.UID.Value)
-                                nextPos = list.IndexOf(uid);
-                            if (uid.UID.Value == todo.UID.Value)
-                                position = list.IndexOf(uid);
+                            Todo childTodo = (Todo)obj;
+                            if (childTodo.UID.Value == tempTodo.UID.Value)
+                                nextPos = list.IndexOf(childTodo);
+                            if (childTodo.UID.Value == todo.UID.Value)
+                                position = list.IndexOf(childTodo);
                         }
                     }
                     if (nextPos < position)
@@ -423,11 +423,11 @@ namespace Jalveren.BigCalendar.Controls
                 {
                     if (obj.Name == "VTODO")
                     {
-                        Todo uid = (Todo)obj;
-                        if (uid.UID.Value == prevTodo.UID.Value)
-                            nextPos = list.IndexOf(uid);
-                        if (uid.UID.Value == todo.UID.Value)
-                            position = list.IndexOf(uid);
+                        Todo childTodo = (Todo)obj;
+                        if (childTodo.UID.Value == prevTodo.UID.Value)
+                            nextPos = list.IndexOf(childTodo);
+                        if (childTodo.UID.Value == todo.UID.Value)
+                            position = list.IndexOf(childTodo);
                     }
                 }
                 if (nextPos < position)
