@@ -59,7 +59,7 @@ namespace DesktopiCalendar.Tests
 
         private static Rectangle Cell(MonthCalendarPanel month, int day)
         {
-            return month.GetCalendarView().GetCellbyDate(new DateTime(2026, 1, day)).r;
+            return month.GetCalendarView().GetCellbyDate(new DateTime(2026, 1, day)).Rect;
         }
 
         private static void MouseDown(Panel control, Point p)

@@ -43,7 +43,7 @@ namespace DesktopiCalendar.Tests
         // Where the grid draws a time: the middle of its day's column, at its height in the 24 hours.
         private static Point At(BaseCalendarPanel grid, DateTime time)
         {
-            Rectangle r = grid.GetCalendarView().GetCellbyDate(time).r;
+            Rectangle r = grid.GetCalendarView().GetCellbyDate(time).Rect;
             return new Point(r.X + r.Width / 2, r.Y + (int)(r.Height * time.TimeOfDay.TotalHours / 24));
         }
 

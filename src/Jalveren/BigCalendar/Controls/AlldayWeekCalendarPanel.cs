@@ -97,7 +97,7 @@ namespace Jalveren.BigCalendar.Controls {
         private DateTime PtToDatetime(Point pt) {
             DateTime result = new DateTime();
             foreach (CellView cl in this.InternalCalendarView.CellList) {
-                    if (cl.r.Contains(pt)) { 
+                    if (cl.Rect.Contains(pt)) { 
                     result = cl.Date;
                     break;
                 }
@@ -157,7 +157,7 @@ namespace Jalveren.BigCalendar.Controls {
             
             // test cell selection
             foreach (CellView cv in this.InternalCalendarView.CellList) {
-                cv.IsSelected = cv.r.Contains(e.Location);
+                cv.IsSelected = cv.Rect.Contains(e.Location);
                 if (cv.IsSelected) {
                     foundCell = true;
                 }
@@ -558,9 +558,9 @@ namespace Jalveren.BigCalendar.Controls {
                 DesktopiCalendar.Kernel.Languages.FmtResString("CCalendarHeaderAllDay"),
                 r, Color.LightGray);
             foreach (CellView cv in InternalCalendarView.CellList) {
-                ThemeRender.GetRender("CellBorder").Render(cv.r, gu);
+                ThemeRender.GetRender("CellBorder").Render(cv.Rect, gu);
                 if (cv.IsSelected)
-                    ThemeRender.GetRender("CellSelectedBackground").Render(cv.r, gu);
+                    ThemeRender.GetRender("CellSelectedBackground").Render(cv.Rect, gu);
             }
             gu.Dispose();
         }
@@ -647,9 +647,9 @@ namespace Jalveren.BigCalendar.Controls {
                     cv2 = this.InternalCalendarView.CellList[this.InternalCalendarView.CellList.Count - 1];
                 }
                 re.Rect = new Rectangle() {
-                    X = cv.r.Left,
+                    X = cv.Rect.Left,
                     Y = 0,
-                    Width = cv2.r.Right - cv.r.Left,
+                    Width = cv2.Rect.Right - cv.Rect.Left,
                     Height = 1 * 20
                 };
                 ev.Rects.Add(re);

@@ -145,7 +145,7 @@ namespace Jalveren.BigCalendar.Controls
                 int col = i % columns;
                 int row = i / columns;
                 int y = top + (h - top) * row / rows;
-                CellList[i].r = new Rectangle(w * col / columns, y, w * (col + 1) / columns - w * col / columns, top + (h - top) * (row + 1) / rows - y);
+                CellList[i].Rect = new Rectangle(w * col / columns, y, w * (col + 1) / columns - w * col / columns, top + (h - top) * (row + 1) / rows - y);
             }
         }
 
@@ -168,7 +168,7 @@ namespace Jalveren.BigCalendar.Controls
         {
             foreach (CellView cell in CellList)
             {
-                cell.r.Offset(dx, dy);
+                cell.Rect.Offset(dx, dy);
             }
             foreach (HeaderView hv in header)
             {
@@ -247,7 +247,7 @@ namespace Jalveren.BigCalendar.Controls
     /// </summary>
     public class CellView
     {
-        public Rectangle r;
+        public Rectangle Rect;
         public DateTime Date { get; set; }
         public bool IsSelected { get; set; }
         public bool IsCurrentMonth { get; set; }

@@ -228,7 +228,7 @@ namespace Jalveren.BigCalendar.Controls
 
 			foreach (CellView view in InternalCalendarView.CellList)
 			{
-				ThemeRender.GetRender("CellBorder").Render(view.r , gUtil );
+				ThemeRender.GetRender("CellBorder").Render(view.Rect , gUtil );
 			}
 			
 

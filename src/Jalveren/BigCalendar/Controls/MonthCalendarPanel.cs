@@ -111,34 +111,34 @@ namespace Jalveren.BigCalendar.Controls
 
             foreach (CellView view in InternalCalendarView.CellList)
             {
-                ThemeRender.GetRender("CellBorder").Render(view.r, offgi);
+                ThemeRender.GetRender("CellBorder").Render(view.Rect, offgi);
 
                 if (view.IsSelected)
-                    ThemeRender.GetRender("CellSelectedBackground").Render(view.r, offgi);
+                    ThemeRender.GetRender("CellSelectedBackground").Render(view.Rect, offgi);
 
                 string strChineseDate = view.DisplayWeekValue + " " + ChineseCalendar.GetChineseDate(view.Date);
 
                 if (!view.IsCurrentMonth)
                 {
-                    ThemeRender.GetRender("NotCurrentMonthBackground").Render(view.r, offgi);
-                    ThemeRender.GetRender("CellFont").RenderBackNumber(view.DisplayValue, view.r, offgi);
+                    ThemeRender.GetRender("NotCurrentMonthBackground").Render(view.Rect, offgi);
+                    ThemeRender.GetRender("CellFont").RenderBackNumber(view.DisplayValue, view.Rect, offgi);
                     
                     if (Languages.CurrentLanguage=="Chinese" )
-                        ThemeRender.GetRender("CellChineseFont").RenderBackNumber(strChineseDate, view.r, offgi);
+                        ThemeRender.GetRender("CellChineseFont").RenderBackNumber(strChineseDate, view.Rect, offgi);
                 }
                 else
                 {
                     if (view.IsToday)
                     {
-                        ThemeRender.GetRender("CellTodayFont").RenderBackNumber(view.DisplayValue, view.r, offgi);
+                        ThemeRender.GetRender("CellTodayFont").RenderBackNumber(view.DisplayValue, view.Rect, offgi);
                         if (Languages.CurrentLanguage == "Chinese")
-                            ThemeRender.GetRender("CellChineseFont").RenderBackNumber(strChineseDate, view.r, offgi);
+                            ThemeRender.GetRender("CellChineseFont").RenderBackNumber(strChineseDate, view.Rect, offgi);
                     }
                     else
                     {
-                        ThemeRender.GetRender("CellFont").RenderBackNumber(view.DisplayValue, view.r, offgi);
+                        ThemeRender.GetRender("CellFont").RenderBackNumber(view.DisplayValue, view.Rect, offgi);
                         if (Languages.CurrentLanguage == "Chinese")
-                            ThemeRender.GetRender("CellChineseFont").RenderBackNumber(strChineseDate, view.r, offgi);
+                            ThemeRender.GetRender("CellChineseFont").RenderBackNumber(strChineseDate, view.Rect, offgi);
                     }
                 }                
             }
@@ -227,12 +227,12 @@ namespace Jalveren.BigCalendar.Controls
             this.moreButtonList.Clear();
             foreach (CellView view in InternalCalendarView.CellList)
             {
-                if (view.EventHeight > view.r.Height)
+                if (view.EventHeight > view.Rect.Height)
                 {
                     MoreButton btn = new MoreButton();
                     btn.date = view.Date;
-                    btn.Rect.X = view.r.Right - 40;
-                    btn.Rect.Y = view.r.Bottom - MinCellHeight;
+                    btn.Rect.X = view.Rect.Right - 40;
+                    btn.Rect.Y = view.Rect.Bottom - MinCellHeight;
                     btn.Rect.Width = 30;
                     btn.Rect.Height = MinCellHeight;
                     this.moreButtonList.Add(btn);
@@ -299,14 +299,14 @@ namespace Jalveren.BigCalendar.Controls
             {
                 cellView = InternalCalendarView.CellList[startCellIndex];
                 Rectangle rect = new Rectangle();
-                rect.X = cellView.r.X + 2;
-                rect.Y = cellView.r.Top + MonthCalendarPanel.SubTitleHeight;
+                rect.X = cellView.Rect.X + 2;
+                rect.Y = cellView.Rect.Top + MonthCalendarPanel.SubTitleHeight;
 
                 TimeSpan span = endDate - startDate;
                 if (span.TotalDays < 0)
-                    rect.Width = cellView.r.Width;
+                    rect.Width = cellView.Rect.Width;
                 else
-                    rect.Width = cellView.r.Width * (int)(span.TotalDays) - 4;
+                    rect.Width = cellView.Rect.Width * (int)(span.TotalDays) - 4;
 
                 rect.Height = g.GetStringHeight("  " + title, rect);
                 if (rect.Height > 25)
@@ -326,7 +326,7 @@ namespace Jalveren.BigCalendar.Controls
                     if (r.IntersectsWith(rextend.Rect))
                     {
                         rextend.Rect.Y = r.Bottom + 2;
-                        rextend.OutOfRange = rextend.Rect.Bottom > cellView.r.Bottom;
+                        rextend.OutOfRange = rextend.Rect.Bottom > cellView.Rect.Bottom;
                     }
                 }
                 MarkUsedHeight(cellView, rextend.Rect.Bottom, (int)span.TotalDays);
@@ -347,8 +347,8 @@ namespace Jalveren.BigCalendar.Controls
                 if (index + cellIndex < InternalCalendarView.CellList.Count)
                 {
                     CellView view = InternalCalendarView.CellList[index + cellIndex];
-                    if (height > view.r.Bottom)
-                        view.EventHeight = view.r.Height + 1;
+                    if (height > view.Rect.Bottom)
+                        view.EventHeight = view.Rect.Height + 1;
                 }
             }
         }
@@ -570,7 +570,7 @@ namespace Jalveren.BigCalendar.Controls
             bool datevaluechanged = false;
             foreach (CellView view in InternalCalendarView.CellList)
             {
-                view.IsSelected = view.r.Contains(e.Location);
+                view.IsSelected = view.Rect.Contains(e.Location);
                 if (view.IsSelected )
                 {
                     if (mouseoperate.Date != view.Date)
@@ -639,7 +639,7 @@ namespace Jalveren.BigCalendar.Controls
                     {
                         foreach (CellView view in InternalCalendarView.CellList)
                         {
-                            if (view.r.Contains(e.Location))
+                            if (view.Rect.Contains(e.Location))
                             {
                                 if (view.Date != this.mouseoperate.Date)
                                 {

@@ -113,8 +113,8 @@ namespace Jalveren.BigCalendar.Controls
         private void DrawButton()
         {
             GdiUtils gdi = new GdiUtils(OffBmp);
-            Rectangle previousRect = CalendarList[0].CellList[0].r;
-            Rectangle nextRect = CalendarList[0].CellList[6].r;
+            Rectangle previousRect = CalendarList[0].CellList[0].Rect;
+            Rectangle nextRect = CalendarList[0].CellList[6].Rect;
             previousRect.X = 4;
             previousRect.Y = 4;
             nextRect.Y = 4;
@@ -148,24 +148,24 @@ namespace Jalveren.BigCalendar.Controls
                 if (cell.Date == DateTime.Now.Date)
                 {
                     if (cell.Date == this.selectedDate.Date)
-                        ThemeRender.GetRender("CellSelectedBackground").Render(cell.r, gdi);
-                    ThemeRender.GetRender("CellTodayFont").Render(cell.DisplayValue, cell.r, gdi);
+                        ThemeRender.GetRender("CellSelectedBackground").Render(cell.Rect, gdi);
+                    ThemeRender.GetRender("CellTodayFont").Render(cell.DisplayValue, cell.Rect, gdi);
                 }
                 else if (cell.Date == this.selectedDate.Date && cell.IsCurrentMonth)
                 {
-                    ThemeRender.GetRender("CellSelectedBackground").Render(cell.r, gdi);
-                    ThemeRender.GetRender("CellSelectedFont").Render(cell.DisplayValue, cell.r, gdi);
+                    ThemeRender.GetRender("CellSelectedBackground").Render(cell.Rect, gdi);
+                    ThemeRender.GetRender("CellSelectedFont").Render(cell.DisplayValue, cell.Rect, gdi);
                 }
                 else if (cell.IsCurrentMonth)
                 {
-                    ThemeRender.GetRender("CellFont").Render(cell.DisplayValue, cell.r, gdi);
+                    ThemeRender.GetRender("CellFont").Render(cell.DisplayValue, cell.Rect, gdi);
                 }
                 else
                 {
-                    ThemeRender.GetRender("CellOtherMonthFont").Render(cell.DisplayValue, cell.r, gdi);
+                    ThemeRender.GetRender("CellOtherMonthFont").Render(cell.DisplayValue, cell.Rect, gdi);
                 }
 
-                ThemeRender.GetRender("CellBorder").Render(cell.r, gdi);
+                ThemeRender.GetRender("CellBorder").Render(cell.Rect, gdi);
             }
             gdi.Dispose();
         }
@@ -206,7 +206,7 @@ namespace Jalveren.BigCalendar.Controls
             {
                 foreach (CellView cell in monthCalendar.CellList)
                 {
-                    if (cell.r.Contains(e.Location) && cell.IsCurrentMonth)
+                    if (cell.Rect.Contains(e.Location) && cell.IsCurrentMonth)
                     {
                         this.SelectedDate = cell.Date;
                         this.PrepareBmp();

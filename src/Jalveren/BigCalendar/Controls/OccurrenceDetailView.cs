@@ -87,10 +87,10 @@ namespace Jalveren.BigCalendar.Controls
                 CellView cellMonthView = cellViews[i];
 
                 Rectangle rect = new Rectangle();
-                rect.X = cellMonthView.r.X;
+                rect.X = cellMonthView.Rect.X;
                 rect.Y = point.Y;
                 rect.Height = ViewHeight;
-                rect.Width = cellMonthView.r.Width;
+                rect.Width = cellMonthView.Rect.Width;
                 Views.Add(rect);
                 Contents.Add("");
             }
@@ -123,8 +123,8 @@ namespace Jalveren.BigCalendar.Controls
                 CellView cellMonthView = cellViews[i];
 
                 Rectangle rect = this.Views[i];
-                rect.X = cellMonthView.r.X;
-                rect.Width = cellMonthView.r.Width;
+                rect.X = cellMonthView.Rect.X;
+                rect.Width = cellMonthView.Rect.Width;
                 Views.Add(rect);
 
             }

@@ -78,7 +78,7 @@ namespace Jalveren.BigCalendar.Controls
             foreach (CellView cv in InternalCalendarView.CellList)
             {
                 if (cv.IsSelected)
-                    ThemeRender.GetRender("CellSelectedBackground").Render(cv.r, gu);
+                    ThemeRender.GetRender("CellSelectedBackground").Render(cv.Rect, gu);
             }
             for (int i = 0; i < 48; i++)
             {
@@ -93,7 +93,7 @@ namespace Jalveren.BigCalendar.Controls
             }
             foreach (CellView cv in InternalCalendarView.CellList)
             {
-                ThemeRender.GetRender("CellBorder").Render(cv.r, gu);
+                ThemeRender.GetRender("CellBorder").Render(cv.Rect, gu);
             }
             gu.Dispose();
         }
@@ -179,12 +179,12 @@ namespace Jalveren.BigCalendar.Controls
             {
                 DateTime start = group[i].ObjOccurrence.Period.StartTime.UTC.ToLocalTime();
                 DateTime end = group[i].ObjOccurrence.Period.EndTime.UTC.ToLocalTime();
-                int top = cv.r.Top + (int)start.TimeOfDay.TotalMinutes * HalfHourHeight / 30;
-                int bottom = cv.r.Top + (int)(end - start.Date).TotalMinutes * HalfHourHeight / 30;
+                int top = cv.Rect.Top + (int)start.TimeOfDay.TotalMinutes * HalfHourHeight / 30;
+                int bottom = cv.Rect.Top + (int)(end - start.Date).TotalMinutes * HalfHourHeight / 30;
                 if (bottom - top < HalfHourHeight / 2) bottom = top + HalfHourHeight / 2;
-                int w = cv.r.Width / count;
+                int w = cv.Rect.Width / count;
                 RectExtend re = new RectExtend();
-                re.Rect = new Rectangle(cv.r.X + columns[i] * w + 2, top + 1, w - 4, bottom - top - 2);
+                re.Rect = new Rectangle(cv.Rect.X + columns[i] * w + 2, top + 1, w - 4, bottom - top - 2);
                 group[i].Rects.Add(re);
             }
         }
@@ -195,9 +195,9 @@ namespace Jalveren.BigCalendar.Controls
             DateTime result = new DateTime();
             foreach (CellView cl in this.InternalCalendarView.CellList)
             {
-                if (cl.r.Contains(pt))
+                if (cl.Rect.Contains(pt))
                 {
-                    result = cl.Date.AddMinutes((pt.Y - cl.r.Top) / HalfHourHeight * 30);
+                    result = cl.Date.AddMinutes((pt.Y - cl.Rect.Top) / HalfHourHeight * 30);
                     break;
                 }
             }
@@ -224,7 +224,7 @@ namespace Jalveren.BigCalendar.Controls
             bool foundCell = false;
             foreach (CellView cv in this.InternalCalendarView.CellList)
             {
-                cv.IsSelected = cv.r.Contains(pt);
+                cv.IsSelected = cv.Rect.Contains(pt);
                 if (cv.IsSelected) foundCell = true;
             }
             if (foundCell && SelectedDateChanged != null)
