@@ -439,7 +439,7 @@ namespace Jalveren.BigCalendar.Controls {
                         this.mouseoperate.Date = dt;
                         DragEvent.EventData.Start = dt;
                         DragEvent.EventData.End = dt1;
-                        DragEvent.EventData.Duration = (Duration)(dt1 - dt);
+                        DragEvent.EventData.Duration = dt1 - dt;
                         DragEvent.ObjOccurrence.Period.StartTime = dt;
                         DragEvent.ObjOccurrence.Period.EndTime = dt1;
 

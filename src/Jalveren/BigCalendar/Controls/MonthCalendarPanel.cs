@@ -461,7 +461,7 @@ namespace Jalveren.BigCalendar.Controls
             Debug.Print("event count is {0} ", destCalendar.CalObject.Events.Count);
             DateTime usingDate = mouseoperate.Date.Date;
             Event newVEvent = eventData.Copy();
-            newVEvent.UID = (Text)System.Guid.NewGuid().ToString();
+            newVEvent.UID = System.Guid.NewGuid().ToString();
             newVEvent.Start.Value = usingDate.Date+eventData.DTStart.TimeOfDay ;
             newVEvent.End.Value = newVEvent.Start.Value + (TimeSpan)eventData.Duration;
             destCalendar.CalObject.AddChild(newVEvent);
