@@ -668,14 +668,14 @@ namespace Jalveren.BigCalendar.Controls {
         public override void PrepareBmp() {
             ThemeRender.LoadRenderList("WeekCalendar");
 
-            Rectangle district = this.ClientRectangle;
-            if (district.Width == 0) district.Width = 1;
-            if (district.Height == 0) district.Height = 1;
-            if (OffBmp.Width != district.Width || OffBmp.Height != district.Height) {
+            Rectangle clientRect = this.ClientRectangle;
+            if (clientRect.Width == 0) clientRect.Width = 1;
+            if (clientRect.Height == 0) clientRect.Height = 1;
+            if (OffBmp.Width != clientRect.Width || OffBmp.Height != clientRect.Height) {
                 OffBmp.Dispose();
-                OffBmp = new Bitmap(district.Width, district.Height);
+                OffBmp = new Bitmap(clientRect.Width, clientRect.Height);
             }
-            this.InternalCalendarView.Resize(district.Width, district.Height);
+            this.InternalCalendarView.Resize(clientRect.Width, clientRect.Height);
             
             base.PrepareBmp();
         }

@@ -239,20 +239,20 @@ namespace Jalveren.BigCalendar.Controls
             }
             #endregion
 
-            List<CalendarTodo> serachTaskList = new List<CalendarTodo>();
+            List<CalendarTodo> taskList = new List<CalendarTodo>();
             foreach (Todo t in info.CalObject.GetTodos())
             {
                 CalendarTodo todo = new CalendarTodo(info, t);
-                serachTaskList.Add(todo);
+                taskList.Add(todo);
             }
 
             if ((todoSort.SortStyles[0].SotType != SortType.None || todoSort.SortStyles[1].SotType != SortType.None || todoSort.SortStyles[2].SotType != SortType.None))
             {
-                todoSort.Sort(serachTaskList);
+                todoSort.Sort(taskList);
                 enableDrag = false;
             }
 
-            foreach (CalendarTodo todo in serachTaskList)
+            foreach (CalendarTodo todo in taskList)
             {
                 if (this.objSetting.ObjTodoTask.ShowTaskDone || todo.ObjTodo.Status != TodoStatus.Completed)
                 {
