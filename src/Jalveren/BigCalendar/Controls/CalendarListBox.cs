@@ -12,7 +12,7 @@ namespace Jalveren.BigCalendar.Controls
         public EventHandler CalendarsChanged;
         public EventHandler SelectedChanged;
         public EventHandler CheckedChanged;
-        public EventHandler CheckedChangedA;
+        public EventHandler AgendaCheckedChanged;
         private CalendarManager objCalendarList;
         private Panel panel1;
         private ImageList imageList1;
@@ -68,9 +68,9 @@ namespace Jalveren.BigCalendar.Controls
             calendarListPanel1.ResetObjCalendarList();
         }
 
-        public void SelectCalendar(DDay.iCal.iCalendar obj)
+        public void SelectCalendar(DDay.iCal.iCalendar calendar)
         {
-            calendarListPanel1.SelectCalendar(obj);
+            calendarListPanel1.SelectCalendar(calendar);
         }
 
         public void ShowConfig()
@@ -82,12 +82,12 @@ namespace Jalveren.BigCalendar.Controls
         public List<CalendarInfo> GetSelectedCalendar()
         {
             List<CalendarInfo> list = new List<CalendarInfo>();
-            foreach (var item1 in objCalendarList.ListCategory ?? new List<CalendarCategory>())
+            foreach (var category in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
-                foreach (var item2 in item1.ListItem)
+                foreach (var info in category.ListItem)
                 {
-                    if (item2.IsActive == true)
-                        list.Add(item2);
+                    if (info.IsActive == true)
+                        list.Add(info);
                 }
             }
             return list;

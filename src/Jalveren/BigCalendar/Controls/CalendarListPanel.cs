@@ -79,7 +79,7 @@ namespace Jalveren.BigCalendar.Controls
             this.RefreshData();
         }
 
-        public void SelectCalendar(iCalendar obj)
+        public void SelectCalendar(iCalendar calendar)
         {
             for (int i = 0; i < treeView.Count; i++)
             {
@@ -89,7 +89,7 @@ namespace Jalveren.BigCalendar.Controls
                     TaskTreeNode childnode = rootnode[k];
                     CalendarInfo childinfo = (CalendarInfo)childnode.Attached;
                     childinfo.CalObject.AttachPropertiestoCalendar();
-                    if (obj.Properties["WISGUID"].Value == childinfo.CalendarID)
+                    if (calendar.Properties["WISGUID"].Value == childinfo.CalendarID)
                     {
                         if (childnode != treeView.SelectedNode)
                         {

@@ -21,7 +21,7 @@ namespace Jalveren.BigCalendar.Controls
         public EventHandler CalendarsChanged;
         public EventHandler SelectedChanged;
         public EventHandler CheckedChanged;
-        public EventHandler CheckedChangedA;
+        public EventHandler AgendaCheckedChanged;
         CalendarManager objCalendarList;
         public TreeNode SelectedNodeItem
         {
@@ -108,19 +108,19 @@ namespace Jalveren.BigCalendar.Controls
             tvCalendarList.Nodes.Clear();
             if (objCalendarList == null)
                 return;
-            Stopwatch s = new Stopwatch();
+            Stopwatch stopwatch = new Stopwatch();
 
-            s.Start();
+            stopwatch.Start();
             foreach (CalendarCategory category in objCalendarList.ListCategory ?? new List<CalendarCategory>())
             {
                 TreeNode node = tvCalendarList.Nodes.Add(category.Name);
                 node.Tag = category;
                 AddCalendar(category, node);
 
-                System.Diagnostics.Debug.Print("add calendar used {0} ms", s.ElapsedMilliseconds);
+                System.Diagnostics.Debug.Print("add calendar used {0} ms", stopwatch.ElapsedMilliseconds);
             }
             PrepareCategoryIcon();
-            System.Diagnostics.Debug.Print("PrepareCategoryIcon used {0} ms", s.ElapsedMilliseconds);
+            System.Diagnostics.Debug.Print("PrepareCategoryIcon used {0} ms", stopwatch.ElapsedMilliseconds);
         }
 
 
@@ -130,9 +130,9 @@ namespace Jalveren.BigCalendar.Controls
             objCalendarList = CalendarManager.Instance();
         }
 
-        public void SelectCalendar(iCalendar obj)
+        public void SelectCalendar(iCalendar calendar)
         {
-            bool bS = false;
+            bool found = false;
             CleanSelectedStatus();
             foreach (TreeNode node in tvCalendarList.Nodes)
             {
@@ -140,15 +140,15 @@ namespace Jalveren.BigCalendar.Controls
                 {
                     CalendarInfo calInfo = (CalendarInfo)node2.Tag;
                     calInfo.CalObject.AttachPropertiestoCalendar();
-                    if (obj.Properties["WISGUID"].Value == calInfo.CalendarID)
+                    if (calendar.Properties["WISGUID"].Value == calInfo.CalendarID)
                     {
                         this.SelectedNodeItem = node2;
                         calInfo.IsSelected = true;
-                        bS = true;
+                        found = true;
                         break;
                     }
                 }
-                if (bS)
+                if (found)
                 {
                     break;
                 }
@@ -219,7 +219,7 @@ namespace Jalveren.BigCalendar.Controls
                 objCalendarList.SaveToFile();
 
                 if (isAgenda)
-                    this.CheckedChangedA(sender, e);
+                    this.AgendaCheckedChanged(sender, e);
             }
         }
         private void tvCalendarList_DrawNode(object sender, DrawTreeNodeEventArgs e)
@@ -345,7 +345,7 @@ namespace Jalveren.BigCalendar.Controls
                     }
                     else if (isAgenda)
                     {
-                        this.CheckedChangedA(sender, e);
+                        this.AgendaCheckedChanged(sender, e);
                     }
                 }
             }
@@ -409,7 +409,7 @@ namespace Jalveren.BigCalendar.Controls
                 }
             }
 
-            if (isAgenda) this.CheckedChangedA(sender, e);
+            if (isAgenda) this.AgendaCheckedChanged(sender, e);
         }
 
         private void onlyShowToolStripMenuItem_Click(object sender, EventArgs e)
@@ -438,7 +438,7 @@ namespace Jalveren.BigCalendar.Controls
             {
                 CalendarsChanged(null, null);
             }
-            if (isAgenda) this.CheckedChangedA(sender, e);
+            if (isAgenda) this.AgendaCheckedChanged(sender, e);
         }
 
         private void showAllToolStripMenuItem_Click(object sender, EventArgs e)
@@ -455,7 +455,7 @@ namespace Jalveren.BigCalendar.Controls
             {
                 CalendarsChanged(null, null);
             }
-            if (isAgenda) this.CheckedChangedA(sender, e);
+            if (isAgenda) this.AgendaCheckedChanged(sender, e);
         }
 
         private void renameToolStripMenuItem_Click(object sender, EventArgs e)
@@ -577,7 +577,7 @@ namespace Jalveren.BigCalendar.Controls
                         this.objCalendarList.SaveToFile();
                     }
                 }
-                if (isAgenda) this.CheckedChangedA(sender, e);
+                if (isAgenda) this.AgendaCheckedChanged(sender, e);
             }
         }
         bool isDraging = false;
@@ -588,23 +588,23 @@ namespace Jalveren.BigCalendar.Controls
             if (e.Data == null)
                 return;
             Point pt = this.tvCalendarList.PointToClient(new Point(e.X, e.Y));
-            TreeNode t = tvCalendarList.GetNodeAt(pt);
-            if (t == null)
+            TreeNode targetNode = tvCalendarList.GetNodeAt(pt);
+            if (targetNode == null)
                 return;
-            TreeNode target = (TreeNode)e.Data.GetData(typeof(TreeNode));
-            if (t.Level == 0)
+            TreeNode draggedNode = (TreeNode)e.Data.GetData(typeof(TreeNode));
+            if (targetNode.Level == 0)
             {
-                CalendarCategory target1 = (CalendarCategory)t.Tag;
-                if (target1 == null)
+                CalendarCategory targetCategory = (CalendarCategory)targetNode.Tag;
+                if (targetCategory == null)
                     return;
-                if (this.objCalendarList.MoveCalendarTo((CalendarInfo)target.Tag, target1, 0))
+                if (this.objCalendarList.MoveCalendarTo((CalendarInfo)draggedNode.Tag, targetCategory, 0))
                 {
                     ShowCalendarConfig();
                 }
             }
-            else if (t.Level == 1)
+            else if (targetNode.Level == 1)
             {
-                if (this.objCalendarList.MoveCalendarTo((CalendarInfo)target.Tag, (CalendarInfo)t.Tag))
+                if (this.objCalendarList.MoveCalendarTo((CalendarInfo)draggedNode.Tag, (CalendarInfo)targetNode.Tag))
                 {
                     ShowCalendarConfig();
                 }
