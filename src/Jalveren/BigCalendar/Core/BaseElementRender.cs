@@ -38,8 +38,7 @@ namespace Jalveren.BigCalendar.Core
         }
         public static Color ParseColor(string s)
         {
-            string temp = s.Replace("$", "");
-            Color color = Color.FromArgb((int.Parse(temp, System.Globalization.NumberStyles.HexNumber)));
+            Color color = Color.FromArgb(int.Parse(s.Replace("$", ""), System.Globalization.NumberStyles.HexNumber));
             if (color.A == 0)
                 color = Color.FromArgb(255, color);
 

@@ -77,25 +77,25 @@ namespace Jalveren.BigCalendar.Core
             if (calendarNode == null)
                 return;
 
-            foreach (System.Xml.XmlNode s in calendarNode.ChildNodes)
+            foreach (System.Xml.XmlNode node in calendarNode.ChildNodes)
             {
-                BaseElementRender ther = this.GetElementRender(s);
-                this.renderList.Add(s.Name, ther);
+                BaseElementRender render = this.GetElementRender(node);
+                this.renderList.Add(node.Name, render);
             }
         }
         private BaseElementRender GetRenderFromList(string renderName)
         {
-            BaseElementRender r = this.renderList[renderName] as BaseElementRender;
-            if (r == null)
+            BaseElementRender render = this.renderList[renderName] as BaseElementRender;
+            if (render == null)
                 return new BaseElementRender();
             else
-                return r;
+                return render;
         }
 
         private void clearRenderList()
         {
-            foreach (BaseElementRender Etr in this.renderList.Values)
-                Etr.Dispose();
+            foreach (BaseElementRender render in this.renderList.Values)
+                render.Dispose();
             this.renderList.Clear();
         }
         private BaseElementRender GetElementRender(System.Xml.XmlNode node)
@@ -578,7 +578,7 @@ namespace Jalveren.BigCalendar.Core
         //a negative value will decrease that color intensity
         {
             int greenValue, redValue;
-            int temp = 0;
+            int blueValue = 0;
             if (red > 255)
                 red = 255;
             if (red < -255)
@@ -597,20 +597,20 @@ namespace Jalveren.BigCalendar.Core
 
             byte* pPixel = (byte*)(void*)bmData.Scan0;
 
-            int nOffset = Image.GetPixelFormatSize(bmp.PixelFormat) / 8;
-            int nWidth = bmData.Stride - bmData.Width * nOffset;
+            int bytesPerPixel = Image.GetPixelFormatSize(bmp.PixelFormat) / 8;
+            int rowPadding = bmData.Stride - bmData.Width * bytesPerPixel;
 
             for (int y = 0; y < bmData.Height; y++)
             {
                 for (int x = 0; x < bmData.Width; x++)
                 {
-                    temp = (*pPixel) + blue;
+                    blueValue = (*pPixel) + blue;
                     greenValue = *(pPixel + 1) + green;
                     redValue = *(pPixel + 2) + red;
-                    if (temp > 255)
-                        temp = 255;
-                    if (temp < 0)
-                        temp = 0;
+                    if (blueValue > 255)
+                        blueValue = 255;
+                    if (blueValue < 0)
+                        blueValue = 0;
                     if (greenValue > 255)
                         greenValue = 255;
                     if (greenValue < 0)
@@ -619,12 +619,12 @@ namespace Jalveren.BigCalendar.Core
                         redValue = 255;
                     if (redValue < 0)
                         redValue = 0;
-                    *(pPixel) = (byte)temp;
+                    *(pPixel) = (byte)blueValue;
                     *(pPixel + 1) = (byte)greenValue;
                     *(pPixel + 2) = (byte)redValue;
-                    pPixel += nOffset;
+                    pPixel += bytesPerPixel;
                 }
-                pPixel += nWidth;
+                pPixel += rowPadding;
             }
             bmp.UnlockBits(bmData);
             return bmp;

@@ -384,25 +384,25 @@ namespace Jalveren.BigCalendar.Controls.TaskTree
          {
             if (ContentBounds.Contains(panelPoint) && ContentBounds.Contains(mouseDownPos))
             {
-               TaskTreeNode node1 = NodeContainsThPoint(mouseDownPos);
-               TaskTreeNode node2 = NodeContainsThPoint(panelPoint);
-               if (node1 != null && node1 == node2)
+               TaskTreeNode downNode = NodeContainsThPoint(mouseDownPos);
+               TaskTreeNode upNode = NodeContainsThPoint(panelPoint);
+               if (downNode != null && downNode == upNode)
                {
-                  if (node1.IsPointInCheckBox(mouseDownPos)
-                     && node2.IsPointInCheckBox(panelPoint))
+                  if (downNode.IsPointInCheckBox(mouseDownPos)
+                     && upNode.IsPointInCheckBox(panelPoint))
                   {
                      List<TaskTreeNode> childen = new List<TaskTreeNode>();
-                     node2.GetChilden(childen, true);
+                     upNode.GetChilden(childen, true);
                      if (CheckBoxEventHandler != null)
-                        CheckBoxEventHandler(node2, childen);
+                        CheckBoxEventHandler(upNode, childen);
                      if (ReDrawEventHandler != null)
                         ReDrawEventHandler();
                   }
-                  else if (node1.IsPointInButtonAdd(mouseDownPos)
-                     && node2.IsPointInButtonAdd(panelPoint))
+                  else if (downNode.IsPointInButtonAdd(mouseDownPos)
+                     && upNode.IsPointInButtonAdd(panelPoint))
                   {
                      if (AddButtonEventHandler != null)
-                        AddButtonEventHandler(node2);
+                        AddButtonEventHandler(upNode);
                      if (ReDrawEventHandler != null)
                         ReDrawEventHandler();
                   }
@@ -608,9 +608,9 @@ namespace Jalveren.BigCalendar.Controls.TaskTree
                         if (dragedNode.Parent != dragedNode.Root)
                         {
                            TaskTreeNode nextNode = dragedNode.NextNode;
-                           int mdnPos = dragedNode.Parent.Parent.IndexOf(dragedNode.Parent);
+                           int parentIndex = dragedNode.Parent.Parent.IndexOf(dragedNode.Parent);
                            dragedNode.Parent.Remove(dragedNode);
-                           dragedNode.Parent.Parent.Insert(mdnPos + 1, dragedNode);
+                           dragedNode.Parent.Parent.Insert(parentIndex + 1, dragedNode);
                            if (DragMoveEventHandler != null)
                               DragMoveEventHandler(dragedNode, dragedNode.Parent, oldParent);
 
