@@ -58,8 +58,8 @@ namespace Jalveren.BigCalendar.Print
         /// <returns></returns>
         public static List<CalendarEventPrint> GetPrintEvent(List<Occurrence> eventList, int year, int month, int currentMonthDay)
         {
-            List<CalendarEventPrint> elist = new List<CalendarEventPrint>();
-            elist.Clear();
+            List<CalendarEventPrint> printEvents = new List<CalendarEventPrint>();
+            printEvents.Clear();
             foreach (Occurrence o in eventList)
             {
                 Event e = o.Component as Event;
@@ -67,82 +67,82 @@ namespace Jalveren.BigCalendar.Print
                     continue;
                 DateTime begin = new DateTime(year, month, 1, 0, 0, 0);
                 DateTime end = new DateTime(year, month, currentMonthDay,23,59,59);
-                DateTime eb = o.Period.StartTime.UTC.ToLocalTime();
-                DateTime ee = o.Period.EndTime.UTC.ToLocalTime();
-                if (e.IsAllDay && eb == ee)
+                DateTime eventStart = o.Period.StartTime.UTC.ToLocalTime();
+                DateTime eventEnd = o.Period.EndTime.UTC.ToLocalTime();
+                if (e.IsAllDay && eventStart == eventEnd)
                 {
-                    ee = ee.AddDays(1);
+                    eventEnd = eventEnd.AddDays(1);
                 }
                 /*  全天事项的结束时间是结束日的次日，
                  *  修正为结束日当天，使全天和普通事项的日期划分一致
                  */
                 if (e.IsAllDay)
                 {
-                    ee = ee.AddDays(-1);
+                    eventEnd = eventEnd.AddDays(-1);
                 }
                 // 跨天的日程
-                if (eb.Date != ee.Date)
+                if (eventStart.Date != eventEnd.Date)
                 {
                     //见正式图：4-30 -> 4-6
-                    int dayCount, s;
-                    if (eb.Date < begin && ee.Date > end)
+                    int dayCount, startDay;
+                    if (eventStart.Date < begin && eventEnd.Date > end)
                     {
                         dayCount = currentMonthDay;
-                        s = 1;
+                        startDay = 1;
                     }
                     //见正式图：4-30 -> 5-2
-                    else if (eb.Date < begin && ee.Date >= begin && ee.Date <= end)
+                    else if (eventStart.Date < begin && eventEnd.Date >= begin && eventEnd.Date <= end)
                     {
-                        dayCount = ee.Day;
-                        s = 1;
+                        dayCount = eventEnd.Day;
+                        startDay = 1;
                     }
                     //见正式图：4-6 -> 5-20
-                    else if (eb.Date >= begin && eb.Date < end && ee.Date > end)
+                    else if (eventStart.Date >= begin && eventStart.Date < end && eventEnd.Date > end)
                     {
-                        dayCount = currentMonthDay - eb.Day + 1;
-                        s = eb.Day;
+                        dayCount = currentMonthDay - eventStart.Day + 1;
+                        startDay = eventStart.Day;
                     }
                     //见正式图：4-6 -> 4-10
-                    else if (eb.Date >= begin && ee.Date <= end)
+                    else if (eventStart.Date >= begin && eventEnd.Date <= end)
                     {
-                        dayCount = ee.Day - eb.Day + 1;
-                        s = eb.Day;
+                        dayCount = eventEnd.Day - eventStart.Day + 1;
+                        startDay = eventStart.Day;
                     }
                     else
                         continue;
 
-                    bool b = true;
+                    bool isFirst = true;
                     for (int j = 0; j < dayCount; j++)
                     {
-                        CalendarEventPrint ce = new CalendarEventPrint();
-                        ce.IsMulity = true;
-                        ce.IsAllDay = e.IsAllDay;
-                        ce.IsMulFirst = b;
-                        ce.EventColor = BaseCalendar.GetColorFromOccourence(o);
-                        ce.EventTime = e.DTStart.UTC.ToLocalTime();                      
-                        ce.Summary = e.Summary;
-                        ce.StartDay = s + j;
-                        ce.EndDay = s + j;
-                        elist.Add(ce);
-                        b = false;
+                        CalendarEventPrint printEvent = new CalendarEventPrint();
+                        printEvent.IsMulity = true;
+                        printEvent.IsAllDay = e.IsAllDay;
+                        printEvent.IsMulFirst = isFirst;
+                        printEvent.EventColor = BaseCalendar.GetColorFromOccourence(o);
+                        printEvent.EventTime = e.DTStart.UTC.ToLocalTime();                      
+                        printEvent.Summary = e.Summary;
+                        printEvent.StartDay = startDay + j;
+                        printEvent.EndDay = startDay + j;
+                        printEvents.Add(printEvent);
+                        isFirst = false;
                     }
                 }
                 // 当天的日程
-                else if (eb.Date >= begin && eb.Date <= end)
+                else if (eventStart.Date >= begin && eventStart.Date <= end)
                 {
-                    CalendarEventPrint ce = new CalendarEventPrint();
-                    ce.IsMulity = false;
-                    ce.IsAllDay = e.IsAllDay;
-                    ce.EventColor = BaseCalendar.GetColorFromOccourence(o);
-                    ce.EventTime = e.DTStart.UTC.ToLocalTime();                  
-                    ce.Summary = e.Summary;
-                    ce.StartDay = eb.Day;
-                    ce.EndDay = eb.Day;
-                    elist.Add( ce);
+                    CalendarEventPrint printEvent = new CalendarEventPrint();
+                    printEvent.IsMulity = false;
+                    printEvent.IsAllDay = e.IsAllDay;
+                    printEvent.EventColor = BaseCalendar.GetColorFromOccourence(o);
+                    printEvent.EventTime = e.DTStart.UTC.ToLocalTime();                  
+                    printEvent.Summary = e.Summary;
+                    printEvent.StartDay = eventStart.Day;
+                    printEvent.EndDay = eventStart.Day;
+                    printEvents.Add( printEvent);
                 }
             }
 
-                return elist;
+                return printEvents;
         }
     }
 }
