@@ -119,12 +119,6 @@ namespace Jalveren.BigCalendar.Print
         /// <param name="e">传参该页面的PrintPageEventArgs e的实例，处理特定事件后调用</param>
         public void DrawMonthView(Graphics g, bool landscape, int count, Margins margins, PrintPageEventArgs e)
         {
-            //当前绘制月份
-            int monthTemp = month;
-
-            //当前绘制年份
-            int yearTemp = year;
-
             //声明相关区域实例
             Rectangle rect;   //总区域
             rect = new Rectangle();
@@ -279,11 +273,6 @@ namespace Jalveren.BigCalendar.Print
         /// <param name="margins">页面边距变量的实例</param>
         public void DrawPreviewMonthView(Graphics g, bool landscape, int count, int paperWidth, int paperHeight, Margins margins)
         {
-            //当前绘制月份
-            int monthTemp = month;
-            //当前绘制年份
-            int yearTemp = year;
-
             //声明相关区域实例
             Rectangle rect;    //总区域
             rect = new Rectangle();
@@ -309,8 +298,6 @@ namespace Jalveren.BigCalendar.Print
             int X_Width_Min = X_Width + X_Width_Small;
 
             //获取页面可打印区域大小
-            int pageLeftX = 0;
-            int pageTopY = 0;
             int pageableWidth = paperWidth;
             int pageableHeight = paperHeight;
 
@@ -595,8 +582,7 @@ namespace Jalveren.BigCalendar.Print
                 //对日历的所有日期进行排序后，通过GetPrintEvent方法，绘制每一天的日期
                 listEvent.Sort();
 
-                List<CalendarEventPrint> listEventPrint = new List<CalendarEventPrint>();
-                listEventPrint = CalendarEventPrint.GetPrintEvent(listEvent, year, month, GetDaysOfMonth(month, year));
+                List<CalendarEventPrint> listEventPrint = CalendarEventPrint.GetPrintEvent(listEvent, year, month, GetDaysOfMonth(month, year));
 
                 foreach (CalendarEventPrint cal in listEventPrint)
                 {
@@ -727,7 +713,7 @@ namespace Jalveren.BigCalendar.Print
                 firstDayOfWeek = (Convert.ToInt32(firstDay.DayOfWeek) + 6) % 7;
             }
 
-            int flag = 0;
+            int day = 0;
             int firstDate = firstDay.Day;
             int datesOfMonth = GetDaysOfMonth(firstDay.Month, firstDay.Year);
 
@@ -743,28 +729,28 @@ namespace Jalveren.BigCalendar.Print
 
             for (; countNum < 7; countNum++)
             {
-                num = flag + 7;
+                num = day + 7;
 
                 for (int j = 0; j < 7; j++)
                 {
-                    if (firstDayOfWeek == j && flag == 0)
+                    if (firstDayOfWeek == j && day == 0)
                     {
-                        flag = 1;
+                        day = 1;
                     }
 
-                    if (flag > 0 && flag <= datesOfMonth)
+                    if (day > 0 && day <= datesOfMonth)
                     {
-                        if (!calendarDictionary.ContainsKey(flag.ToString()))
-                            calendarDictionary.Add(flag.ToString(), new Rectangle(tempX, tempY, 60, 50));
+                        if (!calendarDictionary.ContainsKey(day.ToString()))
+                            calendarDictionary.Add(day.ToString(), new Rectangle(tempX, tempY, 60, 50));
 
-                        flag++;
+                        day++;
                     }
 
                     tempX += (int)addWidth;
 
                 }
 
-                if (flag > GetDaysOfMonth(month, year))
+                if (day > GetDaysOfMonth(month, year))
                 {
                     break;
                 }
@@ -924,7 +910,7 @@ namespace Jalveren.BigCalendar.Print
                 foreach (Event evt in iCal.Events)
                 {
                     if (duration < evt.Duration.Value)
-                        duration = (TimeSpan)evt.Duration.Value;
+                        duration = evt.Duration.Value;
                 }
             }
 
@@ -939,11 +925,7 @@ namespace Jalveren.BigCalendar.Print
         /// <returns>返回切割后的字符串</returns>
         private string SubOfString(string s, int start)
         {
-            string sourString = s;
-            string resultString = null;
-
-            resultString = sourString.Substring(start);
-            return resultString;
+            return s.Substring(start);
         }
 
         /// <summary>
@@ -969,7 +951,7 @@ namespace Jalveren.BigCalendar.Print
             float tempCalendarTitleHeight = rectCalendarTitle.Height;
             float strHeight = titleFont.Height;
 
-            int flag = 0, changeFlag = 0;
+            int calendarsLeft = 0, changeFlag = 0;
             float resultAddHeight = 0;
             float resultAddWidth = 0;
 
@@ -988,10 +970,9 @@ namespace Jalveren.BigCalendar.Print
                         }
                         else
                         {
-                            Color color = ci.Color;
-                            brush = new SolidBrush(color);
+                            brush = new SolidBrush(ci.Color);
                         }
-                        flag++;
+                        calendarsLeft++;
 
                         string titleName = ci.Name;
                         float titleStrWidth = g.MeasureString(titleName, titleFont).Width;
@@ -1024,7 +1005,7 @@ namespace Jalveren.BigCalendar.Print
 
                         if (resultAddHeight <= tempCalendarTitleHeight && changeFlag < 2)
                         {
-                            flag--;
+                            calendarsLeft--;
                             g.DrawRectangle(Pens.Transparent, rectCalendar);
                             g.FillRectangle(brush, rectCalendar.X, rectCalendar.Y + titleFont.Height / 3, 8, titleFont.Height / 3);
                             rectCalendar.X += 8;
@@ -1033,7 +1014,7 @@ namespace Jalveren.BigCalendar.Print
 
                         if (resultAddHeight < tempCalendarTitleHeight - setHeight && changeFlag == 2)
                         {
-                            flag--;
+                            calendarsLeft--;
                             g.DrawRectangle(Pens.Transparent, rectCalendar);
                             g.FillRectangle(brush, rectCalendar.X, rectCalendar.Y + titleFont.Height / 3, 8, titleFont.Height / 3);
                             rectCalendar.X += 8;
@@ -1048,11 +1029,11 @@ namespace Jalveren.BigCalendar.Print
                     }
                 }
             }
-            if (flag > 0)
+            if (calendarsLeft > 0)
             {
                 rectCalendar.Y = rectCalendarTitle.Y + rectCalendarTitle.Height - titleFont.Height;
                 g.DrawRectangle(Pens.Transparent, rectCalendar);
-                g.DrawString(flag.ToString() + " Calendars Left", titleFont, Brushes.Black, rectCalendar.X, rectCalendar.Y, stringFormatLeft);
+                g.DrawString(calendarsLeft.ToString() + " Calendars Left", titleFont, Brushes.Black, rectCalendar.X, rectCalendar.Y, stringFormatLeft);
             }
         }
 
@@ -1074,32 +1055,32 @@ namespace Jalveren.BigCalendar.Print
             Rectangle smallCalendar;
             smallCalendar = new Rectangle();
 
-            int i, j;
+            int smallMonth, smallYear;
 
             if (monthCurrent == 1)
             {
-                i = 12;
-                j = yearCurrent - 1;
+                smallMonth = 12;
+                smallYear = yearCurrent - 1;
             }
             else
             {
-                i = monthCurrent - 1;
-                j = yearCurrent;
+                smallMonth = monthCurrent - 1;
+                smallYear = yearCurrent;
             }
 
-            float flag = rect.Width / 3;
+            float columnWidth = rect.Width / 3;
 
             for (int l = 2, m = 0; l >= 0; l--, m++)
             {
-                smallCalendarTitle.X = (int)(rect.X + m * flag);
+                smallCalendarTitle.X = (int)(rect.X + m * columnWidth);
                 smallCalendarTitle.Y = rect.Y;
-                float titleWidth = g.MeasureString(monthString[i - 1] + " " + j.ToString(), smallCalendarFont).Width;
-                float b = (flag - titleWidth) / 2;
-                g.DrawString(monthString[i - 1] + " " + j.ToString(), smallCalendarFont, Brushes.Black, smallCalendarTitle.X + b, smallCalendarTitle.Y, stringFormatCenter);
+                float titleWidth = g.MeasureString(monthString[smallMonth - 1] + " " + smallYear.ToString(), smallCalendarFont).Width;
+                float titleOffset = (columnWidth - titleWidth) / 2;
+                g.DrawString(monthString[smallMonth - 1] + " " + smallYear.ToString(), smallCalendarFont, Brushes.Black, smallCalendarTitle.X + titleOffset, smallCalendarTitle.Y, stringFormatCenter);
 
                 smallCalendar.X = smallCalendarTitle.X;
                 smallCalendar.Y = smallCalendarTitle.Y + smallCalendarFont.Height;
-                smallCalendar.Width = (int)flag;
+                smallCalendar.Width = (int)columnWidth;
                 smallCalendar.Height = rect.Height - smallCalendarFont.Height;
 
                 float addWidth = smallCalendar.Width / 7;
@@ -1108,7 +1089,7 @@ namespace Jalveren.BigCalendar.Print
 
                 addHeight = smallCalendar.Height / verticaldividedCopys;
 
-                DateTime firstDay = new DateTime(j, i, 1);
+                DateTime firstDay = new DateTime(smallYear, smallMonth, 1);
 
                 verticaldividedCopys = CalculateWeeksOfMonth(firstDay);
 
@@ -1123,18 +1104,18 @@ namespace Jalveren.BigCalendar.Print
 
                 for (int k = 0; k < verticaldividedCopys - 1; k++)
                 {
-                    DrawRoundRectFrame(g, itemPoint, addWidth - 20, addHeight, flag, i);
+                    DrawRoundRectFrame(g, itemPoint, addWidth - 20, addHeight, columnWidth, smallMonth);
                     itemPoint.Y += addHeight;
                 }
 
-                if (i == 12)
+                if (smallMonth == 12)
                 {
-                    i = 1;
-                    j++;
+                    smallMonth = 1;
+                    smallYear++;
                 }
                 else
                 {
-                    i++;
+                    smallMonth++;
                 }
 
                 DrawMonthViewSmallCalendar(g, smallCalendar, firstDay, addWidth, addHeight);
@@ -1217,7 +1198,7 @@ namespace Jalveren.BigCalendar.Print
                 firstDayOfWeek = (Convert.ToInt32(firstDay.DayOfWeek) + 6) % 7;
             }
 
-            int flag = 0;
+            int day = 0;
             int firstDate = firstDay.Day;
             int datesOfMonth = GetDaysOfMonth(firstDay.Month, firstDay.Year);
 
@@ -1239,27 +1220,27 @@ namespace Jalveren.BigCalendar.Print
 
             for (; countNum < 7; countNum++)
             {
-                num = flag + 7;
+                num = day + 7;
 
                 for (int j = 0; j < 7; j++)
                 {
-                    if (firstDayOfWeek == j && flag == 0)
+                    if (firstDayOfWeek == j && day == 0)
                     {
-                        flag = 1;
+                        day = 1;
                     }
 
-                    if (flag > 0 && flag <= datesOfMonth)
+                    if (day > 0 && day <= datesOfMonth)
                     {
-                        if (!smallCalendarDictionary.ContainsKey(flag.ToString()))
-                            smallCalendarDictionary.Add(flag.ToString(), rectSmallCalendar);
+                        if (!smallCalendarDictionary.ContainsKey(day.ToString()))
+                            smallCalendarDictionary.Add(day.ToString(), rectSmallCalendar);
 
-                        flag++;
+                        day++;
                     }
 
                     rectSmallCalendar.X += (int)addWidth;
                 }
 
-                if (flag > GetDaysOfMonth(firstDay.Month, year))
+                if (day > GetDaysOfMonth(firstDay.Month, year))
                 {
                     break;
                 }
@@ -1294,8 +1275,8 @@ namespace Jalveren.BigCalendar.Print
             }
 
             //设置日期背景色的圆角的起始偏移量
-            float sixOfEight = addHeight * 8 / 10;
-            float leftRightSide = sixOfEight;
+            float frameHeight = addHeight * 8 / 10;
+            float leftRightSide = frameHeight;
             float length = widthCurrent - leftRightSide;
 
             PointF pointStart = pointCurrent;
@@ -1303,14 +1284,14 @@ namespace Jalveren.BigCalendar.Print
             pointEnd = new PointF();
 
             pointStart.X = pointCurrent.X + 2 * leftRightSide / 3;
-            pointStart.Y = pointCurrent.Y + sixOfEight / 8;
+            pointStart.Y = pointCurrent.Y + frameHeight / 8;
 
             pointEnd.X = pointStart.X + length - leftRightSide / 3 * 2;
             pointEnd.Y = pointStart.Y;
 
-            g.FillRectangle(brushColor, pointStart.X, pointStart.Y, length, sixOfEight);
-            g.FillPie(brushColor, pointCurrent.X + leftRightSide / 3, pointStart.Y, leftRightSide, sixOfEight, 90, 180);
-            g.FillPie(brushColor, pointEnd.X, pointEnd.Y, leftRightSide, sixOfEight, 270, 180);
+            g.FillRectangle(brushColor, pointStart.X, pointStart.Y, length, frameHeight);
+            g.FillPie(brushColor, pointCurrent.X + leftRightSide / 3, pointStart.Y, leftRightSide, frameHeight, 90, 180);
+            g.FillPie(brushColor, pointEnd.X, pointEnd.Y, leftRightSide, frameHeight, 270, 180);
         }
 
         /// <summary>
