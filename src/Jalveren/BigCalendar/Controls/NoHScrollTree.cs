@@ -60,17 +60,17 @@ namespace Jalveren.BigCalendar.Controls
         private void DrawCalendarNode(TreeNode node, Graphics gc)
         {
             //CalendarInfo      记事本类型
-            CalendarInfo oinfo = (CalendarInfo)node.Tag;
-            GdiUtils glc = new GdiUtils(gc);   //初始化 GDI绘图
+            CalendarInfo info = (CalendarInfo)node.Tag;
+            GdiUtils gdi = new GdiUtils(gc);   //初始化 GDI绘图
             StringFormat oStrFm = new StringFormat();
 
-            glc.SetFont("Microsoft YaHei", 8, System.Drawing.FontStyle.Bold);
+            gdi.SetFont("Microsoft YaHei", 8, System.Drawing.FontStyle.Bold);
             Font fnt = new Font("Microsoft YaHei", 8, System.Drawing.FontStyle.Regular);
 
             Setting osetting = Setting.Instance();
 
-            glc.Canvas.SmoothingMode = (osetting.ObjAppearenceSetting.AntiAlias ? SmoothingMode.AntiAlias : SmoothingMode.Default);
-            glc.Canvas.TextRenderingHint = (osetting.ObjAppearenceSetting.AntiAlias ? System.Drawing.Text.TextRenderingHint.AntiAlias : System.Drawing.Text.TextRenderingHint.SystemDefault);
+            gdi.Canvas.SmoothingMode = (osetting.ObjAppearenceSetting.AntiAlias ? SmoothingMode.AntiAlias : SmoothingMode.Default);
+            gdi.Canvas.TextRenderingHint = (osetting.ObjAppearenceSetting.AntiAlias ? System.Drawing.Text.TextRenderingHint.AntiAlias : System.Drawing.Text.TextRenderingHint.SystemDefault);
 
             Rectangle rectNode = node.Bounds;
             rectNode.X = 0;
@@ -79,58 +79,58 @@ namespace Jalveren.BigCalendar.Controls
             Rectangle iconRect = rectNode;
 
             if (node.IsSelected)
-                glc.FillRect(rectNode, Color.DodgerBlue);
+                gdi.FillRect(rectNode, Color.DodgerBlue);
             else
             {
                 //填充行距为2/3
                 rectNode.Height += 6;
                 rectNode.Offset(0, -2);
 
-                glc.FillRect(rectNode, this.BackColor);
+                gdi.FillRect(rectNode, this.BackColor);
             }
 
             iconRect.Offset(26, 3);   //画复选框的位置
             iconRect.Width = iconRect.Height;
             iconRect.Width = 15;
             iconRect.Height = 15;
-            if (oinfo.IsActive)
+            if (info.IsActive)
             {
-                glc.DrawRoundRect(iconRect, 2, oinfo.Color, false, false, true);
+                gdi.DrawRoundRect(iconRect, 2, info.Color, false, false, true);
                 iconRect.Height = 10;
                 iconRect.Width = 10;
                 iconRect.Offset(3, 3);
-                glc.Canvas.DrawImage(DesktopiCalendar.Properties.Resources.white_check, iconRect);
+                gdi.Canvas.DrawImage(DesktopiCalendar.Properties.Resources.white_check, iconRect);
             }
             else
             {
-                glc.DrawRoundRect(iconRect, 2, oinfo.Color, false, false, true);
+                gdi.DrawRoundRect(iconRect, 2, info.Color, false, false, true);
             }
 
             Rectangle rectText = rectNode;
             rectText.Offset(51, 4);
             if (node.IsSelected)
-                gc.DrawString(oinfo.Name, fnt, new SolidBrush(Color.White), rectText.X, rectText.Y, oStrFm);
+                gc.DrawString(info.Name, fnt, new SolidBrush(Color.White), rectText.X, rectText.Y, oStrFm);
             else
-                gc.DrawString(oinfo.Name, fnt, new SolidBrush(Color.DimGray), rectText.X, rectText.Y, oStrFm);
+                gc.DrawString(info.Name, fnt, new SolidBrush(Color.DimGray), rectText.X, rectText.Y, oStrFm);
 
-            glc.Dispose();
+            gdi.Dispose();
         }
 
         //绘画当前日历节点标题
         private void DrawCategory(TreeNode node, Graphics g)
         {
             //CalendarCategory  当前日历
-            CalendarCategory oinfo = (CalendarCategory)node.Tag;
-            if (oinfo == null) return;
+            CalendarCategory category = (CalendarCategory)node.Tag;
+            if (category == null) return;
 
-            GdiUtils glc = new GdiUtils(g);   //初始化 GDI绘图
+            GdiUtils gdi = new GdiUtils(g);   //初始化 GDI绘图
 
             Setting osetting = Setting.Instance();
 
             g.SmoothingMode = (osetting.ObjAppearenceSetting.AntiAlias ? SmoothingMode.AntiAlias : SmoothingMode.Default);
             g.TextRenderingHint = (osetting.ObjAppearenceSetting.AntiAlias ? System.Drawing.Text.TextRenderingHint.AntiAlias : System.Drawing.Text.TextRenderingHint.SystemDefault);
 
-            glc.SetFont("Microsoft YaHei", 8, FontStyle.Bold);
+            gdi.SetFont("Microsoft YaHei", 8, FontStyle.Bold);
 
             Rectangle rectNode = node.Bounds;
             rectNode.X = 0;
@@ -140,7 +140,7 @@ namespace Jalveren.BigCalendar.Controls
             Font fnt = new Font("Microsoft YaHei", 8, FontStyle.Bold);
 
             if (node.IsSelected)
-                glc.FillRect(rectNode, Color.DodgerBlue);
+                gdi.FillRect(rectNode, Color.DodgerBlue);
 
             Rectangle textRect = node.Bounds;   //节点的矩形对象
 
@@ -148,11 +148,11 @@ namespace Jalveren.BigCalendar.Controls
             trangelRect.X -= 16;     //图标向左靠齐
             if (node.IsExpanded)
             {
-                glc.DrawTriangle(trangelRect, true, node.IsSelected);
+                gdi.DrawTriangle(trangelRect, true, node.IsSelected);
             }
             else
             {
-                glc.DrawTriangle(trangelRect, false, node.IsSelected);
+                gdi.DrawTriangle(trangelRect, false, node.IsSelected);
             }
 
             textRect.Width += 100;     //数字越大 滚动条越短。加上100为正常大小
@@ -160,11 +160,11 @@ namespace Jalveren.BigCalendar.Controls
 
             //加粗字体
             if (node.IsSelected)
-                g.DrawString(oinfo.Name, fnt, new SolidBrush(Color.White), textRect.X, textRect.Y, oStrFm);
+                g.DrawString(category.Name, fnt, new SolidBrush(Color.White), textRect.X, textRect.Y, oStrFm);
             else
-                g.DrawString(oinfo.Name, fnt, new SolidBrush(Color.Gray), textRect.X, textRect.Y, oStrFm);
+                g.DrawString(category.Name, fnt, new SolidBrush(Color.Gray), textRect.X, textRect.Y, oStrFm);
 
-            glc.Dispose();
+            gdi.Dispose();
         }
 
     }

@@ -175,7 +175,7 @@ namespace Jalveren.BigCalendar.Core
         /// 绘画圆角矩形的方法
         /// </summary>
         public void DrawRoundRect(Rectangle r,
-            int Percent, Color c, bool DrawHeader, bool drawShadow, bool solidDraw)
+            int cornerRadius, Color c, bool drawHeader, bool drawShadow, bool solidDraw)
         {
             GraphicsState state = Canvas.Save();
             Color l = this.GetLightColor(c, 200);
@@ -183,7 +183,7 @@ namespace Jalveren.BigCalendar.Core
             SolidBrush brush = new SolidBrush(c);
             brush.Color = this.GetLightColor(c, 180);
             Pen pen = new Pen(c);
-            GraphicsPath roundPath = CreateRoundedRectanglePath(r, Percent);
+            GraphicsPath roundPath = CreateRoundedRectanglePath(r, cornerRadius);
             Canvas.SmoothingMode = objSetting.ObjAppearenceSetting.AntiAlias ? SmoothingMode.AntiAlias : SmoothingMode.Default;
             if (drawShadow)
             {
@@ -198,7 +198,7 @@ namespace Jalveren.BigCalendar.Core
             }
             else
             {
-                if (DrawHeader)
+                if (drawHeader)
                 {
                     Region tempRegion = new Region(roundPath);
 

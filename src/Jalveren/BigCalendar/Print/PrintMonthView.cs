@@ -769,12 +769,12 @@ namespace Jalveren.BigCalendar.Print
         /// </summary>
         /// <param name="year">传参年</param>
         /// <param name="month">传参月</param>
-        /// <param name="k">传参该月的第几号</param>
+        /// <param name="day">传参该月的第几号</param>
         /// <returns>返回该周的第几周</returns>
-        public int GetWeekNumberOfCurrDate(int year, int month, int k)
+        public int GetWeekNumberOfCurrDate(int year, int month, int day)
         {
-            int n;      //周数
-            int t = 0;
+            int weekNumber;      //周数
+            int days = 0;
             int tempYear = year;
             DateTime dtstart = new DateTime(tempYear, 1, 1);       //该年的第一天
             DateTime dtend = new DateTime(tempYear, 12, 31);        //该年的最后一天
@@ -787,24 +787,24 @@ namespace Jalveren.BigCalendar.Print
             int diff = 7 - weekstart;
             if ((int)dtstart.DayOfWeek < 4)
             {
-                n = 1;
+                weekNumber = 1;
             }
             else
             {
-                n = 0;
+                weekNumber = 0;
             }
 
             for (int i = 1; i < month; i++)
             {
-                t = t + GetDaysOfMonth(i, tempYear);
+                days = days + GetDaysOfMonth(i, tempYear);
 
             }
 
-            t = t + k;
-            t = t - diff;
-            n = n + t / 7;
+            days = days + day;
+            days = days - diff;
+            weekNumber = weekNumber + days / 7;
 
-            return n;
+            return weekNumber;
         }
 
         /// <summary>
